@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Bank_Common;
+using Bank_Models;
+
+namespace Bank_DAL
+{
+    public interface IDomRepository : IRepository<clsDomM>
+    {
+        /// <summary>
+        /// Returns the existing pairs of account type and DomVerName.
+        /// </summary>
+        List<(int TypeRekID, int DomVerName)> GetBestaandeCombinaties();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Bank_Models.Models
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class LegendItem
+    {
+    }
+}

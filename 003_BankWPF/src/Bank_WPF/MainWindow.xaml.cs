@@ -1,0 +1,157 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Interop;
+using System.Windows.Media;
+
+namespace Bank_WPF
+{
+    public partial class MainWindow : Window
+    {
+        // Win32 constants
+        private const int GWL_STYLE = -16;
+        /// <summary>
+        /// Clearing this bit in GWL_STYLE removes the maximize button from the title bar.
+        /// </summary>
+        private const int WS_MAXIMIZEBOX = 0x10000;
+        private const int WS_SYSMENU = 0x80000; // optioneel, behoudt system menu
+        private const uint SC_CLOSE = 0xF060;
+        private const uint SC_MAXIMIZE = 0xF030;
+        private const uint MF_BYCOMMAND = 0x00000000;
+        /// <summary>
+        /// NOMOVE and NOSIZE keep the position and size. FRAMECHANGED makes Windows redraw the
+        /// frame with the new style.
+        /// </summary>
+        private const uint SWP_NOMOVE = 0x0002;
+        private const uint SWP_NOSIZE = 0x0001;
+        private const uint SWP_FRAMECHANGED = 0x0020;
+
+        // Hulpen om relatief te positioneren
+        /// <summary>
+        /// Total width expressed as fraction of WorkArea (0.0–1.0).
+        /// </summary>
+        public double WidthFraction { get; set; } = 1.0;
+
+        /// <summary>
+        /// Total height expressed as fraction of WorkArea (0.0–1.0).
+        /// </summary>
+        public double HeightFraction { get; set; } = 1.0;
+
+        /// <summary>
+        /// Left margin as a fraction (0.0–1.0).
+        /// </summary>
+        public double LeftFraction { get; set; }
+
+        /// <summary>
+        /// Top margin as a fraction (0.0–1.0).
+        /// </summary>
+        public double TopFraction { get; set; }
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            // Dynamically set sizes and position (ensure after InitializeComponent)
+            this.WidthFraction = 0.7;
+            // The fraction properties are set here, but OnLoaded does not read them. The window is
+            // placed at fixed coordinates instead.
+            this.HeightFraction = 0.75;
+            this.LeftFraction = 0.1;
+            this.TopFraction = 0.1;
+
+            // Ensure geometry is applied after the window is realized
+            this.Loaded += OnLoaded;
+        }
+
+        #region Win32 interop
+        [DllImport("user32.dll")]
+        static extern int GetWindowLong(IntPtr hWnd, int nIndex);
+
+        [DllImport("user32.dll")]
+        static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
+        [DllImport("user32.dll")]
+        static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags);
+
+        [DllImport("user32.dll")]
+        static extern IntPtr GetSystemMenu(IntPtr hWnd, bool bRevert);
+
+        [DllImport("user32.dll")]
+        static extern bool DeleteMenu(IntPtr hMenu, uint uPosition, uint uFlags);
+        #endregion
+
+        /// <summary>
+        /// The native handle exists only after the window is realised, which is why this runs on
+        /// Loaded and not in the constructor.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var hwnd = new WindowInteropHelper(this).Handle;
+
+            // Verwijder maximize button op native niveau en verberg close via system menu
+            int style = GetWindowLong(hwnd, GWL_STYLE);
+            style &= ~WS_MAXIMIZEBOX;
+            // Without the following SetWindowPos call, the changed style is not shown until the
+            // frame repaints.
+            SetWindowLong(hwnd, GWL_STYLE, style);
+
+            // Force non-client area update
+            SetWindowPos(hwnd, IntPtr.Zero, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE | SWP_FRAMECHANGED);
+
+            // Verwijder Close en Maximize uit het systeemmenu (alt+space) en onderdrukt close-knop
+            var sysMenu = GetSystemMenu(hwnd, false);
+            // Removing SC_CLOSE from the system menu also disables the title-bar close button and
+            // Alt+F4. The window must be closed some other way.
+            DeleteMenu(sysMenu, SC_CLOSE, MF_BYCOMMAND);
+            DeleteMenu(sysMenu, SC_MAXIMIZE, MF_BYCOMMAND);
+
+            // DPI correctie berekenen
+            var source = PresentationSource.FromVisual(this);
+            // The lines after this return are skipped when there is no composition target. The
+            // native menu and style changes above still apply.
+            if (source?.CompositionTarget == null) return;
+
+            double dpiX = source.CompositionTarget.TransformToDevice.M11;
+            double dpiY = source.CompositionTarget.TransformToDevice.M22;
+            // This is the inverse of the device scale. At 150% DPI, M11 is 1.5, so the scale is
+            // about 0.667, which cancels WPF's DPI scaling of the content.
+            double scaleX = 1.0 / dpiX;
+            double scaleY = 1.0 / dpiY;
+
+            if (Content is FrameworkElement rootElement)
+                rootElement.LayoutTransform = new ScaleTransform(scaleX, scaleY);
+
+            var workArea = SystemParameters.WorkArea;
+
+            // The size is divided by the DPI factor. For example, a width of 1200 at 1.5 becomes
+            // 800.
+            this.Width = this.Width / dpiX;
+            this.Height = this.Height / dpiY;
+
+            // Opgeven locatie
+            this.Left = 20.0;
+            this.Top = 20.0;
+            // Setting this after Loaded has no effect on the first positioning. Left and Top are
+            // what place the window.
+            this.WindowStartupLocation = WindowStartupLocation.Manual;
+        }
+
+        /// <summary>
+        /// BELANGRIJK: hier vangen we de events op van de kontrollen die niet op MVVM zijn gebaseerd.
+        /// Voorbeeld eerst ivm het ingeven van een bedrag in de tbx van de verrichtingen
+        /// Roepen de functie aan die het ingeven in de tbx verzorgt
+        /// </summary>
+        private void TxtBedrag_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            var modelitem = this.DataContext as Bank_Common.clsCommonModelPropertiesBase;
+            // Input is filtered only when the DataContext derives from
+            // clsCommonModelPropertiesBase. Otherwise the text passes through unfiltered.
+            if (modelitem != null)
+            {
+                CommonUI.CommonUIHelpers.Execute_txtPreviewTextInput(e);
+            }
+        }
+    }
+}

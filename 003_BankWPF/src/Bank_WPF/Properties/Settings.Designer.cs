@@ -1,0 +1,8 @@
+namespace Bank_WPF.Properties;
+
+[global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.9.0.0")]
+internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
+{
+    public static Settings Default { get; } = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+}

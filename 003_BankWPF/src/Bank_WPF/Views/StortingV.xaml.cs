@@ -1,0 +1,32 @@
+using Bank_WPF.CommonUI;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Bank_Common;
+
+namespace Bank_WPF.Views
+{
+    /// <summary>
+    /// Interaction logic for StortingV.xaml
+    /// </summary>
+    public partial class StortingV : UserControl
+	{
+		public StortingV()
+		{
+			this.InitializeComponent();
+		}
+
+		private void TxtBedrag_PreviewTextInput(object sender, TextCompositionEventArgs e)
+		{
+			// Input is filtered only once a model deriving from clsCommonModelPropertiesBase is
+			// bound; before that, typed text passes through untouched.
+			if (this.DataContext is Bank_Common.clsCommonModelPropertiesBase == false)
+			{
+				return;
+			}
+
+			// This handler is wired to txtBedrag alone, so other fields on this screen accept any
+			// text.
+			CommonUIHelpers.Execute_txtPreviewTextInput(e);
+		}
+	}
+}

@@ -1,5 +1,4 @@
 using Bank_Common;
-using Bank_Common.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -231,7 +231,7 @@ namespace Bank_Models
                         }
                         break;
                     case nameof(VerrichtingTypeID):
-                        if (RekeningID > 0)
+                        if (VerrichtingTypeID > 0)
                         {
                             if (ErrorList.Contains(nameof(VerrichtingTypeID))) { ErrorList.Remove(nameof(VerrichtingTypeID)); }
                         }
@@ -242,7 +242,7 @@ namespace Bank_Models
                         }
                         break;
                     case nameof(CatID):
-                        if (RekeningID > 0)
+                        if (CatID > 0)
                         {
                             if (ErrorList.Contains(nameof(CatID))) { ErrorList.Remove(nameof(CatID)); }
                         }
@@ -252,15 +252,15 @@ namespace Bank_Models
                             if (!ErrorList.Contains(nameof(CatID))) { ErrorList.Add(nameof(CatID)); }
                         }
                         break;
-                    case "SubCatId":
-                        if (RekeningID > 0)
+                    case nameof(SubCatID):
+                        if (SubCatID > 0)
                         {
-                            if (ErrorList.Contains("SubCatId")) { ErrorList.Remove("SubCatId"); }
+                            if (ErrorList.Contains(nameof(SubCatID))) { ErrorList.Remove(nameof(SubCatID)); }
                         }
                         else
                         {
                             result = "Maak een keuze!";
-                            if (!ErrorList.Contains("SubCatId")) { ErrorList.Add("SubCatId"); }
+                            if (!ErrorList.Contains(nameof(SubCatID))) { ErrorList.Add(nameof(SubCatID)); }
                         }
                         break;
                     default:

@@ -1,9 +1,0 @@
-namespace Bank_Models.Models
-{
-    /// <summary>
-    /// Has no members.
-    /// </summary>
-    public class LegendItem
-    {
-    }
-}

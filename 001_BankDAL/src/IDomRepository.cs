@@ -7,8 +7,8 @@ namespace Bank_DAL
     public interface IDomRepository : IRepository<clsDomM>
     {
         /// <summary>
-        /// Returns the existing pairs of account type and DomVerName.
+        /// Returns the existing pairs of category and subcategory.
         /// </summary>
-        List<(int TypeRekID, int DomVerName)> GetBestaandeCombinaties();
+        List<(int CatID, int SubCatID)> GetBestaandeCombinaties();
     }
 }

@@ -1,0 +1,38 @@
+namespace Bank_DAL
+{
+    /// <summary>
+    /// The names of the stored procedures the repositories call.
+    /// </summary>
+    internal static class Resource1
+    {
+        internal const string S_Cat = "S_Cat";
+        internal const string I_CatNieuw = "I_CatNieuw";
+        internal const string U_CatAanpassen = "U_CatAanpassen";
+        internal const string D_Categorie = "D_Categorie";
+        internal const string S_SubCatAll = "S_SubCatAll";
+        internal const string I_SubCatNieuw = "I_SubCatNieuw";
+        internal const string U_SubCatAanpassen = "U_SubCatAanpassen";
+        internal const string D_SubCategorie = "D_SubCategorie";
+        internal const string S_LinkCatSubCat = "S_LinkCatSubCat";
+        internal const string I_LinkCat = "I_LinkCat";
+        internal const string S_TypeRekeningen = "S_TypeRekeningen";
+        internal const string I_TypeRek = "I_TypeRek";
+        internal const string U_TypeRekAanpassen = "U_TypeRekAanpassen";
+        internal const string S_Periode = "S_Periode";
+        internal const string I_Periode = "I_Periode";
+        internal const string U_Periode = "U_Periode";
+        internal const string S_Query = "S_Query";
+        internal const string I_Query = "I_Query";
+        internal const string U_Query = "U_Query";
+        internal const string D_Query = "D_Query";
+        internal const string S_Rekeningen = "S_Rekeningen";
+        internal const string I_RekNieuw = "I_RekNieuw";
+        internal const string S_Dom = "S_Dom";
+        internal const string I_Dom = "I_Dom";
+        internal const string U_Dom = "U_Dom";
+        internal const string I_LOGINS = "I_LOGINS";
+        internal const string U_LOGINS = "U_LOGINS";
+        internal const string UD_LOGINS = "UD_LOGINS";
+        internal const string U_SECURITY = "U_SECURITY";
+    }
+}

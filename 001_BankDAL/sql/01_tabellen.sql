@@ -94,3 +94,40 @@ CREATE TABLE AdminSecurity (
     Salt CHAR(32) NOT NULL,
     WachtwoordHash CHAR(64) NOT NULL
 );
+
+-- The transaction types the main window offers, in its order.
+CREATE TABLE VerrichtingTypes (
+    VerrichtingTypeID INT AUTO_INCREMENT PRIMARY KEY,
+    TypeOmschr VARCHAR(250) NOT NULL UNIQUE
+);
+
+INSERT INTO VerrichtingTypes (VerrichtingTypeID, TypeOmschr) VALUES
+    (1, 'Bancontact'), (2, 'Geldopname'), (3, 'Sparen'), (4, 'Storting'), (5, 'Overschrijving derde'),
+    (6, 'Overschrijving eigen rekening'), (7, 'Cash');
+
+-- Transactions. OudSaldo and NieuwSaldo are the account's balance before and after it.
+CREATE TABLE Verrichtingen (
+    VerrichtingID INT AUTO_INCREMENT PRIMARY KEY,
+    RekeningID INT NOT NULL REFERENCES Rekeningen (RekeningID),
+    BegunstigdeID INT NULL,
+    VerrichtingTypeID INT NOT NULL REFERENCES VerrichtingTypes (VerrichtingTypeID),
+    CatID INT NOT NULL REFERENCES Categorieen (CatID),
+    SubCatID INT NOT NULL REFERENCES SubCategorieen (SubCatID),
+    Commentaar VARCHAR(250) NULL,
+    Begunstigde VARCHAR(50) NULL,
+    Verrekend BOOLEAN NOT NULL DEFAULT 0,
+    Debet BOOLEAN NOT NULL DEFAULT 0,
+    Geannuleerd BOOLEAN NOT NULL DEFAULT 0,
+    VerrichtingDatum DATETIME NULL,
+    MemoDatum DATETIME NULL,
+    VerrichtingBedrag DECIMAL(19,4) NOT NULL,
+    OudSaldo DECIMAL(19,4) NOT NULL,
+    NieuwSaldo DECIMAL(19,4) NOT NULL
+);
+
+-- The entity of the XXXX template that the other entities follow.
+CREATE TABLE XXXX (
+    XXXXID INT AUTO_INCREMENT PRIMARY KEY,
+    XXXXOmschr VARCHAR(50) NOT NULL UNIQUE,
+    XXXXCommentaar VARCHAR(250) NULL
+);

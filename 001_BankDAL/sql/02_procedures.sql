@@ -29,7 +29,8 @@ END//
 CREATE PROCEDURE D_Categorie(IN CatId INT)
 BEGIN
     IF EXISTS (SELECT 1 FROM LinkCatSubCat l WHERE l.CatID = CatId)
-       OR EXISTS (SELECT 1 FROM Dom d WHERE d.CatID = CatId) THEN
+       OR EXISTS (SELECT 1 FROM Dom d WHERE d.CatID = CatId)
+       OR EXISTS (SELECT 1 FROM Verrichtingen v WHERE v.CatID = CatId) THEN
         SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'Deze categorie is nog in gebruik';
     END IF;
     DELETE FROM Categorieen WHERE Categorieen.CatID = CatId;
@@ -65,7 +66,8 @@ END//
 CREATE PROCEDURE D_SubCategorie(IN SubCatID INT)
 BEGIN
     IF EXISTS (SELECT 1 FROM LinkCatSubCat l WHERE l.SubCatID = SubCatID)
-       OR EXISTS (SELECT 1 FROM Dom d WHERE d.SubCatID = SubCatID) THEN
+       OR EXISTS (SELECT 1 FROM Dom d WHERE d.SubCatID = SubCatID)
+       OR EXISTS (SELECT 1 FROM Verrichtingen v WHERE v.SubCatID = SubCatID) THEN
         SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'Deze subcategorie is nog in gebruik';
     END IF;
     DELETE FROM SubCategorieen WHERE SubCategorieen.SubCatID = SubCatID;

@@ -10,6 +10,9 @@ namespace Bank_DAL
     public interface ITypeRekRepository : IRepository<clsTypeRekM> { }
     public interface IPeriodeRepository : IRepository<clsPeriodeM> { }
     public interface IQueryRepository : IRepository<clsQueryM> { }
+    public interface IVerrekendRepository : IRepository<clsVerrichtingM> { }
+    public interface IVerrichtingTypeRepository : IRepository<clsVerrichtingTypeM> { }
+    public interface IXXXXRepository : IRepository<clsXXXXM> { }
 }
 
 namespace Bank_DAL.Repository

@@ -34,5 +34,20 @@ namespace Bank_DAL
         internal const string U_LOGINS = "U_LOGINS";
         internal const string UD_LOGINS = "UD_LOGINS";
         internal const string U_SECURITY = "U_SECURITY";
+        internal const string S_Verrichtingen = "S_Verrichtingen";
+        internal const string S_VerrichtingenNietVerrekend = "S_VerrichtingenNietVerrekend";
+        internal const string S_VerrichtingenGeannuleerd = "S_VerrichtingenGeannuleerd";
+        internal const string S_Verrekend = "S_Verrekend";
+        internal const string I_Verrichting = "I_Verrichting";
+        internal const string U_Verrichting = "U_Verrichting";
+        internal const string D_Verrichting = "D_Verrichting";
+        internal const string S_VerrichtingType = "S_VerrichtingType";
+        internal const string I_VerrichtingType = "I_VerrichtingType";
+        internal const string U_VerrichtingType = "U_VerrichtingType";
+        internal const string D_VerrichtingType = "D_VerrichtingType";
+        internal const string S_XXXX = "S_XXXX";
+        internal const string I_XXXX = "I_XXXX";
+        internal const string U_XXXX = "U_XXXX";
+        internal const string D_XXXX = "D_XXXX";
     }
 }

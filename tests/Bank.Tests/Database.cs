@@ -1,6 +1,9 @@
 using Bank_DAL;
 using Xunit;
 
+// Several tests set the shared login state (CurrentUser, Common): they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Bank.Tests
 {
     /// <summary>

@@ -2,6 +2,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Bank_DAL;
 using Bank_Models;
+using Bank_WPF;
 using Xunit;
 
 namespace Bank.Tests
@@ -19,7 +20,7 @@ namespace Bank.Tests
                 VerrichtingDatum = memo, MemoDatum = memo, VerrichtingBedrag = 12.5m, OudSaldo = nieuwSaldo + 12.5m,
                 NieuwSaldo = nieuwSaldo
             };
-            Assert.True(new clsVerrichtingRepository().Insert(v), v.ErrorMessage);
+            Assert.True(new clsVerrichtingDataService().Insert(v), v.ErrorMessage);
             return v;
         }
 
@@ -38,9 +39,9 @@ namespace Bank.Tests
         [Fact]
         public void Verrichting_InsertUpdateDelete_EnDeLijsten()
         {
-            var dom = RepositoryTests.NieuweDom();
-            var rek = RepositoryTests.NieuweRekening();
-            var repo = new clsVerrichtingRepository();
+            var dom = DataServiceTests.NieuweDom();
+            var rek = DataServiceTests.NieuweRekening();
+            var repo = new clsVerrichtingDataService();
             var open = NieuweVerrichting(rek, dom, new DateTime(2025, 3, 1), 87.5m);
             var verrekend = NieuweVerrichting(rek, dom, new DateTime(2025, 3, 2), 75m, verrekend: true);
             var geannuleerd = NieuweVerrichting(rek, dom, new DateTime(2025, 3, 3), 62.5m, geannuleerd: true);
@@ -58,12 +59,12 @@ namespace Bank.Tests
             Assert.Equal(new[] { geannuleerd.VerrichtingID },
                 repo.GetAllGeannuleerd().Where(v => v.RekeningID == rek.RekeningID).Select(v => v.VerrichtingID));
             Assert.Equal(new[] { verrekend.VerrichtingID },
-                new clsVerrekendRepository().GetAll().Where(v => v.RekeningID == rek.RekeningID).Select(v => v.VerrichtingID));
+                new clsVerrekendDataService().GetAll().Where(v => v.RekeningID == rek.RekeningID).Select(v => v.VerrichtingID));
 
             open.Commentaar = "nagekeken";
             open.Verrekend = true;
             Assert.True(repo.Update(open), open.ErrorMessage);
-            var terug = new clsVerrekendRepository().GetAll().Single(v => v.VerrichtingID == open.VerrichtingID);
+            var terug = new clsVerrekendDataService().GetAll().Single(v => v.VerrichtingID == open.VerrichtingID);
             Assert.Equal("nagekeken", terug.Commentaar);
             Assert.Equal(87.5m, terug.NieuwSaldo);
 
@@ -78,26 +79,26 @@ namespace Bank.Tests
         {
             Assert.Equal(new[] { "Bancontact", "Geldopname", "Sparen", "Storting", "Overschrijving derde",
                                  "Overschrijving eigen rekening", "Cash" },
-                new clsVerrichtingTypeRepository().GetAll().Where(t => t.VerrichtingTypeID <= 7).Select(t => t.TypeOmschr));
+                new clsVerrichtingTypeDataService().GetAll().Where(t => t.VerrichtingTypeID <= 7).Select(t => t.TypeOmschr));
         }
 
         [Fact]
         public void LaatstIngegeven_EnMinDatum_AlsKaleNaam()
         {
-            var dom = RepositoryTests.NieuweDom();
+            var dom = DataServiceTests.NieuweDom();
             var laatste = new DateTime(2099, 12, 31, 23, 59, 0);
-            NieuweVerrichting(RepositoryTests.NieuweRekening(), dom, laatste, 1m);
+            NieuweVerrichting(DataServiceTests.NieuweRekening(), dom, laatste, 1m);
             Assert.Equal(new object[] { laatste }, Lees("S_LaatstIngegeven", CommandType.Text));
 
-            RepositoryTests.NieuweRekening(beginDatum: new DateTime(1900, 1, 1));
+            DataServiceTests.NieuweRekening(beginDatum: new DateTime(1900, 1, 1));
             Assert.Equal(new object[] { new DateTime(1900, 1, 1) }, Lees("S_MinDatum", CommandType.Text));
         }
 
         [Fact]
         public void LaatsteLoon_IsDeLaatsteStortingVoorDeDatum()
         {
-            var dom = RepositoryTests.NieuweDom();
-            var rek = RepositoryTests.NieuweRekening();
+            var dom = DataServiceTests.NieuweDom();
+            var rek = DataServiceTests.NieuweRekening();
             NieuweVerrichting(rek, dom, new DateTime(1950, 3, 25), 1m, typeID: 4);
             NieuweVerrichting(rek, dom, new DateTime(1950, 4, 25), 2m, typeID: 4);
             NieuweVerrichting(rek, dom, new DateTime(1950, 4, 28), 2m, typeID: 4, geannuleerd: true);
@@ -111,8 +112,8 @@ namespace Bank.Tests
         [Fact]
         public void SaldoOpDatum_IsHetNieuweSaldoVanDeLaatsteVerrichting()
         {
-            var dom = RepositoryTests.NieuweDom();
-            var rek = RepositoryTests.NieuweRekening();
+            var dom = DataServiceTests.NieuweDom();
+            var rek = DataServiceTests.NieuweRekening();
             NieuweVerrichting(rek, dom, new DateTime(2025, 1, 10), 1250m);
             NieuweVerrichting(rek, dom, new DateTime(2025, 1, 20), 1100m);
             NieuweVerrichting(rek, dom, new DateTime(2025, 1, 25), 900m, geannuleerd: true);
@@ -128,7 +129,7 @@ namespace Bank.Tests
         [Fact]
         public void XXXX_HetSjabloonWerkt()
         {
-            var repo = new clsXXXXRepository();
+            var repo = new clsXXXXDataService();
             var x = new clsXXXXM { XXXXOmschr = Database.Uniek("X") };
             Assert.True(repo.Insert(x));
             Assert.False(repo.Insert(new clsXXXXM { XXXXOmschr = x.XXXXOmschr }));

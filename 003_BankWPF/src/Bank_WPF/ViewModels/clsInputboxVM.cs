@@ -33,6 +33,8 @@ namespace Bank_WPF.ViewModels
             cmdKeyUp = new clsCustomCommand(Execute_cmdKeyUp, CanExecute_cmdKeyUp);
             cmdKeyUppwb = new clsCustomCommand(Execute_cmdKeyUppwb, CanExecute_cmdKeyUppwb);
             txtInput_GotFocus = new clsCustomCommand(Execute_txtInput_GotFocus, CanExecute_txtInput_GotFocus);
+            Window_ContentRendered = new clsCustomCommand(Execute_Window_ContentRendered, CanExecute_Window_ContentRendered);
+            txtPreviewTextInput = new clsCustomCommand(Execute_txtPreviewTextInput, CanExecute_txtPreviewTextInput);
             // Null when no winInputBox is open yet; SingleOrDefault throws if more than one is
             // open.
             instInput = App.Current.Windows.OfType<winInputBox>().SingleOrDefault();
@@ -53,6 +55,13 @@ namespace Bank_WPF.ViewModels
         private bool CanExecute_Window_ContentRendered(object obj)
         {
             return true;
+        }
+
+        private void Execute_Window_ContentRendered(object obj)
+        {
+            // Once the box is drawn the cursor goes to the input, so typing can start at once.
+            instInput?.txtInput.Focus();
+            CapslockOn = Convert.ToBoolean(Keyboard.GetKeyStates(Key.CapsLock));
         }
 
         private bool CanExecute_cmdKeyUp(object obj)
@@ -77,6 +86,11 @@ namespace Bank_WPF.ViewModels
         private bool CanExecute_txtPreviewTextInput(object obj)
         {
             return true;
+        }
+
+        private void Execute_txtPreviewTextInput(object obj)
+        {
+            CommonUI.CommonUIHelpers.Execute_txtPreviewTextInput(obj);
         }
 
         private bool CanExecute_txtInput_GotFocus(object obj)

@@ -2,7 +2,6 @@ using Bank_Common;
 using Bank_DAL;
 using Bank_Models;
 using Bank_WPF.Views;
-using LiveCharts.Wpf;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -483,6 +482,58 @@ namespace Bank_WPF.ViewModels
             instMW.tabLinkCatSubCat.Visibility = Visibility.Collapsed;
         }
         #endregion cmdCloseCommand
+        #region cmdCancel, cmdEdit, cmdNew, cmdSave
+        private bool CanExecute_CancelCommand(object obj)
+        {
+            return MijnSelectedCat != null;
+        }
+
+        /// <summary>
+        /// Drops the chosen category and subcategory; the lists are filled again by the next choice.
+        /// </summary>
+        private void Execute_CancelCommand(object obj)
+        {
+            MijnSelectedSubCat = null;
+            MijnSelectedCat = null;
+            instLink.cboCat.SelectedIndex = -1;
+        }
+
+        /// <summary>
+        /// A link is only a pair of keys: it is added, never changed.
+        /// </summary>
+        private bool CanExecute_EditCommand(object obj)
+        {
+            return false;
+        }
+
+        private void Execute_EditCommand(object obj)
+        {
+        }
+
+        private bool CanExecute_NewCommand(object obj)
+        {
+            return MijnSelectedCat != null;
+        }
+
+        /// <summary>
+        /// A new link starts from the list of subcategories not yet linked to the category.
+        /// </summary>
+        private void Execute_NewCommand(object obj)
+        {
+            instLink.cboNietGekoppeld.IsDropDownOpen = true;
+        }
+
+        private bool CanExecute_SaveCommand(object obj)
+        {
+            return MijnSelectedCat != null && MijnSelectedSubCat != null;
+        }
+
+        private void Execute_SaveCommand(object obj)
+        {
+            OpslaanCommando(MijnSelectedCat.CatID, MijnSelectedSubCat.SubCatID);
+        }
+        #endregion
+
         #region CmdcboCatSelectionChanged
         private bool CanExecute_cmdcboCatSelectionChanged(object obj)
         {

@@ -2,10 +2,8 @@ using Bank_Common;
 using Bank_DAL;
 using Bank_Models;
 using Bank_Models.Models;
-using Bank_WPF.DTO;
+using Bank_WPF.CommonUI;
 using Bank_WPF.Views;
-using GalaSoft.MvvmLight.Command;
-using GemBox.Spreadsheet;
 using System.Data.SqlClient;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using System;
@@ -493,18 +491,18 @@ ORDER BY BeginDatum ASC", cn);
                     }
                 }
                 dg.SelectedIndex = 0;
-                string sUit = Common.BedragOmvormen(dTotaal);
-                sUit = Common.VasteLengteString(sUit, 10);
-                string sSpaar = Common.BedragOmvormen(dSpaar);
-                sSpaar = Common.VasteLengteString(sSpaar, 10);
-                string sEffect = Common.BedragOmvormen(dEffect);
-                sEffect = Common.VasteLengteString(sEffect, 10);
-                string sGeldopname = Common.BedragOmvormen(dGeldopname);
-                sGeldopname = Common.VasteLengteString(sGeldopname, 10);
-                string sLoon11 = Common.BedragOmvormen(dLoon11);
-                sLoon11 = Common.VasteLengteString(sLoon11, 10);
-                string sCash = Common.BedragOmvormen(dCash);
-                sCash = Common.VasteLengteString(sCash, 10);
+                string sUit = CommonUIHelpers.BedragOmvormen(dTotaal);
+                sUit = CommonUIHelpers.VasteLengteString(sUit, 10);
+                string sSpaar = CommonUIHelpers.BedragOmvormen(dSpaar);
+                sSpaar = CommonUIHelpers.VasteLengteString(sSpaar, 10);
+                string sEffect = CommonUIHelpers.BedragOmvormen(dEffect);
+                sEffect = CommonUIHelpers.VasteLengteString(sEffect, 10);
+                string sGeldopname = CommonUIHelpers.BedragOmvormen(dGeldopname);
+                sGeldopname = CommonUIHelpers.VasteLengteString(sGeldopname, 10);
+                string sLoon11 = CommonUIHelpers.BedragOmvormen(dLoon11);
+                sLoon11 = CommonUIHelpers.VasteLengteString(sLoon11, 10);
+                string sCash = CommonUIHelpers.BedragOmvormen(dCash);
+                sCash = CommonUIHelpers.VasteLengteString(sCash, 10);
                 if (blLoon == true || instQ.txtQuery.Text.ToUpper().Contains("SUBCATOMSCHR LIKE 'AANKOOP%'"))
                 {
                     sBedrag = "    Uitgave incl*:\t" + sUit + "\n";
@@ -520,11 +518,11 @@ ORDER BY BeginDatum ASC", cn);
                 sBedrag += "    *Cash Uitgave :\t" + sCash;
                 sBedrag += "\n    ----------------------------\n";
                 // Growth is deposits minus spending.
-                string sAangroei = Common.BedragOmvormen(dLoon11 - dTotaal);
-                sAangroei = Common.VasteLengteString(sAangroei, 10);
+                string sAangroei = CommonUIHelpers.BedragOmvormen(dLoon11 - dTotaal);
+                sAangroei = CommonUIHelpers.VasteLengteString(sAangroei, 10);
                 sBedrag += "    Aangroei :\t\t" + sAangroei;
-                string sEigen = Common.BedragOmvormen(dLoon1);
-                sEigen = Common.VasteLengteString(sEigen, 9);
+                string sEigen = CommonUIHelpers.BedragOmvormen(dLoon1);
+                sEigen = CommonUIHelpers.VasteLengteString(sEigen, 9);
                 sBedrag += "\n\nOverschr eigen rekeningen : " + sEigen + "\n";
                 winMessage instMessage = new(sBedrag, "Bedragen");
                 instMessage.ShowDialog();

@@ -1,11 +1,8 @@
 using Bank_Common;
 using Bank_Models;
-using Bank_Models.Classes;
 using Bank_Models.Models;
 using Bank_WPF.CommonUI;
-using Bank_WPF.ViewModels.clsTest;
 using Bank_WPF.Views;
-using Microsoft.WindowsAPICodePack.Shell;
 using System;
 using System.Data.SqlClient;
 using System.Linq;
@@ -17,13 +14,9 @@ using System.Windows.Media;
 using System.Xml.Serialization;
 using Expression = System.Linq.Expressions.Expression;
 using Parameter = System.Linq.Expressions.ParameterExpression;
-using static Bank_Models.Services.clsDataServices;
-using static Bank_Models.Services.clsDataServicesSec;
-using Bank_WPF.ViewModels.SecurityVM;
 
 using static Bank_WPF.CommonUI.CommonUIHelpers;
 
-using GalaSoft.MvvmLight;
 
 
 namespace Bank_WPF.ViewModels

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-using Microsoft.WindowsAPICodePack.Dialogs;
 
 using Bank_Models;
 using Bank_Models.Models;
@@ -124,7 +123,7 @@ namespace Bank_WPF.ViewModels
                                     {
                                         instMW = Application.Current.Windows.OfType<MainWindow>().SingleOrDefault();
 
-                                        instV = Application.Current.Windows.OfType<VerrekendV>().SingleOrDefault();
+                                        instV = instMW?.tabVerrekend.Content as VerrekendV;
                                         if (instV == null)
                                             instV = new VerrekendV();
                                         // The combo box text is set only when it already has

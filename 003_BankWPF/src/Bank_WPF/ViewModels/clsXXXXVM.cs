@@ -114,6 +114,14 @@ public partial class clsXXXXVM : clsCommonModelPropertiesBase
     {
         return StatusReadOnly;
     }
+    /// <summary>
+    /// Takes the screen out of the main window's user-control area.
+    /// </summary>
+    private void Execute_CloseCommand(object? obj)
+    {
+        MijnSelectedItem = null;
+        instMW?.grdUserControls.Children.Clear();
+    }
     #endregion
     #region cmdEdit
     private bool CanExecute_EditCommand(object? obj)
@@ -153,6 +161,13 @@ public partial class clsXXXXVM : clsCommonModelPropertiesBase
         else
             return false;
     }
+    private void Execute_NewCommand(object? obj)
+    {
+        NewStatus = true;
+        StatusReadOnly = false;
+        MijnSelectedItem = new clsXXXXM { XXXXOmschr = "", XXXXCommentaar = "" };
+        MijnSelectedItem.MijnVisibility = Visibility.Hidden;
+    }
     #endregion
     #region cmdSave
     private bool CanExecute_SaveCommand(object? obj)
@@ -161,6 +176,20 @@ public partial class clsXXXXVM : clsCommonModelPropertiesBase
             return true;
         else
             return false;
+    }
+    /// <summary>
+    /// A new item is inserted, an existing one updated; then the list is read again with the saved
+    /// item selected, or the procedure's message is shown.
+    /// </summary>
+    private void Execute_SaveCommand(object? obj)
+    {
+        bool OK = NewStatus ? MijnService.Insert(MijnSelectedItem) : MijnService.Update(MijnSelectedItem);
+        if (!OK)
+        {
+            MessageBox.Show(MijnSelectedItem.ErrorMessage, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            return;
+        }
+        Execute_cmdLoaded(obj);
     }
     #endregion
     #region cboDropDownClosed

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Bank_Common;
-using Bank_Models.Bank_BL.Trx;
 
 namespace Bank_WPF.Views
 {

@@ -3,21 +3,22 @@ using Bank_DAL;
 using Bank_DAL.Repository;
 using Bank_Models;
 using Bank_Models.Models;
+using Bank_WPF;
 using Xunit;
 
 namespace Bank.Tests
 {
     [Collection("Database")]
-    public class RepositoryTests
+    public class DataServiceTests
     {
-        private static clsCatM NieuweCat(ICatRepository repo)
+        private static clsCatM NieuweCat(ICatDataService repo)
         {
             var cat = new clsCatM { CatOmschr = Database.Uniek("Cat") };
             Assert.True(repo.Insert(cat), cat.ErrorMessage);
             return cat;
         }
 
-        private static clsSubCatM NieuweSubCat(ISubCatRepository repo)
+        private static clsSubCatM NieuweSubCat(ISubCatDataService repo)
         {
             var sub = new clsSubCatM { SubCatOmschr = Database.Uniek("Sub"), Actief = true };
             Assert.True(repo.Insert(sub), sub.ErrorMessage);
@@ -27,7 +28,7 @@ namespace Bank.Tests
         [Fact]
         public void Categorie_InsertGeeftSleutel_UpdateEnLijst()
         {
-            var repo = new clsCatRepository();
+            var repo = new clsCatDataService();
             var cat = NieuweCat(repo);
             Assert.True(cat.CatID > 0);
             Assert.Equal(cat.CatID, cat.NieuwRecordID);
@@ -41,14 +42,14 @@ namespace Bank.Tests
         [Fact]
         public void Categorie_DubbelOfInGebruik_FaaltMetBoodschap()
         {
-            var repo = new clsCatRepository();
+            var repo = new clsCatDataService();
             var cat = NieuweCat(repo);
             var dubbel = new clsCatM { CatOmschr = cat.CatOmschr };
             Assert.False(repo.Insert(dubbel));
             Assert.Equal("Deze categorie bestaat al", dubbel.ErrorMessage);
 
-            var sub = NieuweSubCat(new clsSubCatRepository());
-            Assert.True(new clsLinkCatSubCatRepository().Insert(new clsLinkCatSubCatM { CatID = cat.CatID, SubCatID = sub.SubCatID }));
+            var sub = NieuweSubCat(new clsSubCatDataService());
+            Assert.True(new clsLinkCatSubCatDataService().Insert(new clsLinkCatSubCatM { CatID = cat.CatID, SubCatID = sub.SubCatID }));
             Assert.False(repo.Delete(cat));
             Assert.Equal("Deze categorie is nog in gebruik", cat.ErrorMessage);
 
@@ -60,7 +61,7 @@ namespace Bank.Tests
         [Fact]
         public void SubCategorie_InsertUpdateDelete()
         {
-            var repo = new clsSubCatRepository();
+            var repo = new clsSubCatDataService();
             var sub = NieuweSubCat(repo);
             Assert.Equal(string.Empty, repo.GetAll().Single(s => s.SubCatID == sub.SubCatID).SubCatCommentaar);
 
@@ -78,9 +79,9 @@ namespace Bank.Tests
         [Fact]
         public void Koppeling_InsertEnLijst_DubbelFaalt()
         {
-            var cat = NieuweCat(new clsCatRepository());
-            var sub = NieuweSubCat(new clsSubCatRepository());
-            var repo = new clsLinkCatSubCatRepository();
+            var cat = NieuweCat(new clsCatDataService());
+            var sub = NieuweSubCat(new clsSubCatDataService());
+            var repo = new clsLinkCatSubCatDataService();
             var link = new clsLinkCatSubCatM { CatID = cat.CatID, SubCatID = sub.SubCatID };
             Assert.True(repo.Insert(link));
             Assert.Contains(repo.GetAll(), l => l.CatID == cat.CatID && l.SubCatID == sub.SubCatID);
@@ -91,7 +92,7 @@ namespace Bank.Tests
         internal static clsRekM NieuweRekening(string rekeningNR = null, decimal beginSaldo = 100m, DateTime? beginDatum = null)
         {
             var type = new clsTypeRekM { TypeRekOmschr = Database.Uniek("Type") };
-            var typeRepo = new clsTypeRekRepository();
+            var typeRepo = new clsTypeRekDataService();
             Assert.True(typeRepo.Insert(type), type.ErrorMessage);
             var rek = new clsRekM
             {
@@ -103,7 +104,7 @@ namespace Bank.Tests
                 Bank = "KBC",
                 RekOmschrKort = "ZR"
             };
-            Assert.True(new clsRekRepository().Insert(rek), rek.ErrorMessage);
+            Assert.True(new clsRekDataService().Insert(rek), rek.ErrorMessage);
             rek.RekeningID = rek.NieuwRecordID;
             return rek;
         }
@@ -113,20 +114,20 @@ namespace Bank.Tests
         {
             var rek = NieuweRekening();
             Assert.True(rek.NieuwRecordID > 0);
-            var terug = new clsRekRepository().GetAll().Single(r => r.RekeningID == rek.NieuwRecordID);
+            var terug = new clsRekDataService().GetAll().Single(r => r.RekeningID == rek.NieuwRecordID);
             Assert.Equal(string.Empty, terug.RekeningNR);
             Assert.Equal(100m, terug.BeginSaldo);
             Assert.Equal(new DateTime(2024, 1, 1), terug.BeginDatum);
 
             var dubbel = new clsRekM { RekeningOmschr = rek.RekeningOmschr, TypeRekID = rek.TypeRekID, Bank = "B", RekOmschrKort = "X", BeginDatum = DateTime.Today };
-            Assert.False(new clsRekRepository().Insert(dubbel));
+            Assert.False(new clsRekDataService().Insert(dubbel));
             Assert.Equal("Deze rekening bestaat al", dubbel.ErrorMessage);
         }
 
         [Fact]
         public void TypeRekening_InsertEnUpdate()
         {
-            var repo = new clsTypeRekRepository();
+            var repo = new clsTypeRekDataService();
             var type = new clsTypeRekM { TypeRekOmschr = Database.Uniek("Type") };
             Assert.True(repo.Insert(type));
             type = repo.GetAll().Single(t => t.TypeRekOmschr == type.TypeRekOmschr);
@@ -138,7 +139,7 @@ namespace Bank.Tests
         [Fact]
         public void Periode_InsertEnUpdateGevenBeideDeKorteNaamDoor()
         {
-            var repo = new clsPeriodeRepository();
+            var repo = new clsPeriodeDataService();
             Assert.Equal(new[] { "maandelijks", "tweemaandelijks", "kwartaal", "termijn", "halfjaarlijks", "jaarlijks", "tweejaarlijks" },
                 repo.GetAll().Where(p => p.PeriodeID <= 7).Select(p => p.PeriodeOmschr));
 
@@ -155,7 +156,7 @@ namespace Bank.Tests
         [Fact]
         public void Query_InsertUpdateDelete()
         {
-            var repo = new clsQueryRepository();
+            var repo = new clsQueryDataService();
             var query = new clsQueryM { Beschrijving = Database.Uniek("Q"), Omschrijving = "alles", Query = "SELECT * FROM Verrichtingen" };
             Assert.True(repo.Insert(query));
             Assert.True(query.QueryId > 0);
@@ -172,18 +173,18 @@ namespace Bank.Tests
             Assert.DoesNotContain(repo.GetAll(), q => q.QueryId == query.QueryId);
         }
 
-        internal static clsDomM NieuweDom(int periodeID = 1)
+        internal static clsDomM NieuweDom(string startMaand = "1", bool actief = true)
         {
             var rek = NieuweRekening();
-            var cat = NieuweCat(new clsCatRepository());
-            var sub = NieuweSubCat(new clsSubCatRepository());
+            var cat = NieuweCat(new clsCatDataService());
+            var sub = NieuweSubCat(new clsSubCatDataService());
             var dom = new clsDomM
             {
                 DomOmschr = Database.Uniek("Huur"), DomBedrag = 750.5m, RekID = rek.RekeningID, VerrichtingTypeID = 5,
-                CatID = cat.CatID, SubCatID = sub.SubCatID, DomDagVerrichting = 3, PeriodeID = periodeID, StartMaand = "1",
-                Actief = true, Automatisch = false, Begunstigde = "Verhuurder", WeekendVerwerking = 1
+                CatID = cat.CatID, SubCatID = sub.SubCatID, DomDagVerrichting = 3, PeriodeID = 1, StartMaand = startMaand,
+                Actief = actief, Automatisch = false, Begunstigde = "Verhuurder", WeekendVerwerking = 1
             };
-            Assert.True(new clsDomRepository().Insert(dom), dom.ErrorMessage);
+            Assert.True(new clsDomDataService().Insert(dom), dom.ErrorMessage);
             return dom;
         }
 
@@ -192,7 +193,7 @@ namespace Bank.Tests
         {
             var dom = NieuweDom();
             Assert.True(dom.DomID > 0);
-            var repo = new clsDomRepository();
+            var repo = new clsDomDataService();
             dom.DomBedrag = 800m;
             dom.DomCommentaar = null;
             Assert.True(repo.Update(dom), dom.ErrorMessage);
@@ -200,13 +201,25 @@ namespace Bank.Tests
             var terug = repo.GetAll().Single(d => d.DomID == dom.DomID);
             Assert.Equal(800m, terug.DomBedrag);
             Assert.Equal(string.Empty, terug.DomCommentaar);
-            Assert.Contains((dom.CatID, dom.SubCatID), repo.GetBestaandeCombinaties());
+            Assert.Contains((dom.CatID, dom.SubCatID), new clsDomRepository().GetBestaandeCombinaties());
+        }
+
+        [Fact]
+        public void Domiciliering_LaatsteStartDatumVanDeActieve()
+        {
+            NieuweDom("12", actief: false);
+            var service = new clsDomDataService();
+            var december = new DateTime(DateTime.Now.Year, 12, 1);
+            if (!service.GetAll().Any(d => d.Actief && d.StartMaand == "12"))
+                Assert.NotEqual(december, service.GetLaatsteDomStartDatum());
+            NieuweDom("12");
+            Assert.Equal(december, service.GetLaatsteDomStartDatum());
         }
 
         [Fact]
         public void Logins_AanmakenAanmeldenWijzigenLockenVerwijderen()
         {
-            var repo = new clsSecurityRepository();
+            var repo = new clsSecurityDataService();
             var gebruiker = new clsSecurityM { Login = Database.Uniek("gebr") };
             Assert.True(repo.CreateLogin(gebruiker, "Geheim12"));
             Assert.False(repo.CreateLogin(gebruiker, "Geheim12"));
@@ -254,7 +267,7 @@ namespace Bank.Tests
                 cn.Open();
                 cmd.ExecuteNonQuery();
             }
-            var repo = new clsSecurityRepository();
+            var repo = new clsSecurityDataService();
             try
             {
                 Assert.False(repo.GetAdminUser(new clsSecurityM { Wachtwoord = "Fout" + wachtwoord }));

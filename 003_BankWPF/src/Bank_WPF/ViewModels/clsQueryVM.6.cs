@@ -1,0 +1,378 @@
+using Bank_Common;
+using Bank_DAL;
+using Bank_Models;
+using Bank_Models.Models;
+using Bank_WPF.Views;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Bank_WPF.ViewModels
+{
+    partial class clsQueryVM : clsCommonModelPropertiesBase
+    {
+        #region Global Defined Items
+
+        winQuery instQ;
+        MainWindow instMW;
+        BudgetV instB;
+        VerrekendV instV;
+        WinNewQuery instEQ;
+
+        private readonly clsRekDataService MijnRekService = new clsRekDataService();
+        private readonly ITypeRekDataService MijnTypeRekService = new clsTypeRekDataService();
+        private readonly IVerrichtingTypeDataService MijnVerrichtingTypeService = new clsVerrichtingTypeDataService();
+        private readonly ILinkCatSubCatDataService MijnLinkService = new clsLinkCatSubCatDataService();
+        private readonly ICatDataService MijnCatService = new clsCatDataService();
+        private readonly ISubCatDataService MijnSubCatService = new clsSubCatDataService();
+        private readonly IQueryDataService MijnQueryService = new clsQueryDataService();
+        private readonly IVerrichtingDataService MijnVerrichtingService = new clsVerrichtingDataService();
+
+        /// <summary>
+        /// The query result that grdQuery shows.
+        /// </summary>
+        DataTable DT = new DataTable();
+        DateTime MinDate;
+        bool blLoon;
+        bool Eenmalig;
+        bool StatusBeveiliging;
+        bool NewStatus;
+        string DBNaam;
+        string VerzamelMap;
+        string strComputerNaam = Environment.MachineName;
+        int GekozenJaar;
+        int GekozenMaand;
+
+        #endregion
+
+        #region CommandDefinitions
+
+        public ICommand btnAanpassenQuery_Click { get; set; }
+        public ICommand btnCloseGrb_Click { get; set; }
+        public ICommand btnClose_Click { get; set; }
+        public ICommand btnDSluiten_Click { get; set; }
+        public ICommand btnEigen_Click { get; set; }
+        public ICommand btnHuidigeMaandClick { get; set; }
+        public ICommand btnLaatsteLoon_Click { get; set; }
+        public ICommand btnNieuweQuery_Click { get; set; }
+        public ICommand btnOK_Click { get; set; }
+        public ICommand btnQueryDeleten_Click { get; set; }
+        public ICommand btnQueryOK_Click { get; set; }
+        public ICommand btnQuerySluiten_Click { get; set; }
+        public ICommand btnQueryUitvoerenClick { get; set; }
+        public ICommand btnResetClick { get; set; }
+        public ICommand btnReset_Click { get; set; }
+        public ICommand btnStandaardBeginDate_Click { get; set; }
+        public ICommand cboCatSelectionChanged { get; set; }
+        public ICommand cboDropDownClosed { get; set; }
+        public ICommand chkBedrag_Click { get; set; }
+        public ICommand chkBeginMaand_Click { get; set; }
+        public ICommand chkCommentaar_Click { get; set; }
+        public ICommand chkDebet_Click { get; set; }
+        public ICommand chkDiagram_Click { get; set; }
+        public ICommand chkKeuzeQuery_Click { get; set; }
+        public ICommand chkNot_Click { get; set; }
+        public ICommand chkRev_Click { get; set; }
+        public ICommand chkSaldoToevoegen_Click { get; set; }
+        public ICommand chkTypeRekRev_Click { get; set; }
+        public ICommand chkVerrekend_Click { get; set; }
+        public ICommand chkZelfQuery_Click { get; set; }
+        public ICommand cmdClosing { get; set; }
+        public ICommand cmdLoaded { get; set; }
+        public ICommand cmdLoaded_Datum { get; set; }
+        public ICommand dtpBegin_SelectedDateChanged { get; set; }
+        public ICommand dtpEinde_SelectedDateChanged { get; set; }
+        public ICommand dtpVanaf_SelectedDateChanged { get; set; }
+        public ICommand lblCat_GotFocus { get; set; }
+        public ICommand lblHidden_MouseDoubleClick { get; set; }
+        public ICommand lblRekening_GotFocus { get; set; }
+        public ICommand lblSubCat_GotFocus { get; set; }
+        public ICommand lblTypeRek_GotFocus { get; set; }
+        public ICommand lblTypeVer_GotFocus { get; set; }
+        public ICommand rdbBepaaldeMaand_Click { get; set; }
+        public ICommand txtLike_KeyDown { get; set; }
+        public ICommand txtTop_KeyUp { get; set; }
+        public ICommand chkSelecteer_Click { get; set; }
+        public ICommand grdQuery_SelectionChanged { get; set; }
+
+        #endregion
+
+        #region Define Properties
+
+        private ObservableCollection<clsRekM> _MijnRekCollectie;
+        public ObservableCollection<clsRekM> MijnRekCollectie
+        {
+            get { return _MijnRekCollectie; }
+            set
+            {
+                _MijnRekCollectie = value;
+                OnPropertyChanged("MijnRekCollectie");
+            }
+        }
+        private ObservableCollection<clsRekM> _MijnExclusieveRekCollectie;
+        public ObservableCollection<clsRekM> MijnExclusieveRekCollectie
+        {
+            get { return _MijnExclusieveRekCollectie; }
+            set
+            {
+                _MijnExclusieveRekCollectie = value;
+                OnPropertyChanged("MijnExclusieveRekCollectie");
+            }
+        }
+        private ObservableCollection<clsTypeRekM> _MijnTypeRekCollectie;
+        public ObservableCollection<clsTypeRekM> MijnTypeRekCollectie
+        {
+            get { return _MijnTypeRekCollectie; }
+            set
+            {
+                _MijnTypeRekCollectie = value;
+                OnPropertyChanged("MijnTypeRekCollectie");
+            }
+        }
+        private ObservableCollection<clsVerrichtingTypeM> _MijnVerrichtingTypeCollectie;
+        public ObservableCollection<clsVerrichtingTypeM> MijnVerrichtingTypeCollectie
+        {
+            get { return _MijnVerrichtingTypeCollectie; }
+            set
+            {
+                _MijnVerrichtingTypeCollectie = value;
+                OnPropertyChanged("MijnVerrichtingTypeCollectie");
+            }
+        }
+        private ObservableCollection<clsLinkCatSubCatM> _MijnLinkCollectie;
+        public ObservableCollection<clsLinkCatSubCatM> MijnLinkCollectie
+        {
+            get { return _MijnLinkCollectie; }
+            set
+            {
+                _MijnLinkCollectie = value;
+                OnPropertyChanged("MijnLinkCollectie");
+            }
+        }
+        private ObservableCollection<clsCatM> _MijnCatCollectie;
+        public ObservableCollection<clsCatM> MijnCatCollectie
+        {
+            get { return _MijnCatCollectie; }
+            set
+            {
+                _MijnCatCollectie = value;
+                OnPropertyChanged("MijnCatCollectie");
+            }
+        }
+        private ObservableCollection<clsSubCatM> _MijnSubCatCollectie;
+        public ObservableCollection<clsSubCatM> MijnSubCatCollectie
+        {
+            get { return _MijnSubCatCollectie; }
+            set
+            {
+                _MijnSubCatCollectie = value;
+                OnPropertyChanged("MijnSubCatCollectie");
+            }
+        }
+        private ObservableCollection<clsSubCatM> _MijnFilterdSubCatCollectie;
+        public ObservableCollection<clsSubCatM> MijnFilterdSubCatCollectie
+        {
+            get { return _MijnFilterdSubCatCollectie; }
+            set
+            {
+                _MijnFilterdSubCatCollectie = value;
+                OnPropertyChanged("MijnFilterdSubCatCollectie");
+            }
+        }
+        private ObservableCollection<clsSubCatM> _MijnFilterdSubCatCollectieSorted;
+        public ObservableCollection<clsSubCatM> MijnFilterdSubCatCollectieSorted
+        {
+            get { return _MijnFilterdSubCatCollectieSorted; }
+            set
+            {
+                _MijnFilterdSubCatCollectieSorted = value;
+                OnPropertyChanged("MijnFilterdSubCatCollectieSorted");
+            }
+        }
+        private ObservableCollection<clsQueryM> _MijnQueryCollectie;
+        public ObservableCollection<clsQueryM> MijnQueryCollectie
+        {
+            get { return _MijnQueryCollectie; }
+            set
+            {
+                _MijnQueryCollectie = value;
+                OnPropertyChanged("MijnQueryCollectie");
+            }
+        }
+        private IEnumerable<clsVerrichtingM> _MijnTotalCollectie;
+        public IEnumerable<clsVerrichtingM> MijnTotalCollectie
+        {
+            get { return _MijnTotalCollectie; }
+            set
+            {
+                _MijnTotalCollectie = value;
+                OnPropertyChanged("MijnTotalCollectie");
+            }
+        }
+        private clsVerrichtingM _MijnSelectedItem;
+        public clsVerrichtingM MijnSelectedItem
+        {
+            get { return _MijnSelectedItem; }
+            set
+            {
+                _MijnSelectedItem = value;
+                OnPropertyChanged("MijnSelectedItem");
+            }
+        }
+        private clsQueryM _MijnSelectedQueryItem;
+        public clsQueryM MijnSelectedQueryItem
+        {
+            get { return _MijnSelectedQueryItem; }
+            set
+            {
+                _MijnSelectedQueryItem = value;
+                OnPropertyChanged("MijnSelectedQueryItem");
+            }
+        }
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// Joins every command to its Execute_/CanExecute_ pair and loads the lists. The controls are
+        /// those of the open query window; without one (a data service asking for dates) the view
+        /// model only reaches the database.
+        /// </summary>
+        public clsQueryVM()
+        {
+            btnAanpassenQuery_Click = new clsCustomCommand(Execute_btnAanpassenQuery_Click, CanExecute_btnAanpassenQuery_Click);
+            btnCloseGrb_Click = new clsCustomCommand(Execute_btnCloseGrb_Click, CanExecute_btnCloseGrb_Click);
+            btnClose_Click = new clsCustomCommand(Execute_btnClose_Click, CanExecute_btnClose_Click);
+            btnDSluiten_Click = new clsCustomCommand(Execute_btnDSluiten_Click, CanExecute_btnDSluiten_Click);
+            btnEigen_Click = new clsCustomCommand(Execute_btnEigen_Click, CanExecute_btnEigen_Click);
+            btnHuidigeMaandClick = new clsCustomCommand(Execute_btnHuidigeMaandClick, CanExecute_btnHuidigeMaandClick);
+            btnLaatsteLoon_Click = new clsCustomCommand(Execute_btnLaatsteLoon_Click, CanExecute_btnLaatsteLoon_Click);
+            btnNieuweQuery_Click = new clsCustomCommand(Execute_btnNieuweQuery_Click, CanExecute_btnNieuweQuery_Click);
+            btnOK_Click = new clsCustomCommand(Execute_btnOK_Click, CanExecute_btnOK_Click);
+            btnQueryDeleten_Click = new clsCustomCommand(Execute_btnQueryDeleten_Click, CanExecute_btnQueryDeleten_Click);
+            btnQueryOK_Click = new clsCustomCommand(Execute_btnQueryOK_Click, CanExecute_btnQueryOK_Click);
+            btnQuerySluiten_Click = new clsCustomCommand(Execute_btnQuerySluiten_Click, CanExecute_btnQuerySluiten_Click);
+            btnQueryUitvoerenClick = new clsCustomCommand(Execute_btnQueryUitvoerenClick, CanExecute_btnQueryUitvoerenClick);
+            btnResetClick = new clsCustomCommand(Execute_btnResetClick, CanExecute_btnResetClick);
+            btnReset_Click = new clsCustomCommand(Execute_btnReset_Click, CanExecute_btnReset_Click);
+            btnStandaardBeginDate_Click = new clsCustomCommand(Execute_btnStandaardBeginDate_Click, CanExecute_btnStandaardBeginDate_Click);
+            cboCatSelectionChanged = new clsCustomCommand(Execute_cboCatSelectionChanged, CanExecute_cboCatSelectionChanged);
+            cboDropDownClosed = new clsCustomCommand(Execute_cboDropDownClosed, CanExecute_cboDropDownClosed);
+            chkBedrag_Click = new clsCustomCommand(Execute_chkBedrag_Click, CanExecute_chkBedrag_Click);
+            chkBeginMaand_Click = new clsCustomCommand(Execute_chkBeginMaand_Click, CanExecute_chkBeginMaand_Click);
+            chkCommentaar_Click = new clsCustomCommand(Execute_chkCommentaar_Click, CanExecute_chkCommentaar_Click);
+            chkDebet_Click = new clsCustomCommand(Execute_chkDebet_Click, CanExecute_chkDebet_Click);
+            chkDiagram_Click = new clsCustomCommand(Execute_chkDiagram_Click, CanExecute_chkDiagram_Click);
+            chkKeuzeQuery_Click = new clsCustomCommand(Execute_chkKeuzeQuery_Click, CanExecute_chkKeuzeQuery_Click);
+            chkNot_Click = new clsCustomCommand(Execute_chkNot_Click, CanExecute_chkNot_Click);
+            chkRev_Click = new clsCustomCommand(Execute_chkRev_Click, CanExecute_chkRev_Click);
+            chkSaldoToevoegen_Click = new clsCustomCommand(Execute_chkSaldoToevoegen_Click, CanExecute_chkSaldoToevoegen_Click);
+            chkTypeRekRev_Click = new clsCustomCommand(Execute_chkTypeRekRev_Click, CanExecute_chkTypeRekRev_Click);
+            chkVerrekend_Click = new clsCustomCommand(Execute_chkVerrekend_Click, CanExecute_chkVerrekend_Click);
+            chkZelfQuery_Click = new clsCustomCommand(Execute_chkZelfQuery_Click, CanExecute_chkZelfQuery_Click);
+            cmdClosing = new clsCustomCommand(Execute_cmdClosing, CanExecute_cmdClosing);
+            cmdLoaded = new clsCustomCommand(Execute_cmdLoaded, CanExecute_cmdLoaded);
+            cmdLoaded_Datum = new clsCustomCommand(Execute_cmdLoaded_Datum, CanExecute_cmdLoaded_Datum);
+            dtpBegin_SelectedDateChanged = new clsCustomCommand(Execute_dtpBegin_SelectedDateChanged, CanExecute_dtpBegin_SelectedDateChanged);
+            dtpEinde_SelectedDateChanged = new clsCustomCommand(Execute_dtpEinde_SelectedDateChanged, CanExecute_dtpEinde_SelectedDateChanged);
+            dtpVanaf_SelectedDateChanged = new clsCustomCommand(Execute_dtpVanaf_SelectedDateChanged, CanExecute_dtpVanaf_SelectedDateChanged);
+            lblCat_GotFocus = new clsCustomCommand(Execute_lblCat_GotFocus, CanExecute_lblCat_GotFocus);
+            lblHidden_MouseDoubleClick = new clsCustomCommand(Execute_lblHidden_MouseDoubleClick, CanExecute_lblHidden_MouseDoubleClick);
+            lblRekening_GotFocus = new clsCustomCommand(Execute_lblRekening_GotFocus, CanExecute_lblRekening_GotFocus);
+            lblSubCat_GotFocus = new clsCustomCommand(Execute_lblSubCat_GotFocus, CanExecute_lblSubCat_GotFocus);
+            lblTypeRek_GotFocus = new clsCustomCommand(Execute_lblTypeRek_GotFocus, CanExecute_lblTypeRek_GotFocus);
+            lblTypeVer_GotFocus = new clsCustomCommand(Execute_lblTypeVer_GotFocus, CanExecute_lblTypeVer_GotFocus);
+            rdbBepaaldeMaand_Click = new clsCustomCommand(Execute_rdbBepaaldeMaand_Click, CanExecute_rdbBepaaldeMaand_Click);
+            txtLike_KeyDown = new clsCustomCommand(Execute_txtLike_KeyDown, CanExecute_txtLike_KeyDown);
+            txtTop_KeyUp = new clsCustomCommand(Execute_txtTop_KeyUp, CanExecute_txtTop_KeyUp);
+            // These two have no CanExecute_: a null predicate keeps them enabled.
+            chkSelecteer_Click = new clsCustomCommand(Execute_chkSelecteer_Click, (Predicate<object>)null);
+            grdQuery_SelectionChanged = new clsCustomCommand(Execute_grdQuery_SelectionChanged, (Predicate<object>)null);
+
+            instQ = Application.Current?.Windows.OfType<winQuery>().SingleOrDefault();
+            if (instQ != null)
+            {
+                MinDatumBepalen();
+                LoadData();
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Loads every list the query window offers, and the transactions a selection is looked up in.
+        /// </summary>
+        private void LoadData()
+        {
+            LoadRekData();
+            LoadTypeRekData();
+            LoadVerrichtingTypeData();
+            LoadLinkData();
+            MijnCatCollectie = new ObservableCollection<clsCatM>(MijnCatService.GetAll());
+            LoadSubCatData();
+            LoadEigenQueriesData();
+            MijnTotalCollectie = MijnVerrichtingService.GetAll();
+        }
+
+        /// <summary>
+        /// All subcategories; with no category chosen the filtered list holds the active ones.
+        /// </summary>
+        private void LoadSubCatData()
+        {
+            MijnSubCatCollectie = new ObservableCollection<clsSubCatM>(MijnSubCatService.GetAll());
+            MijnFilterdSubCatCollectie = new ObservableCollection<clsSubCatM>(MijnSubCatCollectie.Where(s => s.Actief));
+            MijnFilterdSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(MijnFilterdSubCatCollectie.OrderBy(s => s.SubCatOmschr));
+        }
+
+        /// <summary>
+        /// Runs the query text of the query window.
+        /// </summary>
+        private void QueryUitvoeren()
+        {
+            QueryUitvoeren(instQ.txtQuery.Text);
+        }
+
+        /// <summary>
+        /// Removes the lines that declare or set SQL parameters (DECLARE ..., SET @...).
+        /// </summary>
+        private string VerwijderSQLParameters(string query)
+        {
+            var regels = query.Split('\n').Where(r => !Regex.IsMatch(r, @"^\s*(DECLARE\s|SET\s+@)", RegexOptions.IgnoreCase));
+            return string.Join("\n", regels).Trim();
+        }
+
+        /// <summary>
+        /// Removes the paging clause: OFFSET n ROWS, with FETCH NEXT m ROWS ONLY when it follows.
+        /// </summary>
+        private string VerwijderOffSet(string query)
+        {
+            return Regex.Replace(query, @"\s*\bOFFSET\s+\S+\s+ROWS?\b(\s+FETCH\s+(NEXT|FIRST)\s+\S+\s+ROWS?\s+ONLY)?", "",
+                RegexOptions.IgnoreCase).Trim();
+        }
+
+        /// <summary>
+        /// While the saved queries are listed (btnEigen), choosing a row makes it the selected query
+        /// and puts its text, without parameters and OFFSET, in the query box.
+        /// </summary>
+        private void Execute_grdQuery_SelectionChanged(object obj)
+        {
+            if (!Common.blEigenQuery || (obj as DataGrid)?.SelectedItem is not DataRowView drv
+                || !drv.Row.Table.Columns.Contains("QueryId"))
+                return;
+            MijnSelectedQueryItem = MijnQueryCollectie.FirstOrDefault(q => q.QueryId == (int)drv["QueryId"]);
+            if (MijnSelectedQueryItem != null)
+                instQ.txtQuery.Text = VerwijderOffSet(VerwijderSQLParameters(MijnSelectedQueryItem.Query));
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Bank_WPF.Views
+{
+    /// <summary>
+    /// Een query bewaren of aanpassen.
+    /// </summary>
+    public partial class WinNewQuery : Window
+    {
+        public WinNewQuery()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Bank_WPF.Views
+{
+    /// <summary>
+    /// Diagram van het resultaat van de query.
+    /// </summary>
+    public partial class winDiagram : Window
+    {
+        public winDiagram()
+        {
+            InitializeComponent();
+        }
+    }
+}

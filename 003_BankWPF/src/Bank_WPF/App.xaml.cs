@@ -1,6 +1,8 @@
 using System.Globalization;
 using System.Windows;
 using System.Windows.Markup;
+using Bank_WPF.Services;
+using BankVerrichtingen;
 
 namespace Bank_WPF
 {
@@ -18,6 +20,22 @@ namespace Bank_WPF
                 typeof(FrameworkElement),
                 new FrameworkPropertyMetadata(
                     XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
+        }
+
+        /// <summary>
+        /// At start-up the install info is kept up to date and the update server is asked for a newer
+        /// version; the database choice (StartupUri) opens meanwhile.
+        /// </summary>
+        protected override async void OnStartup(StartupEventArgs e)
+        {
+            base.OnStartup(e);
+            UpdateInfoService.EnsureInstallInfo();
+            var info = await UpdateService.GetUpdateInfoAsync();
+            if (info == null || !info.IsUpdateAvailable)
+                return;
+            var beschikbaar = new UpdateAvailableWindow(info);
+            if (beschikbaar.ShowDialog() == true)
+                new UpdateReadyWindow(beschikbaar.InstallerPath).ShowDialog();
         }
     }
 }

@@ -5,6 +5,8 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
+using Bank_WPF.ViewModels;
+using Bank_WPF.Views;
 
 namespace Bank_WPF
 {
@@ -137,6 +139,41 @@ namespace Bank_WPF
             // what place the window.
             this.WindowStartupLocation = WindowStartupLocation.Manual;
         }
+
+        #region Menu
+        /// <summary>
+        /// Shows the category links in their tab; the tab's X closes them through the view model.
+        /// </summary>
+        private void mnuLinkCatSubCat_Click(object sender, RoutedEventArgs e)
+        {
+            var vm = new clsLinkCatSubCatVM();
+            tabLinkCatSubCat.Content = new LinkCatSubCatV { DataContext = vm };
+            btnTabLinkSubCatClose.Command = vm.cmdClose;
+            tabLinkCatSubCat.Visibility = Visibility.Visible;
+            tabLinkCatSubCat.IsEnabled = true;
+            tabLinkCatSubCat.IsSelected = true;
+            tabVenster.Visibility = Visibility.Visible;
+            stckVerrichtingen.Visibility = Visibility.Collapsed;
+        }
+
+        private void mnuQuery_Click(object sender, RoutedEventArgs e)
+        {
+            (Application.Current.Windows.OfType<winQuery>().SingleOrDefault() ?? new winQuery()).Show();
+        }
+
+        private void mnuBudget_Click(object sender, RoutedEventArgs e)
+        {
+            (Application.Current.Windows.OfType<BudgetV>().SingleOrDefault() ?? new BudgetV()).Show();
+        }
+
+        /// <summary>
+        /// Brings back the choice of database and the log-in.
+        /// </summary>
+        private void mnuSelectie_Click(object sender, RoutedEventArgs e)
+        {
+            new winSelectie().Show();
+        }
+        #endregion
 
         /// <summary>
         /// BELANGRIJK: hier vangen we de events op van de kontrollen die niet op MVVM zijn gebaseerd.

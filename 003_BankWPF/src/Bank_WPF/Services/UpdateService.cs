@@ -9,8 +9,9 @@ namespace Bank_WPF.Services;
 
 public static class UpdateService
 {
-    private static readonly string VersionUrl = "https://updates.example/BankverrichtingenVersie.txt";
-    private static readonly string SetupUrl = "https://updates.example/BankVerrichtingenSetup.exe";
+    // The addresses are settings (Properties/Settings), so a configuration can point them elsewhere.
+    private static string VersionUrl => Properties.Settings.Default.VersionUrl;
+    private static string SetupUrl => Properties.Settings.Default.SetupUrl;
 
 
     public static string LocalVersion => Assembly.GetExecutingAssembly().GetName().Version.ToString();
@@ -138,8 +139,8 @@ public static class UpdateService
 
             // met label: "nieuwste: 2.0.x", "version: 2.0.4", etc
             var parts = trimmed.Split(':');
-            if (Version.TryParse(parts[0], out _))
-                return parts[0];
+            if (parts.Length > 1 && Version.TryParse(parts[1].Trim(), out _))
+                return parts[1].Trim();
         }
 
         return null; // kon niets vinden

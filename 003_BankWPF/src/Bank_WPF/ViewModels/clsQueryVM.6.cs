@@ -100,6 +100,8 @@ namespace Bank_WPF.ViewModels
         public ICommand txtTop_KeyUp { get; set; }
         public ICommand chkSelecteer_Click { get; set; }
         public ICommand grdQuery_SelectionChanged { get; set; }
+        public ICommand lstQueries_SelectionChanged { get; set; }
+        public ICommand btnOpslaanQuery_Click { get; set; }
 
         #endregion
 
@@ -295,6 +297,8 @@ namespace Bank_WPF.ViewModels
             // These two have no CanExecute_: a null predicate keeps them enabled.
             chkSelecteer_Click = new clsCustomCommand(Execute_chkSelecteer_Click, (Predicate<object>)null);
             grdQuery_SelectionChanged = new clsCustomCommand(Execute_grdQuery_SelectionChanged, (Predicate<object>)null);
+            lstQueries_SelectionChanged = new clsCustomCommand(Execute_lstQueries_SelectionChanged, CanExecute_lstQueries_SelectionChanged);
+            btnOpslaanQuery_Click = new clsCustomCommand(Execute_btnOpslaanQuery_Click, CanExecute_btnOpslaanQuery_Click);
 
             instQ = Application.Current?.Windows.OfType<winQuery>().SingleOrDefault();
             if (instQ != null)
@@ -334,10 +338,16 @@ namespace Bank_WPF.ViewModels
         }
 
         /// <summary>
-        /// Runs the query text of the query window.
+        /// Runs the query text of the query window, which the user can type or change: only when
+        /// the validator lets it, else the reason is shown.
         /// </summary>
         private void QueryUitvoeren()
         {
+            if (!Security.clsQueryValidator.IsQuerySafe(instQ.txtQuery.Text, out string reden))
+            {
+                MessageBox.Show(reden, "Query niet uitgevoerd", MessageBoxButton.OK, MessageBoxImage.Warning);
+                return;
+            }
             QueryUitvoeren(instQ.txtQuery.Text);
         }
 
@@ -373,6 +383,46 @@ namespace Bank_WPF.ViewModels
                 instQ.txtQuery.Text = VerwijderOffSet(VerwijderSQLParameters(MijnSelectedQueryItem.Query));
         }
 
+        #endregion
+
+        #region Bewaarde queries
+        private bool CanExecute_lstQueries_SelectionChanged(object obj)
+        {
+            return MijnSelectedQueryItem != null;
+        }
+
+        /// <summary>
+        /// The query chosen in winKeuzeQueries goes into the query box; only then is OK enabled.
+        /// </summary>
+        private void Execute_lstQueries_SelectionChanged(object obj)
+        {
+            instQ.txtQuery.Text = MijnSelectedQueryItem.Query;
+            Application.Current.Windows.OfType<winKeuzeQueries>().SingleOrDefault().btnQueryOK.IsEnabled = true;
+        }
+
+        private bool CanExecute_btnOpslaanQuery_Click(object obj)
+        {
+            return MijnSelectedQueryItem != null;
+        }
+
+        /// <summary>
+        /// Saves the query of WinNewQuery: a new one (NewStatus) is inserted, a changed one updated;
+        /// on failure the procedure's message is shown and the dialog stays open.
+        /// </summary>
+        private void Execute_btnOpslaanQuery_Click(object obj)
+        {
+            MijnSelectedQueryItem.Beschrijving = instEQ.txtBeschrijving.Text;
+            MijnSelectedQueryItem.Omschrijving = instEQ.txtOmschrijving.Text;
+            bool OK = NewStatus ? MijnQueryService.Insert(MijnSelectedQueryItem) : MijnQueryService.Update(MijnSelectedQueryItem);
+            if (!OK)
+            {
+                MessageBox.Show(MijnSelectedQueryItem.ErrorMessage, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                return;
+            }
+            LoadData();
+            Common.StatusDatabaseGewijzigd = true;
+            instEQ.Close();
+        }
         #endregion
     }
 }

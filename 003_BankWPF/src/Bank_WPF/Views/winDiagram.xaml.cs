@@ -11,6 +11,8 @@ namespace Bank_WPF.Views
         public winDiagram()
         {
             InitializeComponent();
+            // Its commands are those of the query window's view model.
+            DataContext = Application.Current.Windows.OfType<winQuery>().SingleOrDefault()?.DataContext;
         }
     }
 }

@@ -101,11 +101,10 @@ namespace System.Data.SqlClient
         internal MySqlCommand Maak()
         {
             var cmd = Connection.Inner.CreateCommand();
-            cmd.CommandText = CommandText.Trim().Trim('[', ']');
             // SQL Server runs a bare procedure name sent as text.
-            cmd.CommandType = CommandType == CommandType.StoredProcedure || KaleNaam.IsMatch(CommandText)
-                ? CommandType.StoredProcedure : CommandType.Text;
-            if (cmd.CommandType == CommandType.Text) cmd.CommandText = CommandText;
+            bool procedure = CommandType == CommandType.StoredProcedure || KaleNaam.IsMatch(CommandText);
+            cmd.CommandType = procedure ? CommandType.StoredProcedure : CommandType.Text;
+            cmd.CommandText = procedure ? CommandText.Trim().Trim('[', ']') : CommandText;
             foreach (var p in Parameters)
             {
                 p.Inner = new MySqlParameter(p.ParameterName.TrimStart('@'), p.Value ?? DBNull.Value) { Direction = p.Direction };

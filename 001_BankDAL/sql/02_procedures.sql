@@ -173,6 +173,19 @@ BEGIN
     SET ID = LAST_INSERT_ID(), ReturnValue = 0;
 END//
 
+CREATE PROCEDURE U_RekAanpassen(IN RekeningID INT, IN RekeningOmschr VARCHAR(50), IN TypeRekID INT,
+    IN RekeningNR VARCHAR(50), IN BeginDatum DATETIME, IN BeginSaldo DECIMAL(19,4), IN Bank VARCHAR(10),
+    IN RekOmschrKort VARCHAR(5), INOUT ReturnValue INT)
+BEGIN
+    IF EXISTS (SELECT 1 FROM Rekeningen r WHERE r.RekeningOmschr = RekeningOmschr AND r.RekeningID <> RekeningID) THEN
+        SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'Deze rekening bestaat al';
+    END IF;
+    UPDATE Rekeningen r SET r.RekeningOmschr = RekeningOmschr, r.TypeRekID = TypeRekID, r.RekeningNR = RekeningNR,
+        r.BeginDatum = BeginDatum, r.BeginSaldo = BeginSaldo, r.Bank = Bank, r.RekOmschrKort = RekOmschrKort
+    WHERE r.RekeningID = RekeningID;
+    SET ReturnValue = 0;
+END//
+
 -- Standing orders
 CREATE PROCEDURE S_Dom()
 BEGIN

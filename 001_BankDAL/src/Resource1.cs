@@ -27,6 +27,7 @@ namespace Bank_DAL
         internal const string D_Query = "D_Query";
         internal const string S_Rekeningen = "S_Rekeningen";
         internal const string I_RekNieuw = "I_RekNieuw";
+        internal const string U_RekAanpassen = "U_RekAanpassen";
         internal const string S_Dom = "S_Dom";
         internal const string I_Dom = "I_Dom";
         internal const string U_Dom = "U_Dom";

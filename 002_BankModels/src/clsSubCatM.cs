@@ -9,7 +9,7 @@ namespace Bank_Models
     /// <summary>
     /// Subcategory model. The indexer follows the same ErrorList rules as the other models.
     /// </summary>
-    public class clsSubCatM : clsCommonModelPropertiesBase
+    public class clsSubCatM : clsCommonModelPropertiesBase, IDataErrorInfo
     {
         #region fields
         private int _SubCatID;

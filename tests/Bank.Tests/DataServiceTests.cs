@@ -125,6 +125,26 @@ namespace Bank.Tests
         }
 
         [Fact]
+        public void Rekening_Aanpassen_DubbeleOmschrijvingGeweigerd()
+        {
+            var rek = NieuweRekening();
+            var ander = NieuweRekening();
+            var service = new clsRekDataService();
+            rek.RekeningOmschr = Database.Uniek("Hernoemd");
+            rek.RekeningNR = "BE12 3456";
+            rek.BeginSaldo = 250.75m;
+            rek.RekOmschrKort = "SING";
+            Assert.True(service.Update(rek), rek.ErrorMessage);
+            var terug = service.GetAll().Single(r => r.RekeningID == rek.RekeningID);
+            Assert.Equal((rek.RekeningOmschr, "BE12 3456", 250.75m, "SING"),
+                (terug.RekeningOmschr, terug.RekeningNR, terug.BeginSaldo, terug.RekOmschrKort));
+
+            ander.RekeningOmschr = rek.RekeningOmschr;
+            Assert.False(service.Update(ander));
+            Assert.Equal("Deze rekening bestaat al", ander.ErrorMessage);
+        }
+
+        [Fact]
         public void TypeRekening_InsertEnUpdate()
         {
             var repo = new clsTypeRekDataService();

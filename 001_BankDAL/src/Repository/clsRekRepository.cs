@@ -74,16 +74,33 @@ namespace Bank_DAL.Repository
         }
 
         /// <summary>
-        /// Accounts cannot be deleted or updated through this repository; both calls always throw.
+        /// Accounts cannot be deleted through this repository; the call always throws.
         /// </summary>
         public bool Delete(clsRekM entity)
         {
             throw new NotSupportedException();
         }
 
+        /// <summary>
+        /// Changes an account by RekeningID; on failure the procedure's message goes onto the entity.
+        /// </summary>
         public bool Update(clsRekM entity)
         {
-            throw new NotSupportedException();
+            var (dt, success, message) = DAC.ExecuteDataTable(
+                Resource1.U_RekAanpassen,
+                DAC.Parameter("RekeningID", entity.RekeningID),
+                DAC.Parameter("RekeningOmschr", entity.RekeningOmschr),
+                DAC.Parameter("TypeRekID", entity.TypeRekID),
+                DAC.Parameter("RekeningNR", entity.RekeningNR),
+                DAC.Parameter("BeginDatum", entity.BeginDatum),
+                DAC.Parameter("BeginSaldo", entity.BeginSaldo),
+                DAC.Parameter("Bank", entity.Bank),
+                DAC.Parameter("RekOmschrKort", entity.RekOmschrKort),
+                DAC.Parameter("ReturnValue", 0)
+                );
+            if (!success)
+                entity.ErrorMessage = message;
+            return success;
         }
 
         /// <summary>

@@ -142,19 +142,20 @@ namespace Bank_WPF
 
         #region Menu
         /// <summary>
-        /// Shows the category links in their tab; the tab's X closes them through the view model.
+        /// Each screen stands in its tab (MainWindow.xaml), with its view model as DataContext; a menu
+        /// item only opens the tab, and the tab's X closes it through the view model's cmdClose.
         /// </summary>
-        private void mnuLinkCatSubCat_Click(object sender, RoutedEventArgs e)
-        {
-            var vm = new clsLinkCatSubCatVM();
-            tabLinkCatSubCat.Content = new LinkCatSubCatV { DataContext = vm };
-            btnTabLinkSubCatClose.Command = vm.cmdClose;
-            tabLinkCatSubCat.Visibility = Visibility.Visible;
-            tabLinkCatSubCat.IsEnabled = true;
-            tabLinkCatSubCat.IsSelected = true;
-            tabVenster.Visibility = Visibility.Visible;
-            stckVerrichtingen.Visibility = Visibility.Collapsed;
-        }
+        private void mnuCat_Click(object sender, RoutedEventArgs e) => ToonTab(tabCat);
+
+        private void mnuSubCat_Click(object sender, RoutedEventArgs e) => ToonTab(tabSubCat);
+
+        private void mnuLinkCatSubCat_Click(object sender, RoutedEventArgs e) => ToonTab(tabLinkCatSubCat);
+
+        private void mnuRek_Click(object sender, RoutedEventArgs e) => ToonTab(tabRek);
+
+        private void mnuTypeRek_Click(object sender, RoutedEventArgs e) => ToonTab(tabTypeRek);
+
+        private void mnuVerrekend_Click(object sender, RoutedEventArgs e) => ToonTab(tabVerrekend);
 
         private void mnuQuery_Click(object sender, RoutedEventArgs e)
         {
@@ -172,6 +173,116 @@ namespace Bank_WPF
         private void mnuSelectie_Click(object sender, RoutedEventArgs e)
         {
             new winSelectie().Show();
+        }
+        #endregion
+
+        #region Tabs
+        /// <summary>
+        /// Enables, shows and selects the tab and switches to tab mode: the transaction area hides,
+        /// and its radio button is cleared so that checking it again reloads the list.
+        /// </summary>
+        public void ToonTab(TabItem tab)
+        {
+            tab.Visibility = Visibility.Visible;
+            tab.IsEnabled = true;
+            tab.IsSelected = true;
+            tabVenster.Visibility = Visibility.Visible;
+            stckVerrichtingen.Visibility = Visibility.Collapsed;
+            rdbNietVerrekend.IsChecked = false;
+            grdUserControls.Children.Clear();
+        }
+
+        /// <summary>
+        /// The close of a tab's view model: the tab is disabled before searching, so ZoekEnabled
+        /// cannot pick this same tab again.
+        /// </summary>
+        public void SluitTab(TabItem tab)
+        {
+            tab.IsEnabled = false;
+            if (tab.IsSelected)
+                ZoekEnabled();
+            tab.Visibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Selects the first enabled tab in the fixed order below. If none is enabled, the tab area
+        /// is hidden and the transactions panels are shown with the unsettled option checked.
+        /// </summary>
+        public void ZoekEnabled()
+        {
+            tabVenster.Visibility = Visibility.Visible;
+
+            if (tabCat.IsEnabled)
+            {
+                tabCat.IsSelected = true;
+                return;
+            }
+
+            if (tabSubCat.IsEnabled)
+            {
+                tabSubCat.IsSelected = true;
+                return;
+            }
+
+            if (tabLinkCatSubCat.IsEnabled)
+            {
+                tabLinkCatSubCat.IsSelected = true;
+                return;
+            }
+
+            if (tabRek.IsEnabled)
+            {
+                tabRek.IsSelected = true;
+                return;
+            }
+
+            if (tabTypeRek.IsEnabled)
+            {
+                tabTypeRek.IsSelected = true;
+                return;
+            }
+
+            if (tabVerrekend.IsEnabled)
+            {
+                tabVerrekend.IsSelected = true;
+                return;
+            }
+
+            if (tabSaldos.IsEnabled)
+            {
+                tabSaldos.IsSelected = true;
+                return;
+            }
+
+            if (tabSaldosMa.IsEnabled)
+            {
+                tabSaldosMa.IsSelected = true;
+                return;
+            }
+
+            if (tabSaldosAlgemeen.IsEnabled)
+            {
+                tabSaldosAlgemeen.IsSelected = true;
+                return;
+            }
+
+
+            if (tabSaldosAlgemeenDTG.IsEnabled)
+            {
+                tabSaldosAlgemeenDTG.IsSelected = true;
+                return;
+            }
+
+            if (tabDom.IsEnabled)
+            {
+                tabDom.IsSelected = true;
+                return;
+            }
+
+            stkVerrichtingen.Visibility = Visibility.Visible;
+            stckVerrichtingen.Visibility = Visibility.Visible;
+            tabVenster.Visibility = Visibility.Collapsed;
+            rdbNietVerrekend.IsChecked = true;
         }
         #endregion
 

@@ -368,84 +368,12 @@ namespace Bank_WPF.ViewModels
         }
 
         /// <summary>
-        /// Selects the first enabled tab in the fixed order below. If none is enabled, the tab area
-        /// is hidden and the transactions panels are shown with the unsettled option checked.
+        /// Selects the first enabled tab, or goes back to the transactions; the main window holds the
+        /// search.
         /// </summary>
         public void ZoekEnabled()
         {
-            instMW.tabVenster.Visibility = Visibility.Visible;
-
-            if (instMW.tabCat.IsEnabled)
-            {
-                instMW.tabCat.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabSubCat.IsEnabled)
-            {
-                instMW.tabSubCat.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabLinkCatSubCat.IsEnabled)
-            {
-                instMW.tabLinkCatSubCat.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabRek.IsEnabled)
-            {
-                instMW.tabRek.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabTypeRek.IsEnabled)
-            {
-                instMW.tabTypeRek.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabVerrekend.IsEnabled)
-            {
-                instMW.tabVerrekend.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabSaldos.IsEnabled)
-            {
-                instMW.tabSaldos.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabSaldosMa.IsEnabled)
-            {
-                instMW.tabSaldosMa.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabSaldosAlgemeen.IsEnabled)
-            {
-                instMW.tabSaldosAlgemeen.IsSelected = true;
-                return;
-            }
-
-
-            if (instMW.tabSaldosAlgemeenDTG.IsEnabled)
-            {
-                instMW.tabSaldosAlgemeenDTG.IsSelected = true;
-                return;
-            }
-
-            if (instMW.tabDom.IsEnabled)
-            {
-                instMW.tabDom.IsSelected = true;
-                return;
-            }
-
-            instMW.stkVerrichtingen.Visibility = Visibility.Visible;
-            instMW.stckVerrichtingen.Visibility = Visibility.Visible;
-            instMW.tabVenster.Visibility = Visibility.Collapsed;
-            instMW.rdbNietVerrekend.IsChecked = true;
+            instMW.ZoekEnabled();
         }
 
         #endregion extra methoden

@@ -193,7 +193,7 @@ namespace Bank.Tests
             Assert.DoesNotContain(repo.GetAll(), q => q.QueryId == query.QueryId);
         }
 
-        internal static clsDomM NieuweDom(string startMaand = "1", bool actief = true)
+        internal static clsDomM NieuweDom(string startMaand = "Januari", bool actief = true, int periodeID = 1)
         {
             var rek = NieuweRekening();
             var cat = NieuweCat(new clsCatDataService());
@@ -201,7 +201,7 @@ namespace Bank.Tests
             var dom = new clsDomM
             {
                 DomOmschr = Database.Uniek("Huur"), DomBedrag = 750.5m, RekID = rek.RekeningID, VerrichtingTypeID = 5,
-                CatID = cat.CatID, SubCatID = sub.SubCatID, DomDagVerrichting = 3, PeriodeID = 1, StartMaand = startMaand,
+                CatID = cat.CatID, SubCatID = sub.SubCatID, DomDagVerrichting = 3, PeriodeID = periodeID, StartMaand = startMaand,
                 Actief = actief, Automatisch = false, Begunstigde = "Verhuurder", WeekendVerwerking = 1
             };
             Assert.True(new clsDomDataService().Insert(dom), dom.ErrorMessage);
@@ -227,13 +227,16 @@ namespace Bank.Tests
         [Fact]
         public void Domiciliering_LaatsteStartDatumVanDeActieve()
         {
-            NieuweDom("12", actief: false);
+            NieuweDom("December", actief: false);
+            var dom = NieuweDom("September", periodeID: 6);
             var service = new clsDomDataService();
-            var december = new DateTime(DateTime.Now.Year, 12, 1);
-            if (!service.GetAll().Any(d => d.Actief && d.StartMaand == "12"))
-                Assert.NotEqual(december, service.GetLaatsteDomStartDatum());
-            NieuweDom("12");
-            Assert.Equal(december, service.GetLaatsteDomStartDatum());
+            Assert.Equal(new DateTime(DateTime.Now.Year, 9, 1), service.GetLaatsteDomStartDatum());
+
+            // The stored order is a yearly one in September for the calculator too.
+            var opgeslagen = service.GetAll().Where(d => d.DomID == dom.DomID).ToArray();
+            var verrichting = DomCalculatorHelper.BerekenToekomstigeVerrichtingen(opgeslagen, [], new DateTime(2025, 9, 1));
+            Assert.Equal(new DateTime(2025, 9, 3), Assert.Single(verrichting).MemoDatum);
+            Assert.Empty(DomCalculatorHelper.BerekenToekomstigeVerrichtingen(opgeslagen, [], new DateTime(2025, 1, 1)));
         }
 
         [Fact]

@@ -157,6 +157,8 @@ namespace Bank_WPF
 
         private void mnuVerrekend_Click(object sender, RoutedEventArgs e) => ToonTab(tabVerrekend);
 
+        private void mnuDom_Click(object sender, RoutedEventArgs e) => ToonTab(tabDom);
+
         private void mnuQuery_Click(object sender, RoutedEventArgs e)
         {
             (Application.Current.Windows.OfType<winQuery>().SingleOrDefault() ?? new winQuery()).Show();

@@ -15,6 +15,15 @@ namespace Bank_WPF
     {
         #region Global declarations
         private readonly IDomRepository Repo = new clsDomRepository();
+
+        /// <summary>
+        /// The names StartMaand holds, as clsDomM and DomCalculatorHelper read them.
+        /// </summary>
+        public static readonly string[] Maanden =
+        {
+            "Januari", "Februari", "Maart", "April", "Mei", "Juni",
+            "Juli", "Augustus", "September", "Oktober", "November", "December"
+        };
         #endregion
 
 
@@ -65,18 +74,19 @@ namespace Bank_WPF
                 if (!item.Actief) continue;
                 if (string.IsNullOrWhiteSpace(item.StartMaand)) continue;
 
-                // StartMaand verwacht: "1".."12" (of met leading zero)
-                if (!int.TryParse(item.StartMaand, out int maand)) continue;
+                // StartMaand verwacht: de naam van de maand, "Januari".."December"; de keuze
+                // "Maak keuze" of een andere tekst telt niet mee.
+                int maand = Array.IndexOf(Maanden, item.StartMaand) + 1;
+                if (maand == 0) continue;
 
-                // A month outside 1..12, such as "0" or "13", makes the DateTime constructor throw
-                // ArgumentOutOfRangeException. The year is always the current one. Example:
-                // StartMaand "03" in 2025 gives 1 March 2025.
+                // The year is always the current one. Example: StartMaand "Maart" in 2025 gives
+                // 1 March 2025.
                 var kandidaat = new DateTime(huidigJaar, maand, 1);
                 if (kandidaat > laatste) laatste = kandidaat;
             }
 
-            // When nothing qualifies, meaning nothing is active and no month is parseable, it
-            // falls back to DateTime.Now.
+            // When nothing qualifies, meaning nothing is active with a month name, it falls back
+            // to DateTime.Now.
             return laatste == DateTime.MinValue ? DateTime.Now : laatste;
         }
 

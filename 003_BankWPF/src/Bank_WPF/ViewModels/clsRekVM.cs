@@ -68,11 +68,11 @@ public partial class clsRekVM : clsCommonModelPropertiesBase
         set
         {
             _MijnSelectedItem = value;
+            OnPropertyChanged();
             // De status bij het object op False anders wordt de opslaan knop geactiveerd: the setters
             // of BeginDatum and TypeRekID mark a freshly read account dirty.
             if (_MijnSelectedItem != null)
                 _MijnSelectedItem.IsDirty = false;
-            OnPropertyChanged();
         }
     }
     private clsRekM _Item;

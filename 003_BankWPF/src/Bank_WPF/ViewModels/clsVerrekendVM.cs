@@ -130,16 +130,15 @@ public partial class clsVerrekendVM : clsCommonModelPropertiesBase
         set
         {
             _MijnSelectedItem = value;
+            // The subcategories of its category must be there before cboSubCat looks for its own.
             if (_MijnSelectedItem != null)
-            {
-                // The subcategories of its category must be there before cboSubCat looks for its own.
                 LoadSubCatByCatData(_MijnSelectedItem.CatID);
-                // De status bij het object op False anders wordt de opslaan knop geactiveerd: the ID
-                // setters mark a freshly read transaction dirty.
-                _MijnSelectedItem.IsDirty = false;
-            }
             OnPropertyChanged();
             OnPropertyChanged(nameof(OpdrachtRek));
+            // De status bij het object op False anders wordt de opslaan knop geactiveerd: the ID
+            // setters mark a freshly read transaction dirty.
+            if (_MijnSelectedItem != null)
+                _MijnSelectedItem.IsDirty = false;
         }
     }
     /// <summary>

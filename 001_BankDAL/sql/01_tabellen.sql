@@ -95,15 +95,17 @@ CREATE TABLE AdminSecurity (
     WachtwoordHash CHAR(64) NOT NULL
 );
 
--- The transaction types the main window offers, in its order.
+-- The transaction types the main window offers, in its order. The code relies on these numbers and
+-- names: 3 and 5 move money between own accounts (a receiving account is required), the query
+-- window's sums compare the names, and cash (7) is never reset to unsettled.
 CREATE TABLE VerrichtingTypes (
     VerrichtingTypeID INT AUTO_INCREMENT PRIMARY KEY,
     TypeOmschr VARCHAR(250) NOT NULL UNIQUE
 );
 
 INSERT INTO VerrichtingTypes (VerrichtingTypeID, TypeOmschr) VALUES
-    (1, 'Bancontact'), (2, 'Geldopname'), (3, 'Sparen'), (4, 'Storting'), (5, 'Overschrijving derde'),
-    (6, 'Overschrijving eigen rekening'), (7, 'Cash');
+    (1, 'Bancontact'), (2, 'Geldopname'), (3, 'Sparen'), (4, 'Storting'), (5, 'Overschr eigen rekeningen'),
+    (6, 'Overschrijving derde'), (7, 'Cash aankoop');
 
 -- Transactions. OudSaldo and NieuwSaldo are the account's balance before and after it.
 CREATE TABLE Verrichtingen (

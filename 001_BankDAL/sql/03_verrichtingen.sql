@@ -131,12 +131,14 @@ BEGIN
     ORDER BY v.MemoDatum DESC LIMIT 1;
 END//
 
--- An account's balance at a moment: NieuwSaldo of its last transaction up to then.
+-- An account's balance at a moment: NieuwSaldo of its last settled, not cancelled transaction up to
+-- then, or its BeginSaldo when it has none; no row before the account's BeginDatum.
 CREATE PROCEDURE S_SaldoOpDatum(IN RekeningID INT, IN Datum DATETIME)
 BEGIN
-    SELECT v.NieuwSaldo FROM Verrichtingen v
-    WHERE v.RekeningID = RekeningID AND v.Geannuleerd = 0 AND v.MemoDatum <= Datum
-    ORDER BY v.MemoDatum DESC, v.VerrichtingID DESC LIMIT 1;
+    SELECT COALESCE((SELECT v.NieuwSaldo FROM Verrichtingen v
+                     WHERE v.RekeningID = RekeningID AND v.Verrekend = 1 AND v.Geannuleerd = 0 AND v.MemoDatum <= Datum
+                     ORDER BY v.MemoDatum DESC, v.VerrichtingID DESC LIMIT 1), r.BeginSaldo) AS NieuwSaldo
+    FROM Rekeningen r WHERE r.RekeningID = RekeningID AND r.BeginDatum <= Datum;
 END//
 
 DELIMITER ;

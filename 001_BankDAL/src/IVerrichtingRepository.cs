@@ -12,5 +12,10 @@ namespace Bank_DAL
         /// </summary>
         ObservableCollection<clsVerrichtingM> GetAllGeannuleerd();
         ObservableCollection<clsVerrichtingM> GetAllVerrichtingen();
+        /// <summary>
+        /// The account's balance at the moment: its last settled, not cancelled transaction up to
+        /// then, else its BeginSaldo; 0 before its BeginDatum.
+        /// </summary>
+        decimal SaldoOpDatum(int RekeningID, DateTime Datum);
     }
 }

@@ -42,6 +42,7 @@ namespace Bank_DAL
         internal const string I_Verrichting = "I_Verrichting";
         internal const string U_Verrichting = "U_Verrichting";
         internal const string D_Verrichting = "D_Verrichting";
+        internal const string S_SaldoOpDatum = "S_SaldoOpDatum";
         internal const string S_VerrichtingType = "S_VerrichtingType";
         internal const string I_VerrichtingType = "I_VerrichtingType";
         internal const string U_VerrichtingType = "U_VerrichtingType";

@@ -73,6 +73,15 @@ namespace Bank_DAL
             return GenerateCollection(Resource1.S_VerrichtingenGeannuleerd);
         }
 
+        public decimal SaldoOpDatum(int RekeningID, DateTime Datum)
+        {
+            using (var reader = DAC.GetData(Resource1.S_SaldoOpDatum,
+                DAC.Parameter("RekeningID", RekeningID), DAC.Parameter("Datum", Datum)))
+            {
+                return reader.Read() ? (decimal)reader["NieuwSaldo"] : 0m;
+            }
+        }
+
         /// <summary>
         /// Searches the list of the last GetAll, loading it first when nothing is loaded yet.
         /// </summary>

@@ -77,8 +77,8 @@ namespace Bank.Tests
         [Fact]
         public void VerrichtingTypes_DeKeuzesVanHetHoofdvenster()
         {
-            Assert.Equal(new[] { "Bancontact", "Geldopname", "Sparen", "Storting", "Overschrijving derde",
-                                 "Overschrijving eigen rekening", "Cash" },
+            Assert.Equal(new[] { "Bancontact", "Geldopname", "Sparen", "Storting", "Overschr eigen rekeningen",
+                                 "Overschrijving derde", "Cash aankoop" },
                 new clsVerrichtingTypeDataService().GetAll().Where(t => t.VerrichtingTypeID <= 7).Select(t => t.TypeOmschr));
         }
 
@@ -110,20 +110,82 @@ namespace Bank.Tests
         }
 
         [Fact]
-        public void SaldoOpDatum_IsHetNieuweSaldoVanDeLaatsteVerrichting()
+        public void SaldoOpDatum_LaatsteVerrekendeVerrichting_AndersBeginSaldo()
         {
             var dom = DataServiceTests.NieuweDom();
             var rek = DataServiceTests.NieuweRekening();
-            NieuweVerrichting(rek, dom, new DateTime(2025, 1, 10), 1250m);
-            NieuweVerrichting(rek, dom, new DateTime(2025, 1, 20), 1100m);
-            NieuweVerrichting(rek, dom, new DateTime(2025, 1, 25), 900m, geannuleerd: true);
-            NieuweVerrichting(rek, dom, new DateTime(2025, 2, 5), 1000m);
+            var service = new clsVerrichtingDataService();
+            Assert.Equal(100m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 1, 31)));
+            Assert.Equal(0m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2023, 12, 31)));
 
-            var saldo = Lees("S_SaldoOpDatum", CommandType.StoredProcedure,
-                ("RekeningID", rek.RekeningID), ("Datum", new DateTime(2025, 1, 31)));
-            Assert.Equal("1100.0000", Assert.Single(saldo).ToString());
-            Assert.Empty(Lees("S_SaldoOpDatum", CommandType.StoredProcedure,
-                ("RekeningID", rek.RekeningID), ("Datum", new DateTime(2024, 12, 31))));
+            NieuweVerrichting(rek, dom, new DateTime(2025, 1, 10), 1250m, verrekend: true);
+            NieuweVerrichting(rek, dom, new DateTime(2025, 1, 20), 1100m, verrekend: true);
+            NieuweVerrichting(rek, dom, new DateTime(2025, 1, 25), 900m, verrekend: true, geannuleerd: true);
+            NieuweVerrichting(rek, dom, new DateTime(2025, 1, 28), 0m);
+            NieuweVerrichting(rek, dom, new DateTime(2025, 2, 5), 1000m, verrekend: true);
+            Assert.Equal(1100m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 1, 31)));
+            Assert.Equal(1000m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 2, 5)));
+        }
+
+        private static clsVerrichtingM Nieuw(clsRekM rek, clsDomM dom, DateTime memo, decimal bedrag, int typeID, bool debet) => new()
+        {
+            RekeningID = rek.RekeningID, VerrichtingTypeID = typeID, CatID = dom.CatID, SubCatID = dom.SubCatID,
+            Begunstigde = "Winkel", Debet = debet, VerrichtingDatum = memo, MemoDatum = memo, VerrichtingBedrag = bedrag
+        };
+
+        [Fact]
+        public void Verrekenen_OpenstaandDebetVanafBeginSaldo_NieuwCreditVanafDeVorigeRij()
+        {
+            var dom = DataServiceTests.NieuweDom();
+            var rek = DataServiceTests.NieuweRekening();
+            var service = new clsVerrichtingDataService();
+            var debet = Nieuw(rek, dom, new DateTime(2025, 3, 1), 30m, 2, true);
+            Assert.True(service.Insert(debet), debet.ErrorMessage);
+
+            Assert.True(service.Verrekenen(debet), debet.ErrorMessage);
+            var terug = new clsVerrekendDataService().GetAll().Single(v => v.VerrichtingID == debet.VerrichtingID);
+            Assert.Equal((100m, 70m), (terug.OudSaldo, terug.NieuwSaldo));
+            Assert.DoesNotContain(service.GetAllVerrichtingen(), v => v.VerrichtingID == debet.VerrichtingID);
+
+            var credit = Nieuw(rek, dom, new DateTime(2025, 3, 5), 50m, 4, false);
+            Assert.True(service.Verrekenen(credit), credit.ErrorMessage);
+            terug = new clsVerrekendDataService().GetAll().Single(v => v.VerrichtingID == credit.VerrichtingID);
+            Assert.Equal((70m, 120m), (terug.OudSaldo, terug.NieuwSaldo));
+            Assert.Equal(120m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 3, 31)));
+        }
+
+        [Fact]
+        public void Verrekenen_SparenSchrijftBeideRekeningen()
+        {
+            var dom = DataServiceTests.NieuweDom();
+            var van = DataServiceTests.NieuweRekening();
+            var naar = DataServiceTests.NieuweRekening(beginSaldo: 500m);
+            var sparen = Nieuw(van, dom, new DateTime(2025, 4, 1), 25m, 3, true);
+            sparen.BegunstigdeID = naar.RekeningID;
+            var service = new clsVerrichtingDataService();
+            Assert.True(service.Verrekenen(sparen), sparen.ErrorMessage);
+
+            var rijen = new clsVerrekendDataService().GetAll().Where(v => v.RekeningID == van.RekeningID || v.RekeningID == naar.RekeningID).ToList();
+            Assert.Equal(2, rijen.Count);
+            var tegen = rijen.Single(v => v.RekeningID == naar.RekeningID);
+            Assert.Equal((van.RekeningID, false, 25m, 500m, 525m), (tegen.BegunstigdeID, tegen.Debet, tegen.VerrichtingBedrag, tegen.OudSaldo, tegen.NieuwSaldo));
+            Assert.Equal(75m, service.SaldoOpDatum(van.RekeningID, new DateTime(2025, 4, 1, 23, 0, 0)));
+        }
+
+        [Fact]
+        public void Verrekenen_LaterDanVandaagBlijftOpenstaand_AnnulerenNaarGeannuleerd()
+        {
+            var dom = DataServiceTests.NieuweDom();
+            var rek = DataServiceTests.NieuweRekening();
+            var service = new clsVerrichtingDataService();
+            var later = Nieuw(rek, dom, DateTime.Today.AddDays(1), 10m, 6, true);
+            Assert.True(service.Verrekenen(later), later.ErrorMessage);
+            var open = service.GetAllVerrichtingen().Single(v => v.VerrichtingID == later.VerrichtingID);
+            Assert.Equal((false, 0m), (open.Verrekend, open.NieuwSaldo));
+
+            Assert.True(service.Annuleren(open), open.ErrorMessage);
+            Assert.DoesNotContain(service.GetAllVerrichtingen(), v => v.VerrichtingID == later.VerrichtingID);
+            Assert.Contains(service.GetAllGeannuleerd(), v => v.VerrichtingID == later.VerrichtingID);
         }
 
         [Fact]

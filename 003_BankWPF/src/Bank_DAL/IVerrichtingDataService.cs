@@ -14,5 +14,8 @@ public interface IVerrichtingDataService : Bank_Common.IDataService<clsVerrichti
     DateTime MinDatumBepalen();
     DateTime GetLaatsteEchte();
     public IEnumerable<clsVerrichtingM> GetAllVerrichtingen();
+    decimal SaldoOpDatum(int RekeningID, DateTime Datum);
+    bool Verrekenen(clsVerrichtingM verrichting);
+    bool Annuleren(clsVerrichtingM verrichting);
 
 }

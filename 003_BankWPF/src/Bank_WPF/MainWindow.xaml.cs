@@ -5,6 +5,9 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
+using Bank_Common;
+using Bank_DAL;
+using Bank_Models;
 using Bank_WPF.ViewModels;
 using Bank_WPF.Views;
 
@@ -65,6 +68,9 @@ namespace Bank_WPF
 
             // Ensure geometry is applied after the window is realized
             this.Loaded += OnLoaded;
+
+            // The window starts with the transactions not yet settled.
+            rdbNietVerrekend.IsChecked = true;
         }
 
         #region Win32 interop
@@ -175,6 +181,111 @@ namespace Bank_WPF
         private void mnuSelectie_Click(object sender, RoutedEventArgs e)
         {
             new winSelectie().Show();
+        }
+        #endregion
+
+        #region Verrichtingen
+        private readonly clsVerrichtingDataService MijnVerrichtingService = new clsVerrichtingDataService();
+
+        /// <summary>
+        /// The transactions not yet settled, each in the view of its type; only the one the query
+        /// window chose when Common.VerrichtingID is set.
+        /// </summary>
+        private void rdbNietVerrekend_Checked(object sender, RoutedEventArgs e)
+        {
+            VerrichtingenModus();
+            ToonVerrichtingen(MijnVerrichtingService.GetAllVerrichtingen()
+                .Where(v => Common.VerrichtingID <= 0 || v.VerrichtingID == Common.VerrichtingID));
+        }
+
+        /// <summary>
+        /// The cancelled transactions, read-only.
+        /// </summary>
+        private void rdbGeannuleerd_Checked(object sender, RoutedEventArgs e)
+        {
+            VerrichtingenModus();
+            ToonVerrichtingen(MijnVerrichtingService.GetAllGeannuleerd());
+        }
+
+        /// <summary>
+        /// Shows the seven kinds of transaction to choose from.
+        /// </summary>
+        private void rdbNieuweVerr_Checked(object sender, RoutedEventArgs e)
+        {
+            grdUserControls.Children.Clear();
+            foreach (RadioButton rdb in stkVerrichtingen.Children)
+                rdb.IsChecked = false;
+            grbNieuweVerrichtingen.Visibility = Visibility.Visible;
+            stkVerrichtingen.Visibility = Visibility.Visible;
+        }
+
+        /// <summary>
+        /// A new transaction of the chosen kind (its Tag is the VerrichtingTypeID); only a deposit is
+        /// a credit.
+        /// </summary>
+        private void rdbVerrichtingType_Checked(object sender, RoutedEventArgs e)
+        {
+            int type = int.Parse((string)((RadioButton)sender).Tag);
+            grdUserControls.Children.Clear();
+            grdUserControls.Children.Add(VerrichtingView(new clsVerrichtingM
+            {
+                VerrichtingTypeID = type,
+                Debet = type != 4,
+                VerrichtingDatum = DateTime.Now,
+                MemoDatum = DateTime.Today
+            }));
+        }
+
+        /// <summary>
+        /// After Verrekenen or Annuleren: a new entry goes and its choice is cleared; else the pending
+        /// list is read again, all of it.
+        /// </summary>
+        public void VerrichtingVerwerkt()
+        {
+            if (rdbNieuweVerr.IsChecked == true)
+            {
+                foreach (RadioButton rdb in stkVerrichtingen.Children)
+                    rdb.IsChecked = false;
+                grdUserControls.Children.Clear();
+                return;
+            }
+            Common.VerrichtingID = 0;
+            rdbNietVerrekend.IsChecked = false;
+            rdbNietVerrekend.IsChecked = true;
+        }
+
+        private void VerrichtingenModus()
+        {
+            tabVenster.Visibility = Visibility.Collapsed;
+            stckVerrichtingen.Visibility = Visibility.Visible;
+            grbNieuweVerrichtingen.Visibility = Visibility.Collapsed;
+        }
+
+        private void ToonVerrichtingen(IEnumerable<clsVerrichtingM> verrichtingen)
+        {
+            var lijst = new StackPanel();
+            foreach (var verrichting in verrichtingen.OrderBy(v => v.MemoDatum))
+                lijst.Children.Add(VerrichtingView(verrichting));
+            grdUserControls.Children.Clear();
+            grdUserControls.Children.Add(new ScrollViewer { Content = lijst });
+        }
+
+        /// <summary>
+        /// The view of the transaction's type: Bancontact, Geldopname and Cash aankoop share
+        /// GeldOpnameV.
+        /// </summary>
+        private static UserControl VerrichtingView(clsVerrichtingM verrichting)
+        {
+            UserControl view = verrichting.VerrichtingTypeID switch
+            {
+                3 => new SparenV(),
+                4 => new StortingV(),
+                5 => new OverschrEigenV(),
+                6 => new OverschrDerdeV(),
+                _ => new GeldOpnameV()
+            };
+            view.DataContext = new clsVerrichtingVM(verrichting);
+            return view;
         }
         #endregion
 

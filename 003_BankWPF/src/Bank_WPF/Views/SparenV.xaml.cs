@@ -23,8 +23,8 @@ namespace Bank_WPF.Views
 				return;
 			}
 
-			// This handler is attached on the whole UserControl, so it runs for text typed into
-			// any child box, not just the amount.
+			// This handler is wired to txtBedrag alone, so the payee and comment boxes accept any
+			// text.
 			CommonUIHelpers.Execute_txtPreviewTextInput(e);
 		}
 	}

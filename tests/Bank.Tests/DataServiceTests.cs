@@ -89,20 +89,22 @@ namespace Bank.Tests
             Assert.Equal("Deze koppeling bestaat al", link.ErrorMessage);
         }
 
-        internal static clsRekM NieuweRekening(string rekeningNR = null, decimal beginSaldo = 100m, DateTime? beginDatum = null)
+        internal static clsRekM NieuweRekening(string rekeningNR = null, decimal beginSaldo = 100m, DateTime? beginDatum = null,
+            string kort = "ZR", int typeRekID = 0)
         {
             var type = new clsTypeRekM { TypeRekOmschr = Database.Uniek("Type") };
             var typeRepo = new clsTypeRekDataService();
-            Assert.True(typeRepo.Insert(type), type.ErrorMessage);
+            if (typeRekID == 0)
+                Assert.True(typeRepo.Insert(type), type.ErrorMessage);
             var rek = new clsRekM
             {
                 RekeningOmschr = Database.Uniek("Rek"),
-                TypeRekID = typeRepo.GetAll().Single(t => t.TypeRekOmschr == type.TypeRekOmschr).TypeRekID,
+                TypeRekID = typeRekID != 0 ? typeRekID : typeRepo.GetAll().Single(t => t.TypeRekOmschr == type.TypeRekOmschr).TypeRekID,
                 RekeningNR = rekeningNR,
                 BeginDatum = beginDatum ?? new DateTime(2024, 1, 1),
                 BeginSaldo = beginSaldo,
                 Bank = "KBC",
-                RekOmschrKort = "ZR"
+                RekOmschrKort = kort
             };
             Assert.True(new clsRekDataService().Insert(rek), rek.ErrorMessage);
             rek.RekeningID = rek.NieuwRecordID;
@@ -193,9 +195,9 @@ namespace Bank.Tests
             Assert.DoesNotContain(repo.GetAll(), q => q.QueryId == query.QueryId);
         }
 
-        internal static clsDomM NieuweDom(string startMaand = "Januari", bool actief = true, int periodeID = 1)
+        internal static clsDomM NieuweDom(string startMaand = "Januari", bool actief = true, int periodeID = 1, clsRekM rek = null)
         {
-            var rek = NieuweRekening();
+            rek ??= NieuweRekening();
             var cat = NieuweCat(new clsCatDataService());
             var sub = NieuweSubCat(new clsSubCatDataService());
             var dom = new clsDomM

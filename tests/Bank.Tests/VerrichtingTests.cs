@@ -127,7 +127,7 @@ namespace Bank.Tests
             Assert.Equal(1000m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 2, 5)));
         }
 
-        private static clsVerrichtingM Nieuw(clsRekM rek, clsDomM dom, DateTime memo, decimal bedrag, int typeID, bool debet) => new()
+        internal static clsVerrichtingM Nieuw(clsRekM rek, clsDomM dom, DateTime memo, decimal bedrag, int typeID, bool debet) => new()
         {
             RekeningID = rek.RekeningID, VerrichtingTypeID = typeID, CatID = dom.CatID, SubCatID = dom.SubCatID,
             Begunstigde = "Winkel", Debet = debet, VerrichtingDatum = memo, MemoDatum = memo, VerrichtingBedrag = bedrag

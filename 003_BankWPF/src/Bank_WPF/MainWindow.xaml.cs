@@ -165,6 +165,14 @@ namespace Bank_WPF
 
         private void mnuDom_Click(object sender, RoutedEventArgs e) => ToonTab(tabDom);
 
+        private void mnuSaldos_Click(object sender, RoutedEventArgs e) => ToonTab(tabSaldos);
+
+        private void mnuSaldosMa_Click(object sender, RoutedEventArgs e) => ToonTab(tabSaldosMa);
+
+        private void mnuSaldosAlgemeen_Click(object sender, RoutedEventArgs e) => ToonTab(tabSaldosAlgemeen);
+
+        private void mnuSaldosAlgemeenDTG_Click(object sender, RoutedEventArgs e) => ToonTab(tabSaldosAlgemeenDTG);
+
         private void mnuQuery_Click(object sender, RoutedEventArgs e)
         {
             (Application.Current.Windows.OfType<winQuery>().SingleOrDefault() ?? new winQuery()).Show();

@@ -124,6 +124,29 @@ namespace Bank_WPF.CommonUI
             return str;
         }
 
+        /// <summary>
+        /// The colours of the legend rows, one per category in turn.
+        /// </summary>
+        private static readonly string[] LegendeKleuren =
+        {
+            "#4E79A7", "#F28E2B", "#E15759", "#76B7B2", "#59A14F", "#EDC948", "#B07AA1", "#FF9DA7", "#9C755F", "#BAB0AC"
+        };
+
+        /// <summary>
+        /// Category totals as legend rows (name, amount, colour) of the budget window and the
+        /// diagram; clicking a row runs klik.
+        /// </summary>
+        public static List<ViewModels.LegendItemVM> Legende(IEnumerable<Bank_Models.Models.CategoryTotal> totalen, ICommand klik)
+        {
+            return totalen.Select((t, i) =>
+            {
+                string kleur = LegendeKleuren[i % LegendeKleuren.Length];
+                var brush = (System.Windows.Media.Brush)new System.Windows.Media.BrushConverter().ConvertFromString(kleur);
+                var item = new Bank_Models.Models.LegendItem { Name = t.CatOmschr, Amount = t.Totaal, ColorHex = kleur, Color = brush, Color2 = brush };
+                return new ViewModels.LegendItemVM(item, klik);
+            }).ToList();
+        }
+
         public static string DatumOmvormen(DateTime MyDate)
         {
             return MyDate.ToString("yyyy-MM-dd");

@@ -751,8 +751,11 @@ ORDER BY BeginDatum ASC", cn);
                 if (instQ.grdQuery.SelectedItem != null)
                     instQ.grdQuery.ScrollIntoView(instQ.grdQuery.SelectedItem);
             }
-            else if (!string.IsNullOrWhiteSpace(Common.SubCatOmschr))
+            else if (!string.IsNullOrWhiteSpace(Common.SubCatOmschr) || !string.IsNullOrWhiteSpace(Common.CatOmschr))
             {
+                // A category handed over (by the budget window) comes with its period.
+                instQ.dtpBegin.SelectedDate = Common.BeginDatum;
+                instQ.dtpEinde.SelectedDate = Common.EindDatum;
                 instQ.cboCat.Text = Common.CatOmschr;
                 QueryUitvoeren();
             }

@@ -48,6 +48,10 @@ namespace Bank_WPF.ViewModels
                 }
             }
 
+            // A built query names its values as @parameters: the values of its last run stand in.
+            foreach (var parameter in LaatsteParameters.Where(p => p.Value is string))
+                where = Regex.Replace(where, parameter.Key + @"\b", $"'{parameter.Value}'", RegexOptions.IgnoreCase);
+
             // The value is the text between the first pair of single quotes after the column name.
             // Without a closing quote the second Substring gets a length of -1 and throws, so the
             // where-clause must quote every value it filters on. A value that itself contains a
@@ -154,40 +158,7 @@ namespace Bank_WPF.ViewModels
                 GekozenJaar = DateTime.Now.Year;
                 instDat.cboJaren.IsEnabled = true;
 
-                // In the first year only the months from the MinDate month onwards are offered. A
-                // MinDate in month 3 gives 3 to 12.
-                if (GekozenJaar == MinDate.Year) //Eerste jaar
-                {
-                    instDat.cboMaanden.Items.Clear();
-                    for (int i = 1; i < 13; i++)
-                    {
-                        if (i >= MinDate.Month)
-                        {
-                            instDat.cboMaanden.Items.Add(i);
-                        }
-                    }
-                }
-                else
-                {
-                    instDat.cboMaanden.Items.Clear();
-                    // In the year of the last entered date, only the months up to and including
-                    // that date's month are offered.
-                    if (GekozenJaar == datum.Year) //laatste jaar
-                    {
-                        for (int i = 1; i <= datum.Month; i++)
-                        {
-                            instDat.cboMaanden.Items.Add(i);
-
-                        }
-                    }
-                    else //tussenliggende jaren
-                    {
-                        for (int i = 1; i < 13; i++)
-                        {
-                            instDat.cboMaanden.Items.Add(i);
-                        }
-                    }
-                }
+                MaandenVullen(instDat, datum);
                 instDat.cboMaanden.IsEnabled = true;
                 instDat.cboJaren.Text = DateTime.Now.Year.ToString();
 
@@ -195,6 +166,47 @@ namespace Bank_WPF.ViewModels
 
         }
         #endregion cmdLoaded
+
+        /// <summary>
+        /// The months the date window offers for GekozenJaar; datum is the last entered date.
+        /// </summary>
+        private void MaandenVullen(winDatums instDat, DateTime datum)
+        {
+            // In the first year only the months from the MinDate month onwards are offered. A
+            // MinDate in month 3 gives 3 to 12.
+            if (GekozenJaar == MinDate.Year) //Eerste jaar
+            {
+                instDat.cboMaanden.Items.Clear();
+                for (int i = 1; i < 13; i++)
+                {
+                    if (i >= MinDate.Month)
+                    {
+                        instDat.cboMaanden.Items.Add(i);
+                    }
+                }
+            }
+            else
+            {
+                instDat.cboMaanden.Items.Clear();
+                // In the year of the last entered date, only the months up to and including
+                // that date's month are offered.
+                if (GekozenJaar == datum.Year) //laatste jaar
+                {
+                    for (int i = 1; i <= datum.Month; i++)
+                    {
+                        instDat.cboMaanden.Items.Add(i);
+
+                    }
+                }
+                else //tussenliggende jaren
+                {
+                    for (int i = 1; i < 13; i++)
+                    {
+                        instDat.cboMaanden.Items.Add(i);
+                    }
+                }
+            }
+        }
 
         #region btnQueryUitvoerenClick
         /// <summary>

@@ -408,8 +408,9 @@ namespace Bank_WPF.ViewModels
             return true;
         }
         /// <summary>
-        /// Fills the year list from the current year down to the year of the first stored data.
-        /// Index 0 is the current year.
+        /// Every choice of the date window runs this. For "Bepaalde maand" it fills the year list from
+        /// the current year down to the year of the first stored data (index 0 is the current year);
+        /// then OK is enabled, except for "Vanaf" until a date is picked.
         /// </summary>
         private void Execute_rdbBepaaldeMaand_Click(object obj)
         {

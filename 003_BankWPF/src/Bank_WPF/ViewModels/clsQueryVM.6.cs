@@ -7,11 +7,13 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace Bank_WPF.ViewModels
 {
@@ -102,6 +104,9 @@ namespace Bank_WPF.ViewModels
         public ICommand grdQuery_SelectionChanged { get; set; }
         public ICommand lstQueries_SelectionChanged { get; set; }
         public ICommand btnOpslaanQuery_Click { get; set; }
+        public ICommand chkQueryVast_Click { get; set; }
+        public ICommand cboJaren_SelectionChanged { get; set; }
+        public ICommand cboMaanden_SelectionChanged { get; set; }
 
         #endregion
 
@@ -207,6 +212,26 @@ namespace Bank_WPF.ViewModels
                 OnPropertyChanged("MijnQueryCollectie");
             }
         }
+        private ObservableCollection<LegendItemVM> _MijnDiagramCollectie;
+        public ObservableCollection<LegendItemVM> MijnDiagramCollectie
+        {
+            get { return _MijnDiagramCollectie; }
+            set
+            {
+                _MijnDiagramCollectie = value;
+                OnPropertyChanged("MijnDiagramCollectie");
+            }
+        }
+        private decimal _DiagramTotaal;
+        public decimal DiagramTotaal
+        {
+            get { return _DiagramTotaal; }
+            set
+            {
+                _DiagramTotaal = value;
+                OnPropertyChanged("DiagramTotaal");
+            }
+        }
         private IEnumerable<clsVerrichtingM> _MijnTotalCollectie;
         public IEnumerable<clsVerrichtingM> MijnTotalCollectie
         {
@@ -299,6 +324,9 @@ namespace Bank_WPF.ViewModels
             grdQuery_SelectionChanged = new clsCustomCommand(Execute_grdQuery_SelectionChanged, (Predicate<object>)null);
             lstQueries_SelectionChanged = new clsCustomCommand(Execute_lstQueries_SelectionChanged, CanExecute_lstQueries_SelectionChanged);
             btnOpslaanQuery_Click = new clsCustomCommand(Execute_btnOpslaanQuery_Click, CanExecute_btnOpslaanQuery_Click);
+            chkQueryVast_Click = new clsCustomCommand(Execute_chkQueryVast_Click, CanExecute_chkQueryVast_Click);
+            cboJaren_SelectionChanged = new clsCustomCommand(Execute_cboJaren_SelectionChanged, CanExecute_cboJaren_SelectionChanged);
+            cboMaanden_SelectionChanged = new clsCustomCommand(Execute_cboMaanden_SelectionChanged, CanExecute_cboMaanden_SelectionChanged);
 
             instQ = Application.Current?.Windows.OfType<winQuery>().SingleOrDefault();
             if (instQ != null)
@@ -338,17 +366,150 @@ namespace Bank_WPF.ViewModels
         }
 
         /// <summary>
-        /// Runs the query text of the query window, which the user can type or change: only when
-        /// the validator lets it, else the reason is shown.
+        /// Runs the query of the query window. A fixed query (chkQueryVast), the user's own
+        /// (chkZelfQuery) and the saved queries (Common.blEigenQuery) run the text as typed; else the
+        /// query is built from the filters first and kept in txtQuery and Common.strQuery. The text
+        /// runs only when the validator lets it, else the reason is shown.
         /// </summary>
         private void QueryUitvoeren()
         {
+            if (instQ.chkQueryVast.IsChecked != true && instQ.chkZelfQuery.IsChecked != true && !Common.blEigenQuery)
+            {
+                instQ.txtQuery.Text = QueryOpbouwen();
+                Common.strQuery = instQ.txtQuery.Text;
+            }
             if (!Security.clsQueryValidator.IsQuerySafe(instQ.txtQuery.Text, out string reden))
             {
                 MessageBox.Show(reden, "Query niet uitgevoerd", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
             QueryUitvoeren(instQ.txtQuery.Text);
+            DiagramVullen();
+        }
+
+        /// <summary>
+        /// The query of the filters: each chosen filter adds a condition, its Rev box turns it into
+        /// its opposite. The dates, the chosen names and the comment pattern are @parameters
+        /// (QueryParameters); the amount clause is VerwerkVerrichtingBedrag's. The comment filter is
+        /// kept in Common for the query window that restores this query.
+        /// </summary>
+        private string QueryOpbouwen()
+        {
+            string where = "";
+            if (instQ.dtpBegin.SelectedDate != null && instQ.dtpEinde.SelectedDate != null)
+                where += DatumVoorwaarde;
+            if (instQ.cboRekeningen.SelectedItem != null)
+                where += Voorwaarde("r.RekeningOmschr", "@RekeningOmschr", instQ.chkRekeningRev.IsChecked == true);
+            if (instQ.cboTypeRekening.SelectedItem != null)
+                where += Voorwaarde("tr.TypeRekOmschr", "@TypeRekOmschr", instQ.chkTypeRekRev.IsChecked == true);
+            if (instQ.cboCat.SelectedItem != null)
+                where += Voorwaarde("c.CatOmschr", "@CatOmschr", false);
+            if (instQ.cboSubCat.SelectedItem != null)
+                where += Voorwaarde("s.SubCatOmschr", "@SubCatOmschr", instQ.chkSubCatRev.IsChecked == true);
+            if (instQ.cboTypeVerrichting.SelectedItem != null)
+                where += Voorwaarde("t.TypeOmschr", "@TypeOmschr", false);
+            where += VlagVoorwaarde("v.Verrekend", instQ.chkVerrekend.IsChecked);
+            where += VlagVoorwaarde("v.Debet", instQ.chkDebet.IsChecked);
+            if (instQ.chkBedrag.IsChecked == true)
+                where = VerwerkVerrichtingBedrag(where, false);
+
+            Common.Commentaar = instQ.chkCommentaar.IsChecked == true ? instQ.txtLike.Text : "";
+            Common.IsLike = instQ.chkNot.IsChecked != true;
+            if (Common.Commentaar != "")
+                where += CommentaarVoorwaarde(Common.IsLike);
+
+            int.TryParse(instQ.txtTop.Text, out int top);
+            return QueryTekst(where, top);
+        }
+
+        /// <summary>
+        /// MemoDatum lies between dtpBegin and dtpEinde.
+        /// </summary>
+        internal const string DatumVoorwaarde = "\n\tAND v.MemoDatum >= @BeginDatum AND v.MemoDatum <= @EindDatum";
+
+        /// <summary>
+        /// A three-state check box: null adds no condition.
+        /// </summary>
+        internal static string VlagVoorwaarde(string kolom, bool? waarde)
+        {
+            return waarde == null ? "" : $"\n\tAND {kolom} = {(waarde == true ? 1 : 0)}";
+        }
+
+        /// <summary>
+        /// The comment holds the text of txtLike (@Commentaar is "%text%"), or, with chkNot, it does not.
+        /// </summary>
+        internal static string CommentaarVoorwaarde(bool like)
+        {
+            return "\n\tAND Commentaar " + (like ? "LIKE" : "NOT LIKE") + " @Commentaar";
+        }
+
+        /// <summary>
+        /// A condition on a chosen name; Rev turns it into its opposite.
+        /// </summary>
+        internal static string Voorwaarde(string kolom, string parameter, bool rev)
+        {
+            return $"\n\tAND {kolom} {(rev ? "<>" : "=")} {parameter}";
+        }
+
+        /// <summary>
+        /// The SELECT of the query window with the conditions of where ("\n\tAND ..." each), in
+        /// MemoDatum order; top above 0 limits the rows. The columns are the ones the grid, the
+        /// selection and the sums read (ID, VERRICHTING, BEDRAG, CatOmschr, SubCatOmschr, MemoDatum,
+        /// Verrekend) and the ones a user reads. It is written in what SQL Server and MariaDB both
+        /// accept.
+        /// </summary>
+        internal static string QueryTekst(string where, int top)
+        {
+            string query = "SELECT v.VerrichtingID AS ID, v.MemoDatum, r.RekeningOmschr, t.TypeOmschr AS VERRICHTING, "
+                + "v.VerrichtingBedrag AS BEDRAG, c.CatOmschr, s.SubCatOmschr, v.Begunstigde, v.Commentaar, v.Verrekend, v.NieuwSaldo"
+                + "\nFROM Verrichtingen v"
+                + "\n\tJOIN Rekeningen r ON r.RekeningID = v.RekeningID"
+                + "\n\tJOIN TypeRekeningen tr ON tr.TypeRekID = r.TypeRekID"
+                + "\n\tJOIN VerrichtingTypes t ON t.VerrichtingTypeID = v.VerrichtingTypeID"
+                + "\n\tJOIN Categorieen c ON c.CatID = v.CatID"
+                + "\n\tJOIN SubCategorieen s ON s.SubCatID = v.SubCatID"
+                + "\nWHERE v.Geannuleerd = 0" + where
+                + "\nORDER BY v.MemoDatum, v.VerrichtingID";
+            if (top > 0)
+                query += $"\nOFFSET 0 ROWS FETCH NEXT {top} ROWS ONLY";
+            return query;
+        }
+
+        /// <summary>
+        /// The values the query's @parameters stand for, from the filters; the ones of the last run
+        /// are kept for a query window that restores the query (SetComboBox).
+        /// </summary>
+        private SqlParameter[] QueryParameters()
+        {
+            var waarden = new Dictionary<string, object>
+            {
+                ["@BeginDatum"] = instQ.dtpBegin.SelectedDate,
+                ["@EindDatum"] = instQ.dtpEinde.SelectedDate?.Date.AddDays(1).AddSeconds(-1),
+                ["@RekeningOmschr"] = (instQ.cboRekeningen.SelectedItem as clsRekM)?.RekeningOmschr,
+                ["@TypeRekOmschr"] = (instQ.cboTypeRekening.SelectedItem as clsTypeRekM)?.TypeRekOmschr,
+                ["@CatOmschr"] = (instQ.cboCat.SelectedItem as clsCatM)?.CatOmschr,
+                ["@SubCatOmschr"] = (instQ.cboSubCat.SelectedItem as clsSubCatM)?.SubCatOmschr,
+                ["@TypeOmschr"] = (instQ.cboTypeVerrichting.SelectedItem as clsVerrichtingTypeM)?.TypeOmschr,
+                ["@Commentaar"] = $"%{instQ.txtLike.Text}%"
+            };
+            foreach (var waarde in waarden.Where(w => w.Value != null))
+                LaatsteParameters[waarde.Key] = waarde.Value;
+            return waarden.Select(w => new SqlParameter(w.Key, w.Value ?? DBNull.Value)).ToArray();
+        }
+
+        /// <summary>
+        /// The values of the last query's @parameters.
+        /// </summary>
+        private static readonly Dictionary<string, object> LaatsteParameters = new Dictionary<string, object>();
+
+        /// <summary>
+        /// The query result per category, for winDiagram.
+        /// </summary>
+        private void DiagramVullen()
+        {
+            var totalen = clsBudgetDataService.PerCategorie(DT);
+            DiagramTotaal = totalen.Sum(t => t.Totaal);
+            MijnDiagramCollectie = new ObservableCollection<LegendItemVM>(CommonUI.CommonUIHelpers.Legende(totalen, null));
         }
 
         /// <summary>
@@ -392,11 +553,12 @@ namespace Bank_WPF.ViewModels
         }
 
         /// <summary>
-        /// The query chosen in winKeuzeQueries goes into the query box; only then is OK enabled.
+        /// The query chosen in winKeuzeQueries goes into the query box, without the lines that declare
+        /// or set its parameters (as the grid path does); only then is OK enabled.
         /// </summary>
         private void Execute_lstQueries_SelectionChanged(object obj)
         {
-            instQ.txtQuery.Text = MijnSelectedQueryItem.Query;
+            instQ.txtQuery.Text = VerwijderSQLParameters(MijnSelectedQueryItem.Query);
             Application.Current.Windows.OfType<winKeuzeQueries>().SingleOrDefault().btnQueryOK.IsEnabled = true;
         }
 
@@ -422,6 +584,63 @@ namespace Bank_WPF.ViewModels
             LoadData();
             Common.StatusDatabaseGewijzigd = true;
             instEQ.Close();
+        }
+        #endregion
+
+        #region chkQueryVast_Click
+        private bool CanExecute_chkQueryVast_Click(object obj)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// A fixed query keeps its text, which can then be changed (yellow); without it the query is
+        /// built from the filters again.
+        /// </summary>
+        private void Execute_chkQueryVast_Click(object obj)
+        {
+            if (instQ.chkQueryVast.IsChecked == true)
+            {
+                instQ.txtQuery.IsReadOnly = false;
+                instQ.txtQuery.Background = new SolidColorBrush(Colors.LightYellow);
+            }
+            else
+            {
+                instQ.txtQuery.IsReadOnly = true;
+                instQ.txtQuery.Background = new SolidColorBrush(Colors.White);
+                QueryUitvoeren();
+            }
+        }
+        #endregion
+
+        #region winDatums: jaar en maand
+        private bool CanExecute_cboJaren_SelectionChanged(object obj)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The chosen year; its months are offered as the date window fills them.
+        /// </summary>
+        private void Execute_cboJaren_SelectionChanged(object obj)
+        {
+            var dtm = Application.Current.Windows.OfType<winDatums>().SingleOrDefault();
+            if (dtm?.cboJaren.SelectedItem is int jaar)
+            {
+                GekozenJaar = jaar;
+                MaandenVullen(dtm, (DateTime)SelectLaatstIngegeven());
+            }
+        }
+
+        private bool CanExecute_cboMaanden_SelectionChanged(object obj)
+        {
+            return true;
+        }
+
+        private void Execute_cboMaanden_SelectionChanged(object obj)
+        {
+            if ((obj as ComboBox)?.SelectedItem is int maand)
+                GekozenMaand = maand;
         }
         #endregion
     }

@@ -307,16 +307,17 @@ public partial class clsVerrekendVM : clsCommonModelPropertiesBase
         return StatusReadOnly || MijnSelectedItem == null;
     }
     /// <summary>
-    /// Reads the lists and selects the transaction that was selected again, or else the one the
-    /// query window chose (Common.VerrichtingID), among all accounts.
+    /// Reads the lists and selects the transaction that was selected again, in the account chosen;
+    /// or else the one the query window chose (Common.VerrichtingID), among all accounts.
     /// </summary>
     private void Execute_cmdLoaded(object obj)
     {
         Item = MijnSelectedItem;
         int id = Item?.VerrichtingID ?? Common.VerrichtingID;
+        int RekeningID = Item == null && id > 0 ? 0 : MijnSelectedRek?.RekeningID ?? 0;
         LoadKeuzes();
-        if (Item == null && id > 0 && MijnSelectedRek != null)
-            MijnSelectedRek = null;
+        _MijnSelectedRek = MijnRekCollectie.FirstOrDefault(r => r.RekeningID == RekeningID);
+        OnPropertyChanged(nameof(MijnSelectedRek));
         LoadData();
         MijnSelectedItem = MijnCollectie.FirstOrDefault(v => v.VerrichtingID == id);
         StatusReadOnly = true;

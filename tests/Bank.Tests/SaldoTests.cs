@@ -61,7 +61,16 @@ namespace Bank.Tests
                 Assert.True(service.Insert(open), open.ErrorMessage);
             }
 
-            Assert.Equal(1000m - 100m + 40m - 750.5m, new clsSaldoDataService().ToekomstigSaldo(rek.RekeningID, datum));
+            try
+            {
+                Assert.Equal(1000m - 100m + 40m - 750.5m, new clsSaldoDataService().ToekomstigSaldo(rek.RekeningID, datum));
+            }
+            finally
+            {
+                // An active order of a later month than September would move GetLaatsteDomStartDatum.
+                dom.Actief = false;
+                new clsDomDataService().Update(dom);
+            }
         }
 
         [Fact]

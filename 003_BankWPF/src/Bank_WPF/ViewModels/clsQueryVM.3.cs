@@ -50,7 +50,7 @@ namespace Bank_WPF.ViewModels
 
             // A built query names its values as @parameters: the values of its last run stand in.
             foreach (var parameter in LaatsteParameters.Where(p => p.Value is string))
-                where = Regex.Replace(where, parameter.Key + @"\b", $"'{parameter.Value}'", RegexOptions.IgnoreCase);
+                where = Regex.Replace(where, parameter.Key + @"\b", m => $"'{parameter.Value}'", RegexOptions.IgnoreCase);
 
             // The value is the text between the first pair of single quotes after the column name.
             // Without a closing quote the second Substring gets a length of -1 and throws, so the

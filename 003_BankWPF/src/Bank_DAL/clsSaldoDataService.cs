@@ -37,7 +37,7 @@ namespace Bank_DAL
         {
             var saldos = MijnRekService.GetAll().ToDictionary(r => r, r => MijnVerrichtingService.SaldoOpDatum(r.RekeningID, Datum));
             decimal Kort(string kort) => saldos.Where(s => s.Key.RekOmschrKort == kort).Sum(s => s.Value);
-            decimal Effecten(IEnumerable<int> rekeningen) => rekeningen.Sum(id => MijnVerrichtingService.SaldoOpDatum(id, Datum));
+            decimal Effecten(IEnumerable<int> rekeningen) => saldos.Where(s => rekeningen.Contains(s.Key.RekeningID)).Sum(s => s.Value);
             var overige = saldos.Where(s => !Effecten1.Contains(s.Key.RekeningID) && !Effecten2.Contains(s.Key.RekeningID)).ToList();
 
             var verschil = new clsVerschilM

@@ -32,5 +32,14 @@ namespace Bank_DAL
         {
             return Repo.Update(entity);
         }
+
+        /// <summary>
+        /// The subcategories linked to the category, in the order of their description.
+        /// </summary>
+        public static IEnumerable<clsSubCatM> SubCatsVanCat(IEnumerable<clsLinkCatSubCatM> links, IEnumerable<clsSubCatM> subcats, int CatID)
+        {
+            var gekoppeld = links.Where(l => l.CatID == CatID).Select(l => l.SubCatID).ToList();
+            return subcats.Where(s => gekoppeld.Contains(s.SubCatID)).OrderBy(s => s.SubCatOmschr);
+        }
     }
 }

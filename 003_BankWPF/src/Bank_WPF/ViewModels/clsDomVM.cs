@@ -195,9 +195,8 @@ public partial class clsDomVM : clsCommonModelPropertiesBase
     /// </summary>
     private void LoadSubCatByCatData(int CatID)
     {
-        var gekoppeld = MijnLinkCollectie.Where(l => l.CatID == CatID).Select(l => l.SubCatID).ToList();
         MijnFilterdSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(
-            MijnSubCatCollectie.Where(s => gekoppeld.Contains(s.SubCatID)).OrderBy(s => s.SubCatOmschr));
+            clsLinkCatSubCatDataService.SubCatsVanCat(MijnLinkCollectie, MijnSubCatCollectie, CatID));
     }
     #region cmdCancel
     private bool CanExecute_CancelCommand(object obj)

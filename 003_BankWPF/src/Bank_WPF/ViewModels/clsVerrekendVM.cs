@@ -182,9 +182,8 @@ public partial class clsVerrekendVM : clsCommonModelPropertiesBase
     /// </summary>
     private void LoadSubCatByCatData(int CatID)
     {
-        var gekoppeld = MijnLinkCollectie.Where(l => l.CatID == CatID).Select(l => l.SubCatID).ToList();
         MijnFilterdSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(
-            MijnSubCatCollectie.Where(s => gekoppeld.Contains(s.SubCatID)).OrderBy(s => s.SubCatOmschr));
+            clsLinkCatSubCatDataService.SubCatsVanCat(MijnLinkCollectie, MijnSubCatCollectie, CatID));
     }
     #region cmdCancel
     private bool CanExecute_CancelCommand(object obj)

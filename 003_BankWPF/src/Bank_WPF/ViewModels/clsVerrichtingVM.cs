@@ -163,9 +163,8 @@ public partial class clsVerrichtingVM : clsCommonModelPropertiesBase
     /// </summary>
     private void LoadSubCatByCatData(int CatID)
     {
-        var gekoppeld = MijnLinkCollectie.Where(l => l.CatID == CatID).Select(l => l.SubCatID).ToList();
-        MijnFilterdSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(MijnSubCatCollectie
-            .Where(s => gekoppeld.Contains(s.SubCatID) && (s.Actief || Alle || StatusReadOnly)).OrderBy(s => s.SubCatOmschr));
+        MijnFilterdSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(
+            clsLinkCatSubCatDataService.SubCatsVanCat(MijnLinkCollectie, MijnSubCatCollectie, CatID).Where(s => s.Actief || Alle || StatusReadOnly));
     }
     private void SaldosBepalen()
     {

@@ -131,13 +131,13 @@ BEGIN
     ORDER BY v.MemoDatum DESC LIMIT 1;
 END//
 
--- An account's balance at a moment: NieuwSaldo of its last settled, not cancelled transaction up to
--- then, or its BeginSaldo when it has none; no row before the account's BeginDatum.
+-- An account's balance at a moment: its BeginSaldo plus its settled, not cancelled transactions up to
+-- then, a credit added and a debit subtracted; no row before the account's BeginDatum.
 CREATE PROCEDURE S_SaldoOpDatum(IN RekeningID INT, IN Datum DATETIME)
 BEGIN
-    SELECT COALESCE((SELECT v.NieuwSaldo FROM Verrichtingen v
-                     WHERE v.RekeningID = RekeningID AND v.Verrekend = 1 AND v.Geannuleerd = 0 AND v.MemoDatum <= Datum
-                     ORDER BY v.MemoDatum DESC, v.VerrichtingID DESC LIMIT 1), r.BeginSaldo) AS NieuwSaldo
+    SELECT r.BeginSaldo + COALESCE((SELECT SUM(CASE WHEN v.Debet = 1 THEN -v.VerrichtingBedrag ELSE v.VerrichtingBedrag END)
+                     FROM Verrichtingen v
+                     WHERE v.RekeningID = RekeningID AND v.Verrekend = 1 AND v.Geannuleerd = 0 AND v.MemoDatum <= Datum), 0) AS NieuwSaldo
     FROM Rekeningen r WHERE r.RekeningID = RekeningID AND r.BeginDatum <= Datum;
 END//
 

@@ -13,8 +13,8 @@ namespace Bank_DAL
         ObservableCollection<clsVerrichtingM> GetAllGeannuleerd();
         ObservableCollection<clsVerrichtingM> GetAllVerrichtingen();
         /// <summary>
-        /// The account's balance at the moment: its last settled, not cancelled transaction up to
-        /// then, else its BeginSaldo; 0 before its BeginDatum.
+        /// The account's balance at the moment: its BeginSaldo plus its settled, not cancelled
+        /// transactions up to then (a credit adds, a debit subtracts); 0 before its BeginDatum.
         /// </summary>
         decimal SaldoOpDatum(int RekeningID, DateTime Datum);
     }

@@ -110,7 +110,7 @@ namespace Bank.Tests
         }
 
         [Fact]
-        public void SaldoOpDatum_LaatsteVerrekendeVerrichting_AndersBeginSaldo()
+        public void SaldoOpDatum_BeginSaldoPlusDeVerrekendeVerrichtingen()
         {
             var dom = DataServiceTests.NieuweDom();
             var rek = DataServiceTests.NieuweRekening();
@@ -123,8 +123,8 @@ namespace Bank.Tests
             NieuweVerrichting(rek, dom, new DateTime(2025, 1, 25), 900m, verrekend: true, geannuleerd: true);
             NieuweVerrichting(rek, dom, new DateTime(2025, 1, 28), 0m);
             NieuweVerrichting(rek, dom, new DateTime(2025, 2, 5), 1000m, verrekend: true);
-            Assert.Equal(1100m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 1, 31)));
-            Assert.Equal(1000m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 2, 5)));
+            Assert.Equal(75m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 1, 31)));
+            Assert.Equal(62.5m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 2, 5)));
         }
 
         internal static clsVerrichtingM Nieuw(clsRekM rek, clsDomM dom, DateTime memo, decimal bedrag, int typeID, bool debet) => new()
@@ -152,6 +152,28 @@ namespace Bank.Tests
             terug = new clsVerrekendDataService().GetAll().Single(v => v.VerrichtingID == credit.VerrichtingID);
             Assert.Equal((70m, 120m), (terug.OudSaldo, terug.NieuwSaldo));
             Assert.Equal(120m, service.SaldoOpDatum(rek.RekeningID, new DateTime(2025, 3, 31)));
+        }
+
+        [Fact]
+        public void Verrekenen_BuitenDeDatumvolgorde_GeeftHetzelfdeSaldo()
+        {
+            var dom = DataServiceTests.NieuweDom();
+            var service = new clsVerrichtingDataService();
+            var zelfdeDag = DataServiceTests.NieuweRekening();
+            var open = Nieuw(zelfdeDag, dom, new DateTime(2025, 3, 10), 20m, 1, true);
+            Assert.True(service.Insert(open), open.ErrorMessage);
+            var nieuw = Nieuw(zelfdeDag, dom, new DateTime(2025, 3, 10), 10m, 1, true);
+            Assert.True(service.Verrekenen(nieuw), nieuw.ErrorMessage);
+            Assert.True(service.Verrekenen(open), open.ErrorMessage);
+            Assert.Equal(70m, service.SaldoOpDatum(zelfdeDag.RekeningID, new DateTime(2025, 3, 31)));
+
+            var vroeger = DataServiceTests.NieuweRekening();
+            var tiendeMaart = Nieuw(vroeger, dom, new DateTime(2025, 3, 10), 10m, 1, true);
+            Assert.True(service.Verrekenen(tiendeMaart), tiendeMaart.ErrorMessage);
+            var vijfdeMaart = Nieuw(vroeger, dom, new DateTime(2025, 3, 5), 20m, 1, true);
+            Assert.True(service.Verrekenen(vijfdeMaart), vijfdeMaart.ErrorMessage);
+            Assert.Equal(70m, service.SaldoOpDatum(vroeger.RekeningID, new DateTime(2025, 3, 31)));
+            Assert.Equal(80m, service.SaldoOpDatum(vroeger.RekeningID, new DateTime(2025, 3, 5, 23, 0, 0)));
         }
 
         [Fact]

@@ -7,8 +7,8 @@ namespace Bank_DAL
 {
     /// <summary>
     /// The numbers of the balance screens (Saldo's, per maand, algemeen, algemeen per datum and the
-    /// difference windows), all from clsVerrichtingDataService.SaldoOpDatum: an account's last settled,
-    /// not cancelled transaction, else its BeginSaldo.
+    /// difference windows), all from clsVerrichtingDataService.SaldoOpDatum: an account's BeginSaldo
+    /// plus its settled, not cancelled transactions.
     /// </summary>
     public class clsSaldoDataService
     {

@@ -79,8 +79,9 @@ namespace Bank_DAL
 
         #region Saldo en verrekenen
         /// <summary>
-        /// The balance every screen shows: the NieuwSaldo of the account's last settled, not cancelled
-        /// transaction up to Datum, else its BeginSaldo; 0 before its BeginDatum or for no account.
+        /// The balance every screen shows: the account's BeginSaldo plus its settled, not cancelled
+        /// transactions up to Datum, a credit added and a debit subtracted; 0 before its BeginDatum or
+        /// for no account.
         /// </summary>
         public decimal SaldoOpDatum(int RekeningID, DateTime Datum)
         {

@@ -20,6 +20,9 @@ namespace Bank_WPF
                 typeof(FrameworkElement),
                 new FrameworkPropertyMetadata(
                     XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
+            // A TextBox bound with UpdateSourceTrigger=PropertyChanged keeps what was typed ("12,"),
+            // so an amount with cents can be typed.
+            FrameworkCompatibilityPreferences.KeepTextBoxDisplaySynchronizedWithTextProperty = false;
         }
 
         /// <summary>

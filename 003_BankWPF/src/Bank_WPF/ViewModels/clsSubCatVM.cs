@@ -56,6 +56,10 @@ public partial class clsSubCatVM : clsCommonModelPropertiesBase
         {
             _MijnSelectedItem = value;
             OnPropertyChanged();
+            // De status bij het object op False anders wordt de opslaan knop geactiveerd: the setter
+            // of Actief marks a freshly read subcategory dirty.
+            if (_MijnSelectedItem != null)
+                _MijnSelectedItem.IsDirty = false;
         }
     }
     private clsSubCatM _Item;

@@ -315,13 +315,15 @@ namespace Bank_WPF
 
         /// <summary>
         /// The close of a tab's view model: the tab is disabled before searching, so ZoekEnabled
-        /// cannot pick this same tab again.
+        /// cannot pick this same tab again. The last open tab is deselected too, so that its view
+        /// unloads and is loaded again when the menu opens it.
         /// </summary>
         public void SluitTab(TabItem tab)
         {
             tab.IsEnabled = false;
             if (tab.IsSelected)
                 ZoekEnabled();
+            tab.IsSelected = false;
             tab.Visibility = Visibility.Collapsed;
         }
 

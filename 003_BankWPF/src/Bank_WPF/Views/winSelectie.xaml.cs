@@ -20,14 +20,24 @@ namespace Bank_WPF.Views
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
             string instelling = (string)((ComboBoxItem)cboDatabase.SelectedItem).Content;
+            string vorigeVerbinding = DAC.MyConnectionString;
+            bool vorigeAanmelding = CurrentUser.IsAuthenticated;
             DAC.MyConnectionString = (string)Settings.Default[instelling];
             CurrentUser.IsAuthenticated = false;
 
             new winLogin { Owner = this }.ShowDialog();
             if (!CurrentUser.IsAuthenticated)
+            {
+                // A cancelled or failed log-in leaves the previous connection in place.
+                DAC.MyConnectionString = vorigeVerbinding;
+                CurrentUser.IsAuthenticated = vorigeAanmelding;
                 return;
+            }
 
-            var hoofdvenster = Application.Current.Windows.OfType<MainWindow>().SingleOrDefault() ?? new MainWindow();
+            // A new main window shows the chosen database's data. The old one closes first: the view
+            // models look the main window up as the only one.
+            Application.Current.Windows.OfType<MainWindow>().SingleOrDefault()?.Close();
+            var hoofdvenster = new MainWindow();
             Application.Current.MainWindow = hoofdvenster;
             hoofdvenster.Show();
             Close();

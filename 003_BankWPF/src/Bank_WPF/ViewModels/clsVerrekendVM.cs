@@ -216,11 +216,13 @@ public partial class clsVerrekendVM : clsCommonModelPropertiesBase
         return StatusReadOnly;
     }
     /// <summary>
-    /// Closes the tab; the main window shows the next open tab or the transactions.
+    /// Closes the tab; the main window shows the next open tab or the transactions. The account
+    /// chosen is forgotten, so the tab opens again on all settled transactions.
     /// </summary>
     private void Execute_CloseCommand(object obj)
     {
         MijnSelectedItem = null;
+        _MijnSelectedRek = null;
         instMW?.SluitTab(instMW.tabVerrekend);
     }
     #endregion

@@ -688,7 +688,10 @@ ORDER BY BeginDatum ASC", cn);
             instQ.dtpBegin.DisplayDateEnd = DateTime.Now.AddYears(1);
             instQ.dtpEinde.DisplayDateEnd = DateTime.Now.AddYears(1);
             instQ.grbEigen.Visibility = Visibility.Collapsed;
+            Common.blEigenQuery = false;
             instQ.chkZelfQuery.IsChecked = false;
+            instQ.chkVerrekend.IsChecked = null;
+            instQ.chkDebet.IsChecked = null;
             instQ.chkCommentaar.IsChecked = false;
             instQ.chkBedrag.IsChecked = false;
 

@@ -47,24 +47,26 @@ namespace Bank.Tests
             var periode = new (string, object)[] { ("@BeginDatum", dag), ("@EindDatum", dag.AddDays(5)), ("@RekeningOmschr", rek.RekeningOmschr) };
             string opRekening = clsQueryVM.DatumVoorwaarde + clsQueryVM.Voorwaarde("r.RekeningOmschr", "@RekeningOmschr", false);
 
-            Assert.True(Security.clsQueryValidator.IsQuerySafe(clsQueryVM.QueryTekst(opRekening, 5), out string reden), reden);
-            var alle = Uitvoeren(clsQueryVM.QueryTekst(opRekening, 0), periode);
+            Assert.True(Security.clsQueryValidator.IsQuerySafe(clsQueryVM.QueryTekst(opRekening, 5, false), out string reden), reden);
+            var alle = Uitvoeren(clsQueryVM.QueryTekst(opRekening, 0, false), periode);
+            Assert.False(alle.Columns.Contains("NieuwSaldo"));
             Assert.Equal(new[] { huur.VerrichtingID, boeken.VerrichtingID, storting.VerrichtingID }, alle.Rows.Cast<DataRow>().Select(r => (int)r["ID"]));
             Assert.Equal(("Geldopname", 10m, true), ((string)alle.Rows[0]["VERRICHTING"], (decimal)alle.Rows[0]["BEDRAG"], (bool)alle.Rows[0]["Verrekend"]));
 
-            // The diagram: the result per category.
+            // The diagram: what was spent per category; the 30 received does not count.
             var perCategorie = clsBudgetDataService.PerCategorie(alle);
-            Assert.Equal(new[] { (dom.CatID, 40m), (tweede.CatID, 20m) },
+            Assert.Equal(new[] { (tweede.CatID, 20m), (dom.CatID, 10m) },
                 perCategorie.Select(t => (new clsCatDataService().GetAll().Single(c => c.CatOmschr == t.CatOmschr).CatID, t.Totaal)));
 
             var debetMetCommentaar = Uitvoeren(clsQueryVM.QueryTekst(opRekening + clsQueryVM.VlagVoorwaarde("v.Debet", true)
-                + clsQueryVM.CommentaarVoorwaarde(false), 0), periode.Append(("@Commentaar", "%huur%")).ToArray());
+                + clsQueryVM.CommentaarVoorwaarde(false), 0, false), periode.Append(("@Commentaar", "%huur%")).ToArray());
             Assert.Equal(new[] { boeken.VerrichtingID }, debetMetCommentaar.Rows.Cast<DataRow>().Select(r => (int)r["ID"]));
 
             var andereRekeningen = Uitvoeren(clsQueryVM.QueryTekst(clsQueryVM.DatumVoorwaarde
-                + clsQueryVM.Voorwaarde("r.RekeningOmschr", "@RekeningOmschr", true) + clsQueryVM.Voorwaarde("c.CatOmschr", "@CatOmschr", false), 1),
+                + clsQueryVM.Voorwaarde("r.RekeningOmschr", "@RekeningOmschr", true) + clsQueryVM.Voorwaarde("c.CatOmschr", "@CatOmschr", false), 1, true),
                 periode.Append(("@CatOmschr", new clsCatDataService().GetById(dom.CatID).CatOmschr)).ToArray());
             Assert.Equal(new[] { ander.RekeningOmschr }, andereRekeningen.Rows.Cast<DataRow>().Select(r => (string)r["RekeningOmschr"]));
+            Assert.Equal(-40m, (decimal)andereRekeningen.Rows[0]["NieuwSaldo"]);
         }
 
         [Fact]

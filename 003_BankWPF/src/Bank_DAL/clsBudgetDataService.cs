@@ -53,14 +53,15 @@ namespace Bank_DAL
         }
 
         /// <summary>
-        /// A query result totalled per category: the BEDRAG of its rows per CatOmschr, largest first;
-        /// nothing for a result without those columns.
+        /// A query result totalled per category: what was spent, the BEDRAG of its debit rows, per
+        /// CatOmschr, largest first; nothing for a result without those columns.
         /// </summary>
         public static List<CategoryTotal> PerCategorie(DataTable DT)
         {
-            if (DT == null || !DT.Columns.Contains("CatOmschr") || !DT.Columns.Contains("BEDRAG"))
+            if (DT == null || !DT.Columns.Contains("CatOmschr") || !DT.Columns.Contains("BEDRAG") || !DT.Columns.Contains("Debet"))
                 return new List<CategoryTotal>();
             return DT.Rows.Cast<DataRow>()
+                .Where(r => r["Debet"] is not DBNull && Convert.ToBoolean(r["Debet"]))
                 .GroupBy(r => r["CatOmschr"].ToString())
                 .Select(g => new CategoryTotal { CatOmschr = g.Key, Totaal = g.Sum(r => r["BEDRAG"] is DBNull ? 0 : Convert.ToDecimal(r["BEDRAG"])) })
                 .OrderByDescending(t => t.Totaal).ToList();

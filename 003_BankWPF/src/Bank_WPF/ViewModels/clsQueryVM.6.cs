@@ -419,7 +419,7 @@ namespace Bank_WPF.ViewModels
                 where += CommentaarVoorwaarde(Common.IsLike);
 
             int.TryParse(instQ.txtTop.Text, out int top);
-            return QueryTekst(where, top);
+            return QueryTekst(where, top, instQ.chkSaldoToevoegen.IsChecked == true);
         }
 
         /// <summary>
@@ -455,13 +455,14 @@ namespace Bank_WPF.ViewModels
         /// The SELECT of the query window with the conditions of where ("\n\tAND ..." each), in
         /// MemoDatum order; top above 0 limits the rows. The columns are the ones the grid, the
         /// selection and the sums read (ID, VERRICHTING, BEDRAG, CatOmschr, SubCatOmschr, MemoDatum,
-        /// Verrekend) and the ones a user reads. It is written in what SQL Server and MariaDB both
-        /// accept.
+        /// Verrekend, Debet) and the ones a user reads; NieuwSaldo only with saldo (chkSaldoToevoegen).
+        /// It is written in what SQL Server and MariaDB both accept.
         /// </summary>
-        internal static string QueryTekst(string where, int top)
+        internal static string QueryTekst(string where, int top, bool saldo)
         {
             string query = "SELECT v.VerrichtingID AS ID, v.MemoDatum, r.RekeningOmschr, t.TypeOmschr AS VERRICHTING, "
-                + "v.VerrichtingBedrag AS BEDRAG, c.CatOmschr, s.SubCatOmschr, v.Begunstigde, v.Commentaar, v.Verrekend, v.NieuwSaldo"
+                + "v.VerrichtingBedrag AS BEDRAG, c.CatOmschr, s.SubCatOmschr, v.Begunstigde, v.Commentaar, v.Verrekend, v.Debet"
+                + (saldo ? ", v.NieuwSaldo" : "")
                 + "\nFROM Verrichtingen v"
                 + "\n\tJOIN Rekeningen r ON r.RekeningID = v.RekeningID"
                 + "\n\tJOIN TypeRekeningen tr ON tr.TypeRekID = r.TypeRekID"

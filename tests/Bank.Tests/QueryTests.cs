@@ -2,6 +2,7 @@ using System.Data;
 using System.Data.SqlClient;
 using Bank_DAL;
 using Bank_Models;
+using Bank_Models.Models;
 using Bank_WPF.ViewModels;
 using Xunit;
 
@@ -67,6 +68,33 @@ namespace Bank.Tests
                 periode.Append(("@CatOmschr", new clsCatDataService().GetById(dom.CatID).CatOmschr)).ToArray());
             Assert.Equal(new[] { ander.RekeningOmschr }, andereRekeningen.Rows.Cast<DataRow>().Select(r => (string)r["RekeningOmschr"]));
             Assert.Equal(-40m, (decimal)andereRekeningen.Rows[0]["NieuwSaldo"]);
+        }
+
+        [Fact]
+        public void BewaardeQuery_HoudtZijnWaarden_AlsParameters()
+        {
+            var dom = DataServiceTests.NieuweDom();
+            var rek = DataServiceTests.NieuweRekening();
+            var dag = new DateTime(1971, 2, 10);
+            var huur = Boek(rek, dom, dag, 10m, 2, true, "huur 'februari'");
+            Boek(rek, dom, dag.AddDays(1), 20m, 2, true, "boeken");
+            Boek(rek, dom, dag.AddDays(20), 30m, 2, true, "huur maart");
+            string query = clsQueryVM.QueryTekst(clsQueryVM.DatumVoorwaarde + clsQueryVM.Voorwaarde("r.RekeningOmschr", "@RekeningOmschr", false)
+                + clsQueryVM.CommentaarVoorwaarde(true), 0, false);
+            var waarden = new (string, object)[] { ("@BeginDatum", dag), ("@EindDatum", dag.AddDays(5).AddSeconds(-1)),
+                ("@RekeningOmschr", rek.RekeningOmschr), ("@Commentaar", "%huur 'feb%") };
+
+            var bewaard = new clsQueryM { Beschrijving = Database.Uniek("Query"), Omschrijving = "", Query = clsQueryVM.MetParameterRegels(query,
+                waarden.Select(w => new SqlParameter(w.Item1, w.Item2))) };
+            Assert.True(new clsQueryDataService().Insert(bewaard), bewaard.ErrorMessage);
+            string geladen = new clsQueryDataService().GetAll().Single(q => q.Beschrijving == bewaard.Beschrijving).Query;
+
+            string tekst = clsQueryVM.VerwijderSQLParameters(geladen);
+            Assert.Equal(query, tekst);
+            Assert.True(Security.clsQueryValidator.IsQuerySafe(tekst, out string reden), reden);
+            var rijen = Uitvoeren(tekst, clsQueryVM.ParameterWaarden(geladen).Select(p => (p.Key, p.Value)).ToArray());
+            Assert.Equal(new[] { huur.VerrichtingID }, rijen.Rows.Cast<DataRow>().Select(r => (int)r["ID"]));
+            Assert.Empty(clsQueryVM.ParameterWaarden(query));
         }
 
         [Fact]

@@ -750,6 +750,8 @@ namespace Bank_WPF.ViewModels
                 Query = instQ.txtQuery.Text,
                 IsParam = false
             };
+            // A query built from the filters keeps its values, as SET lines ahead of it.
+            MijnSelectedQueryItem.Query = MetParameterRegels(instQ.txtQuery.Text, QueryParameters(instQ.txtQuery.Text));
 
             // ID 0 and a hidden field mark this as a new record for the dialog.
             MijnSelectedQueryItem.NieuwRecordID = 0;

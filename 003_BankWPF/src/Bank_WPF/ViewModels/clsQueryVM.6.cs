@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
@@ -375,6 +376,7 @@ namespace Bank_WPF.ViewModels
         {
             if (instQ.chkQueryVast.IsChecked != true && instQ.chkZelfQuery.IsChecked != true && !Common.blEigenQuery)
             {
+                OpgeslagenParameters.Clear();
                 instQ.txtQuery.Text = QueryOpbouwen();
                 Common.strQuery = instQ.txtQuery.Text;
             }
@@ -477,12 +479,13 @@ namespace Bank_WPF.ViewModels
         }
 
         /// <summary>
-        /// The values the query's @parameters stand for, from the filters; the ones of the last run
-        /// are kept for a query window that restores the query (SetComboBox).
+        /// The values the query's @parameters stand for, from the filters, or those a loaded saved
+        /// query was saved with; the ones of the last run are kept for a query window that restores
+        /// the query (SetComboBox).
         /// </summary>
         private SqlParameter[] QueryParameters()
         {
-            var waarden = new Dictionary<string, object>
+            var waarden = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase)
             {
                 ["@BeginDatum"] = instQ.dtpBegin.SelectedDate,
                 ["@EindDatum"] = instQ.dtpEinde.SelectedDate?.Date.AddDays(1).AddSeconds(-1),
@@ -493,6 +496,8 @@ namespace Bank_WPF.ViewModels
                 ["@TypeOmschr"] = (instQ.cboTypeVerrichting.SelectedItem as clsVerrichtingTypeM)?.TypeOmschr,
                 ["@Commentaar"] = $"%{instQ.txtLike.Text}%"
             };
+            foreach (var opgeslagen in OpgeslagenParameters)
+                waarden[opgeslagen.Key] = opgeslagen.Value;
             foreach (var waarde in waarden.Where(w => w.Value != null))
                 LaatsteParameters[waarde.Key] = waarde.Value;
             return waarden.Select(w => new SqlParameter(w.Key, w.Value ?? DBNull.Value)).ToArray();
@@ -502,6 +507,47 @@ namespace Bank_WPF.ViewModels
         /// The values of the last query's @parameters.
         /// </summary>
         private static readonly Dictionary<string, object> LaatsteParameters = new Dictionary<string, object>();
+
+        /// <summary>
+        /// The parameters the query names, with the values it runs with.
+        /// </summary>
+        private SqlParameter[] QueryParameters(string query)
+        {
+            return QueryParameters().Where(p => Regex.IsMatch(query, p.ParameterName + @"\b", RegexOptions.IgnoreCase)).ToArray();
+        }
+
+        /// <summary>
+        /// The values of the saved query that was loaded last, read from its SET lines; cleared when
+        /// the query is built from the filters again.
+        /// </summary>
+        private Dictionary<string, object> OpgeslagenParameters = new Dictionary<string, object>();
+
+        /// <summary>
+        /// A query as it is saved: ahead of it a line SET @Name = 'value' for each of its parameters
+        /// that has a value, a date written as yyyy-MM-ddTHH:mm:ss.
+        /// </summary>
+        internal static string MetParameterRegels(string query, IEnumerable<SqlParameter> parameters)
+        {
+            var regels = parameters.Where(p => p.Value != null && p.Value != DBNull.Value)
+                .Select(p => $"SET {p.ParameterName} = '{(p.Value is DateTime datum ? datum.ToString("s") : p.Value.ToString()).Replace("'", "''")}'");
+            return string.Join("\n", regels.Append(query));
+        }
+
+        /// <summary>
+        /// The values that the SET @Name = 'value' lines of a saved query give its parameters; none
+        /// for a query without them.
+        /// </summary>
+        internal static Dictionary<string, object> ParameterWaarden(string query)
+        {
+            var waarden = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+            foreach (Match regel in Regex.Matches(query, @"^\s*SET\s+(@\w+)\s*=\s*'((?:[^']|'')*)'", RegexOptions.IgnoreCase | RegexOptions.Multiline))
+            {
+                string waarde = regel.Groups[2].Value.Replace("''", "'");
+                waarden[regel.Groups[1].Value] = DateTime.TryParseExact(waarde, "s", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime datum)
+                    ? datum : waarde;
+            }
+            return waarden;
+        }
 
         /// <summary>
         /// The query result per category, for winDiagram.
@@ -516,7 +562,7 @@ namespace Bank_WPF.ViewModels
         /// <summary>
         /// Removes the lines that declare or set SQL parameters (DECLARE ..., SET @...).
         /// </summary>
-        private string VerwijderSQLParameters(string query)
+        internal static string VerwijderSQLParameters(string query)
         {
             var regels = query.Split('\n').Where(r => !Regex.IsMatch(r, @"^\s*(DECLARE\s|SET\s+@)", RegexOptions.IgnoreCase));
             return string.Join("\n", regels).Trim();
@@ -542,7 +588,10 @@ namespace Bank_WPF.ViewModels
                 return;
             MijnSelectedQueryItem = MijnQueryCollectie.FirstOrDefault(q => q.QueryId == (int)drv["QueryId"]);
             if (MijnSelectedQueryItem != null)
+            {
+                OpgeslagenParameters = ParameterWaarden(MijnSelectedQueryItem.Query);
                 instQ.txtQuery.Text = VerwijderOffSet(VerwijderSQLParameters(MijnSelectedQueryItem.Query));
+            }
         }
 
         #endregion
@@ -555,10 +604,12 @@ namespace Bank_WPF.ViewModels
 
         /// <summary>
         /// The query chosen in winKeuzeQueries goes into the query box, without the lines that declare
-        /// or set its parameters (as the grid path does); only then is OK enabled.
+        /// or set its parameters (as the grid path does), whose values it then runs with; only then is
+        /// OK enabled.
         /// </summary>
         private void Execute_lstQueries_SelectionChanged(object obj)
         {
+            OpgeslagenParameters = ParameterWaarden(MijnSelectedQueryItem.Query);
             instQ.txtQuery.Text = VerwijderSQLParameters(MijnSelectedQueryItem.Query);
             Application.Current.Windows.OfType<winKeuzeQueries>().SingleOrDefault().btnQueryOK.IsEnabled = true;
         }

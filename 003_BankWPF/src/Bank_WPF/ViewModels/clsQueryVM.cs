@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -93,7 +92,7 @@ namespace Bank_WPF.ViewModels
                         try
                         {
                             sqlCommand.CommandType = CommandType.Text;
-                            sqlCommand.Parameters.AddRange(QueryParameters().Where(p => Regex.IsMatch(TextQuery, p.ParameterName + @"\b", RegexOptions.IgnoreCase)).ToArray());
+                            sqlCommand.Parameters.AddRange(QueryParameters(TextQuery));
                             DT = new DataTable();
                             SqlDa.Fill(DT);
                         }

@@ -100,10 +100,11 @@ namespace Bank_DAL
         }
 
         /// <summary>
-        /// Only clears IsAuthenticated; IsAuthenticatedSpec stays set after logging out.
+        /// Clears IsAuthenticated and IsAuthenticatedSpec.
         /// </summary>
         public bool Uitloggen(clsSecurityM entity)
         {
+            CurrentUser.IsAuthenticatedSpec = false;
             CurrentUser.IsAuthenticated = false;
             return true;
         }

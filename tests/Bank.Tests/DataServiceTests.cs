@@ -299,6 +299,8 @@ namespace Bank.Tests
                 Assert.False(CurrentUser.IsAuthenticatedSpec);
                 Assert.True(repo.GetAdminUser(new clsSecurityM { Wachtwoord = wachtwoord }));
                 Assert.True(CurrentUser.IsAuthenticatedSpec && CurrentUser.IsAuthenticated);
+                Assert.True(repo.Uitloggen(new clsSecurityM()));
+                Assert.False(CurrentUser.IsAuthenticatedSpec || CurrentUser.IsAuthenticated);
             }
             finally { CurrentUser.IsAuthenticatedSpec = CurrentUser.IsAuthenticated = false; }
         }

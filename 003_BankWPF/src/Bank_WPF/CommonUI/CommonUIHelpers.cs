@@ -94,6 +94,7 @@ namespace Bank_WPF.CommonUI
 
                     if (result == MessageBoxResult.Yes)
                     {
+                        CurrentUser.IsAuthenticatedSpec = false;
                         CurrentUser.IsAuthenticated = false;
 
                     }

@@ -115,9 +115,9 @@ BEGIN
     SELECT PeriodeID, PeriodeOmschr, PeriodeKort FROM Periodes ORDER BY PeriodeID;
 END//
 
-CREATE PROCEDURE I_Periode(IN PeriodeOmschr VARCHAR(250), IN PerioderKort VARCHAR(3), INOUT ReturnValue INT)
+CREATE PROCEDURE I_Periode(IN PeriodeOmschr VARCHAR(250), IN PeriodeKort VARCHAR(3), INOUT ReturnValue INT)
 BEGIN
-    INSERT INTO Periodes (PeriodeOmschr, PeriodeKort) VALUES (PeriodeOmschr, PerioderKort);
+    INSERT INTO Periodes (PeriodeOmschr, PeriodeKort) VALUES (PeriodeOmschr, PeriodeKort);
     SET ReturnValue = 0;
 END//
 

@@ -75,7 +75,7 @@ namespace Bank_DAL
             var parameters = new[]
             {
                 DAC.Parameter("PeriodeOmschr", entity.PeriodeOmschr),
-                DAC.Parameter("PerioderKort", entity.PeriodeKort),
+                DAC.Parameter("PeriodeKort", entity.PeriodeKort),
                 DAC.Parameter("ReturnValue", 0) // OUTPUT parameter
             };
             var result = DAC.ExecuteDataTable(Resource1.I_Periode, parameters);

@@ -9,11 +9,11 @@ namespace Bank_DAL.Repository
         private readonly string _connStr;
 
         /// <summary>
-        /// The connection string used comes from DAC.MyConnectionString.
+        /// Runs against the connection string it is given.
         /// </summary>
         public GeplandeVerrichtingenRepository(string connectionString)
         {
-            _connStr = DAC.MyConnectionString;
+            _connStr = connectionString;
     }
 
         /// <summary>

@@ -143,9 +143,8 @@ namespace Bank_Models
             get { return _CatID; }
             set
             {
-                // The old value is always 0 or more for normal IDs, so almost every assignment
-                // sets IsDirty, including the first load.
-                if (_CatID >= 0 )
+                // As with the account, only an already chosen category makes a reassignment dirty.
+                if (_CatID > 0 )
                 {
                     IsDirty = true;
                 }
@@ -160,7 +159,7 @@ namespace Bank_Models
             get { return _SubCatID; }
             set
             {
-                if (_SubCatID >= 0)
+                if (_SubCatID > 0)
                 {
                     IsDirty = true;
                 }
@@ -175,7 +174,7 @@ namespace Bank_Models
             get { return _VerrichtingTypeID; }
             set
             {
-                if (_VerrichtingTypeID >= 0)
+                if (_VerrichtingTypeID > 0)
                 {
                     IsDirty = true;
                 }
@@ -190,7 +189,7 @@ namespace Bank_Models
             get { return _PeriodeID; }
             set
             {
-                if (_PeriodeID >= 0)
+                if (_PeriodeID > 0)
                 {
                     IsDirty = true;
                 }

@@ -249,9 +249,7 @@ namespace Bank_Models
                         break;
                     case "BegunstigdeID":
                         // A payee is required only for transaction types 3 and 5. For other types
-                        // this rule neither adds nor clears the entry, so an error left from an
-                        // earlier type stays in ErrorList until this field is checked again while
-                        // type is 3 or 5.
+                        // an error left from an earlier type is cleared.
                         if (this.VerrichtingTypeID == 3 || this.VerrichtingTypeID == 5)
                         {
                             if (this.BegunstigdeID == 0)
@@ -264,6 +262,7 @@ namespace Bank_Models
                                 if (ErrorList.Contains("BegunstigdeID")) { ErrorList.Remove("BegunstigdeID"); }
                             }
                         }
+                        else if (ErrorList.Contains("BegunstigdeID")) { ErrorList.Remove("BegunstigdeID"); }
                         break;
                     case "VerrichtingTypeID":
                         if (this.VerrichtingTypeID == 0)

@@ -115,7 +115,7 @@ namespace Bank.Tests
             Assert.Equal("Maak een keuze", v["BegunstigdeID"]);
             v.VerrichtingTypeID = 2;
             Assert.Equal(string.Empty, v["BegunstigdeID"]);
-            Assert.Contains("BegunstigdeID", v.ErrorList);
+            Assert.DoesNotContain("BegunstigdeID", v.ErrorList);
 
             Assert.Equal("Dit is een verplicht veld!", v["Begunstigde"]);
             v.Commentaar = new string('c', 251);
@@ -182,9 +182,12 @@ namespace Bank.Tests
             v.RekeningID = 2;
             Assert.True(v.IsDirty);
 
-            var dom = new clsDomM { DomBedrag = 5 };
+            var dom = new clsDomM { DomBedrag = 5, CatID = 2, SubCatID = 3, VerrichtingTypeID = 1, PeriodeID = 1 };
             Assert.False(dom.IsDirty);
             dom.DomBedrag = 5;
+            Assert.True(dom.IsDirty);
+            dom.IsDirty = false;
+            dom.CatID = 4;
             Assert.True(dom.IsDirty);
         }
     }

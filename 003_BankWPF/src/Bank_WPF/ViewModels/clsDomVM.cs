@@ -154,8 +154,7 @@ public partial class clsDomVM : clsCommonModelPropertiesBase
             if (_MijnSelectedItem != null)
                 LoadSubCatByCatData(_MijnSelectedItem.CatID);
             OnPropertyChanged();
-            // De status bij het object op False anders wordt de opslaan knop geactiveerd: the ID
-            // setters mark every standing order that is read dirty.
+            // De status bij het object op False anders wordt de opslaan knop geactiveerd.
             if (_MijnSelectedItem != null)
                 _MijnSelectedItem.IsDirty = false;
         }

@@ -74,6 +74,8 @@ namespace Bank.Tests
         [Theory]
         [InlineData("SELECT * FROM Verrichtingen WHERE Commentaar LIKE '%;%'", true, "")]
         [InlineData("SELECT * FROM Verrichtingen; DELETE FROM Verrichtingen", false, "Meerdere statements (;) zijn niet toegestaan.")]
+        [InlineData("SELECT * FROM Verrichtingen WHERE Commentaar = '--'; DELETE FROM Verrichtingen", false, "Meerdere statements (;) zijn niet toegestaan.")]
+        [InlineData("SELECT \"Bedrag\" FROM Verrichtingen; DELETE FROM Verrichtingen WHERE \"Bedrag\" = 1", false, "Meerdere statements (;) zijn niet toegestaan.")]
         [InlineData("SELECT * FROM Verrichtingen /* uitleg */ DELETE FROM Verrichtingen", false, "Gebruik van verboden keyword: DELETE")]
         [InlineData("SELECT * FROM Verrichtingen -- uitleg\nWHERE 1 = 1 OR EXEC('x') = 1", false, "Gebruik van verboden keyword: EXEC")]
         [InlineData("UPDATE Verrichtingen SET Verrekend = 1", false, "Alleen SELECT-statements zijn toegestaan.")]

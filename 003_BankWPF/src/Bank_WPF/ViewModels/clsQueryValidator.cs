@@ -50,8 +50,10 @@ namespace Bank_WPF.ViewModels
             {
                 if (string.IsNullOrEmpty(sql)) return sql;
                 var nfkc = sql.Normalize(NormalizationForm.FormKC);
-                string noLineComments = Regex.Replace(nfkc, @"/\*[\s\S]*?\*/", string.Empty, RegexOptions.Singleline);
-                string noComments = Regex.Replace(noLineComments, @"--.*?$", string.Empty, RegexOptions.Multiline);
+                // String literals are matched in the same pass, so a -- or /* inside a literal starts no
+                // comment and a quote inside a comment starts no literal.
+                string noComments = Regex.Replace(nfkc, @"'([^']|'')*'|""([^""]|"""")*""|/\*[\s\S]*?\*/|--[^\r\n]*",
+                    m => m.Value[0] == '/' || m.Value[0] == '-' ? string.Empty : m.Value);
 
                 var sb = new System.Text.StringBuilder();
                 foreach (var ch in noComments)
@@ -66,7 +68,7 @@ namespace Bank_WPF.ViewModels
             {
                 if (string.IsNullOrEmpty(sql)) return sql;
                 string singleQuoted = @"'([^']|'')*'";
-                string doubleQuoted = @"""([^""]|""""?)*""";
+                string doubleQuoted = @"""([^""]|"""")*""";
                 string tmp = Regex.Replace(sql, singleQuoted, "''", RegexOptions.Singleline);
                 tmp = Regex.Replace(tmp, doubleQuoted, "\"\"", RegexOptions.Singleline);
                 return tmp;

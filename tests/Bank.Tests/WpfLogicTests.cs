@@ -98,5 +98,19 @@ namespace Bank.Tests
             }
             finally { CurrentUser.IsAuthenticatedSpec = false; }
         }
+
+        [Fact]
+        public void CustomCommand_ElkeConstructorVoertZijnActieUit()
+        {
+            int uitgevoerd = 0;
+            var commands = new[] { new Bank_WPF.clsCustomCommand(o => uitgevoerd++, (object)null),
+                new Bank_WPF.clsCustomCommand(o => uitgevoerd++, (System.Windows.Input.ICommand)null) };
+            foreach (var command in commands)
+            {
+                Assert.True(command.CanExecute(null));
+                command.Execute(null);
+            }
+            Assert.Equal(2, uitgevoerd);
+        }
     }
 }

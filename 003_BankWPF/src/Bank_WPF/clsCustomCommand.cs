@@ -17,21 +17,23 @@ namespace Bank_WPF
         }
 
         /// <summary>
-        /// This overload sets only the two properties. execute and canExecute stay null, so Execute
-        /// would throw a NullReferenceException.
+        /// This overload also sets the two properties. canExecute stays null, so the command is
+        /// always enabled.
         /// </summary>
         public clsCustomCommand(Action<object> execute_rdbNieuweVerr_Checked, ICommand rdbNieuweVerr_Checked)
         {
+            this.execute = execute_rdbNieuweVerr_Checked;
             Execute_rdbNieuweVerr_Checked = execute_rdbNieuweVerr_Checked;
             RdbNieuweVerr_Checked = rdbNieuweVerr_Checked;
         }
 
         /// <summary>
-        /// This overload sets only the txtTextChanged fields, which nothing reads. execute stays
-        /// null, so Execute throws, while CanExecute returns true.
+        /// This overload also sets the txtTextChanged fields, which nothing reads. canExecute stays
+        /// null, so the command is always enabled.
         /// </summary>
         public clsCustomCommand(Action<object> execute_txtTextChanged, object canExecute_txtTextChanged)
         {
+            this.execute = execute_txtTextChanged;
             this.execute_txtTextChanged = execute_txtTextChanged;
             this.canExecute_txtTextChanged = canExecute_txtTextChanged;
         }

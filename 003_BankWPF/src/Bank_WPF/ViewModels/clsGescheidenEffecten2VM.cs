@@ -117,14 +117,13 @@ namespace Bank_WPF.ViewModels
             if (instGE2.dtpSaldoDatum.SelectedDate > new DateTime(2022, 1, 19))
             {
                 // Each box is filled first and then parsed back for the total, so the total always
-                // matches what is shown. An account with no row gives "", which Convert.ToDecimal
-                // rejects.
+                // matches what is shown. An account with no row gives "", which counts as 0.
                 instGE2.txbEffecten1.Text = ZoekSaldo(17, dt).ToString();
-                dec = Convert.ToDecimal(instGE2.txbEffecten1.Text);
+                dec = (instGE2.txbEffecten1.Text == "" ? 0 : Convert.ToDecimal(instGE2.txbEffecten1.Text));
                 instGE2.txbEffecten2.Text = ZoekSaldo(16, dt).ToString();
-                dec = dec + Convert.ToDecimal(instGE2.txbEffecten2.Text);
+                dec = dec + (instGE2.txbEffecten2.Text == "" ? 0 : Convert.ToDecimal(instGE2.txbEffecten2.Text));
                 instGE2.txbEffecten3.Text = ZoekSaldo(15, dt).ToString();
-                dec = dec + Convert.ToDecimal(instGE2.txbEffecten3.Text);
+                dec = dec + (instGE2.txbEffecten3.Text == "" ? 0 : Convert.ToDecimal(instGE2.txbEffecten3.Text));
             }
             else
             {
@@ -175,7 +174,8 @@ namespace Bank_WPF.ViewModels
         private void Execute_dtpSaldoDatum_SelectedDateChanged(object obj)
         {
             var dp = obj as DatePicker;
-            if (dp != null)
+            // A cleared picker (no date) leaves the boxes as they are.
+            if (dp != null && dp.SelectedDate.HasValue)
             {
                 // Copies the date from the picker that raised the event into the window's picker,
                 // which ZoekAlleSaldos reads.

@@ -115,13 +115,13 @@ namespace Bank_WPF.ViewModels
             dt = new DateTime(dt.Year, dt.Month, dt.Day, 23, 59, 59, 99);
 
             // Each box is filled and then parsed back into the running total. An account with no
-            // row gives "", which Convert.ToDecimal rejects.
+            // row gives "", which counts as 0.
             instGE.txbEffecten1.Text = ZoekSaldo(12, dt).ToString();
-            dec = Convert.ToDecimal(instGE.txbEffecten1.Text);
+            dec = (instGE.txbEffecten1.Text == "" ? 0 : Convert.ToDecimal(instGE.txbEffecten1.Text));
             instGE.txbEffecten2.Text = ZoekSaldo(13, dt).ToString();
-            dec = dec + Convert.ToDecimal(instGE.txbEffecten2.Text);
+            dec = dec + (instGE.txbEffecten2.Text == "" ? 0 : Convert.ToDecimal(instGE.txbEffecten2.Text));
             instGE.txbEffecten3.Text = ZoekSaldo(14, dt).ToString();
-            dec = dec + Convert.ToDecimal(instGE.txbEffecten3.Text);
+            dec = dec + (instGE.txbEffecten3.Text == "" ? 0 : Convert.ToDecimal(instGE.txbEffecten3.Text));
 
             instGE.txbTotaal.Text = dec.ToString();
 
@@ -164,7 +164,8 @@ namespace Bank_WPF.ViewModels
         private void Execute_dtpSaldoDatum_SelectedDateChanged(object obj)
         {
             var dp = obj as DatePicker;
-            if (dp != null)
+            // A cleared picker (no date) leaves the boxes as they are.
+            if (dp != null && dp.SelectedDate.HasValue)
             {
                 // Copies the date from the picker that raised the event into the window's picker,
                 // which ZoekAlleSaldos reads.

@@ -47,18 +47,18 @@ namespace Bank_WPF.Views
             {
                 // The factor is rounded down to two decimals so the window never exceeds half the
                 // work area. For example, a work-area height of 1000 and a window height of 600
-                // give 0.766, which floors to 0.76, so the height becomes 380.
+                // give 0.766, which floors to 0.76, so the height becomes 456.
                 scalefactor = (wa.Height / 2 - 40) / Height;
                 double rounded = Math.Floor(scalefactor * 100) / 100.0;
-                Height = (wa.Height / 2) * rounded;
+                Height = Height * rounded;
             }
 
 
             // Positioneer rechtsonder binnen werkgebied
-            Left = wa.Width - (40 / dpiY) - Width;
+            Left = wa.Left + wa.Width - (40 / dpiX) - Width;
             // The window starts at the vertical middle, which fills the lower half of the work
             // area.
-            Top = wa.Height / 2;
+            Top = wa.Top + wa.Height / 2;
             WindowStartupLocation = WindowStartupLocation.Manual;
         }
     }

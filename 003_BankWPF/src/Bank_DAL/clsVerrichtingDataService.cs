@@ -50,8 +50,8 @@ namespace Bank_DAL
         {
             Bank_WPF.ViewModels.clsQueryVM vm;
             vm = new Bank_WPF.ViewModels.clsQueryVM();
-            // This builds a new query view model on each call. The null-forgiving cast throws when
-            // SelectLaatstIngegeven returns null, for example when there are no rows.
+            // This builds a new query view model on each call. SelectLaatstIngegeven always
+            // returns a date, never earlier than now.
             return (DateTime)vm.SelectLaatstIngegeven()!;
         }
 

@@ -113,8 +113,9 @@ namespace Bank_WPF.ViewModels
             string upper = where.ToUpperInvariant();
             int start =
                 upper.IndexOf("\n\tAND COMMENTAAR");
-            if (start == -1)
-                start = upper.IndexOf("WHERE COMMENTAAR");
+            // As the first condition, the clause goes but its WHERE stays.
+            if (start == -1 && upper.Contains("WHERE COMMENTAAR"))
+                start = upper.IndexOf("WHERE COMMENTAAR") + "WHERE ".Length;
             if (start == -1)
                 return where;
             // The comment clause is taken to end at the first "%'" after it, which is the closing
@@ -124,7 +125,7 @@ namespace Bank_WPF.ViewModels
                 return where;
             end += 2;
             where = where.Remove(start, end - start);
-            where = where.Replace("WHERE AND", "WHERE");
+            where = System.Text.RegularExpressions.Regex.Replace(where, @"WHERE\s+AND\s+", "WHERE ");
             if (where.Trim().Equals("WHERE", StringComparison.OrdinalIgnoreCase))
                 where = "";
             return where.Trim();
@@ -169,8 +170,7 @@ namespace Bank_WPF.ViewModels
                             doel = doel.Substring(0, doel.IndexOf("'"));
                             Common.strSP = doel; // bv S_LaatstIngegeven
                             // Outside a debugger, the helper is started to create the missing
-                            // procedure and the caller gets null. A caller that casts the result
-                            // to DateTime will then throw.
+                            // procedure and the caller gets now, as MinDatumBepalen does.
                             string fpad = "CreateSP.exe";
                             var proc = new Process
                             {
@@ -181,12 +181,14 @@ namespace Bank_WPF.ViewModels
                                 }
                             };
                             proc.Start();
-                            return null;
+                            return DateTime.Now;
                         }
 
                         using SqlCommand cmd = new(@"SELECT Top 1 Memodatum
 FROM Verrichtingen
 ORDER BY MemoDatum desc", cn);
+                        // The connection is still open from the failed call.
+                        cn.Close();
                         cn.Open();
                         using SqlDataReader rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                         while (rdr.Read())
@@ -252,6 +254,8 @@ ORDER BY MemoDatum desc", cn);
                     using SqlCommand cmd = new(@"SELECT TOP 1 BeginDatum
 FROM Rekeningen
 ORDER BY BeginDatum ASC", cn);
+                    // The connection is still open from the failed call.
+                    cn.Close();
                     cn.Open();
                     using SqlDataReader rdr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                     while (rdr.Read())
@@ -624,10 +628,11 @@ ORDER BY BeginDatum ASC", cn);
                 string sYear = sDat.ToString("yyyy");
                 string sMM = sDat.ToString("MMM").ToUpper();
                 string sDD = sDat.ToString("dd");
-                // The year comes only from the begin date. For example, 05-JAN to 31-MAR gives
-                // "Uittreksels_van_05-JAN_tot_31-MAR-2024.xlsx" for a begin date in 2024.
+                // The year is the end date's. For example, 05-DEC-2023 to 31-MAR-2024 gives
+                // "Uittreksels_van_05-DEC_tot_31-MAR-2024.xlsx".
                 fileNaam = $"Uittreksels_van_{sDD}-{sMM}_tot_";
                 sDat = instQ.dtpEinde.SelectedDate.Value;
+                sYear = sDat.ToString("yyyy");
                 sMM = sDat.ToString("MMM").ToUpper();
                 sDD = sDat.ToString("dd");
                 fileNaam = $"{fileNaam}{sDD}-{sMM}-{sYear}.xlsx";

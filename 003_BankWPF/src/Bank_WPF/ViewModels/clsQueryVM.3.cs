@@ -63,9 +63,11 @@ namespace Bank_WPF.ViewModels
                 rek = rek.Substring(0, rek.IndexOf("'"));
                 instQ.cboRekeningen.Text = rek;
             }
-            if (where.ToUpper().Contains("CATOMSCHR "))
+            // SUBCATOMSCHR holds CATOMSCHR too: only the category's own column counts here.
+            Match catOmschr = Regex.Match(where, @"(?<!SUB)CATOMSCHR ", RegexOptions.IgnoreCase);
+            if (catOmschr.Success)
             {
-                string cat = where.Substring(where.ToUpper().IndexOf("CATOMSCHR"));
+                string cat = where.Substring(catOmschr.Index);
                 cat = cat.Substring(cat.IndexOf("'") + 1);
                 cat = cat.Substring(0, cat.IndexOf("'"));
                 // A category already stored in Common.CatOmschr takes precedence over the one
@@ -137,8 +139,7 @@ namespace Bank_WPF.ViewModels
             if (instDat != null)
             {
                 instDat.cboJaren.Items.Clear();
-                // The cast requires SelectLaatstIngegeven to return a date; a null result throws
-                // here.
+                // SelectLaatstIngegeven always returns a date.
                 DateTime datum = (DateTime)SelectLaatstIngegeven();
                 int jaar = datum.Year;
                 MinDate = MinDatumBepalen();
@@ -455,8 +456,8 @@ namespace Bank_WPF.ViewModels
         {
             instQ.dtpBegin.ToolTip = "Zelf gekozen datum";
             instQ.chkSelecteer.IsChecked = false;
-            // The cast throws when the date is cleared and SelectedDate is null.
-            Common.BeginDatum = (DateTime)instQ.dtpBegin.SelectedDate;
+            // A cleared begin date keeps the previous Common.BeginDatum.
+            Common.BeginDatum = instQ.dtpBegin.SelectedDate ?? Common.BeginDatum;
 
             // While the query is fixed (chkQueryVast), a date change only updates Common and does
             // not rerun the query.

@@ -199,11 +199,11 @@ namespace Bank_WPF.ViewModels
                         }
                         else
                         {
-                            instMW.rdbNietVerrekend.IsChecked = true;
+                            instMW.rdbNietVerrekend.IsChecked = false;
                             instMW.tabVenster.Visibility = Visibility.Collapsed;
                             instMW.stckVerrichtingen.Visibility = Visibility.Visible;
-                            // The check is set twice on purpose, just as in the reset branch
-                            // below, so the list shows the unsettled transactions.
+                            // The same false-then-true toggle as in the reset branch below, so the
+                            // Checked handler lists the unsettled transactions.
                             instMW.rdbNietVerrekend.IsChecked = true;
                         }
 

@@ -21,6 +21,9 @@ namespace Bank_WPF.ViewModels
             "DBCC","USE","GRANT","DENY","REVOKE","BACKUP","RESTORE","ATTACH","DETACH",
             "KILL","XP_","SP_","TRAN","COMMIT","ROLLBACK","LOGIN","ADMIN"
         };
+            // A string literal in single or in double quotes; a doubled quote stays inside it.
+            private const string SingleQuoted = @"'([^']|'')*'";
+            private const string DoubleQuoted = @"""([^""]|"""")*""";
             public static bool IsQuerySafe(string query, out string reason)
             {
                 reason = "";
@@ -52,7 +55,7 @@ namespace Bank_WPF.ViewModels
                 var nfkc = sql.Normalize(NormalizationForm.FormKC);
                 // String literals are matched in the same pass, so a -- or /* inside a literal starts no
                 // comment and a quote inside a comment starts no literal.
-                string noComments = Regex.Replace(nfkc, @"'([^']|'')*'|""([^""]|"""")*""|/\*[\s\S]*?\*/|--[^\r\n]*",
+                string noComments = Regex.Replace(nfkc, SingleQuoted + "|" + DoubleQuoted + @"|/\*[\s\S]*?\*/|--[^\r\n]*",
                     m => m.Value[0] == '/' || m.Value[0] == '-' ? string.Empty : m.Value);
 
                 var sb = new System.Text.StringBuilder();
@@ -67,10 +70,8 @@ namespace Bank_WPF.ViewModels
             private static string RemoveStringLiterals(string sql)
             {
                 if (string.IsNullOrEmpty(sql)) return sql;
-                string singleQuoted = @"'([^']|'')*'";
-                string doubleQuoted = @"""([^""]|"""")*""";
-                string tmp = Regex.Replace(sql, singleQuoted, "''", RegexOptions.Singleline);
-                tmp = Regex.Replace(tmp, doubleQuoted, "\"\"", RegexOptions.Singleline);
+                string tmp = Regex.Replace(sql, SingleQuoted, "''", RegexOptions.Singleline);
+                tmp = Regex.Replace(tmp, DoubleQuoted, "\"\"", RegexOptions.Singleline);
                 return tmp;
             }
         }

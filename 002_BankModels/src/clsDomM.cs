@@ -59,10 +59,9 @@ namespace Bank_Models
             get { return _DomBedrag; }
             set
             {
-                // This tests the old amount, not the new one. Moving from the initial 0 never
-                // marks the record dirty, but any change from a nonzero amount does, even to the
-                // same value.
-                if (_DomBedrag != 0.00M)
+                // Moving from the initial 0 never marks the record dirty; a change from a nonzero
+                // amount to another amount does.
+                if (_DomBedrag != 0.00M && _DomBedrag != value)
                 {
                     IsDirty = true;
                 }
@@ -79,7 +78,7 @@ namespace Bank_Models
             set
             {
                 // Same rule as the amount: only a change away from a nonzero day sets IsDirty.
-                if (_DomDagVerrichting != 0)
+                if (_DomDagVerrichting != 0 && _DomDagVerrichting != value)
                 {
                     IsDirty = true;
                 }
@@ -111,9 +110,9 @@ namespace Bank_Models
             get { return _BegunstigdeID; }
             set
             {
-                // Unlike the other ID setters, this one compares with the new value. Setting the
-                // same ID again leaves IsDirty unchanged.
-                if (_BegunstigdeID != value)
+                // As with the account, only an already chosen payee makes a reassignment dirty;
+                // unlike the other ID setters, setting the same ID again leaves IsDirty unchanged.
+                if (_BegunstigdeID != value && _BegunstigdeID > 0)
                 {
                     IsDirty = true;
                 }

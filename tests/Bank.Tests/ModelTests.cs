@@ -185,8 +185,7 @@ namespace Bank.Tests
             var dom = new clsDomM { DomBedrag = 5, CatID = 2, SubCatID = 3, VerrichtingTypeID = 1, PeriodeID = 1 };
             Assert.False(dom.IsDirty);
             dom.DomBedrag = 5;
-            Assert.True(dom.IsDirty);
-            dom.IsDirty = false;
+            Assert.False(dom.IsDirty);
             dom.CatID = 4;
             Assert.True(dom.IsDirty);
         }

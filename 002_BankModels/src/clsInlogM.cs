@@ -30,9 +30,7 @@ namespace Bank_Models
             get { return _ComputerNaam; }
             set 
             {
-                // This does not compare with the new value. Once ComputerNaam is non-null, every
-                // assignment marks the record dirty, even an identical one.
-                if (_ComputerNaam != null)
+                if (_ComputerNaam != value && _ComputerNaam != null)
                 {
                     IsDirty = true;
                 }

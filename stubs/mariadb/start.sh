@@ -1,12 +1,12 @@
 #!/usr/bin/env bash
 # Stand-in for the SQL Server of the settings: installs Debian's MariaDB server if it is missing,
 # starts it on 127.0.0.1 with a data folder under the temporary directory, and (re)loads the schema
-# of 001_BankDAL/sql into every database that the settings name. Safe to run twice.
+# of Bank_DAL/sql into every database that the settings name. Safe to run twice.
 # The program and the tests reach it with BANK_DB_SERVER=127.0.0.1,$BANK_DB_PORT (see README).
 set -euo pipefail
 PORT="${BANK_DB_PORT:-3307}"
 DATA="${TMPDIR:-/tmp}/bank-mariadb-$PORT"
-SQL="$(cd "$(dirname "$0")/../../001_BankDAL/sql" && pwd)"
+SQL="$(cd "$(dirname "$0")/../../Bank_DAL/sql" && pwd)"
 DATABASES="Rek_Test BankVerrichtingen Rek_TryOut Rek_PH RekenBoekhouding"
 
 if ! command -v mariadbd >/dev/null && [ ! -x /usr/sbin/mariadbd ]; then

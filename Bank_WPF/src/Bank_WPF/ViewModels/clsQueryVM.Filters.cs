@@ -334,7 +334,7 @@ namespace Bank_WPF.ViewModels
             }
 
         }
-        #endregion DropDowbClosed
+        #endregion DropDownClosed
 
         #region chkRev_Click
 
@@ -716,7 +716,7 @@ namespace Bank_WPF.ViewModels
                 // shown with the login name and password change fields hidden.
                 if (!CurrentUser.IsAuthenticatedSpec)
                 {
-                    StatusBeveiliging = false;
+                    Common.StatusBeveiliging = false;
                     winLogin instLogin = new winLogin();
                     instLogin.txtLogin.Visibility = Visibility.Hidden;
                     instLogin.lblWWAanpassen.Visibility = Visibility.Hidden;
@@ -1007,7 +1007,7 @@ namespace Bank_WPF.ViewModels
         #endregion
         #endregion Commands
 
-        #endregion Bestaande events
+        #endregion Methoden bij events of commands
 
     }
 }

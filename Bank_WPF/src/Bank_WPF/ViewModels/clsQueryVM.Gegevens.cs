@@ -19,23 +19,23 @@ namespace Bank_WPF.ViewModels
         {
             MijnFilterdSubCatCollectie = new ObservableCollection<clsSubCatM>();
 
-            foreach (var item in MijnLinkCollectie)
+            foreach (var link in MijnLinkCollectie)
             {
-                if (item.CatID == CatID)
+                if (link.CatID == CatID)
                 {
-                    foreach (var item1 in MijnSubCatCollectie)
+                    foreach (var subCat in MijnSubCatCollectie)
                     {
-                        if (item1.SubCatID == item.SubCatID)
+                        if (subCat.SubCatID == link.SubCatID)
                         {
                             if (instQ.chkSubCatRev.IsChecked == true)
                             {
-                                MijnFilterdSubCatCollectie.Add(item1);
+                                MijnFilterdSubCatCollectie.Add(subCat);
                             }
                             else
                             {
-                                if (item1.Actief == true)
+                                if (subCat.Actief == true)
                                 {
-                                    MijnFilterdSubCatCollectie.Add(item1);
+                                    MijnFilterdSubCatCollectie.Add(subCat);
                                 }
                             }
                         }
@@ -80,19 +80,18 @@ namespace Bank_WPF.ViewModels
 
         private void QueryUitvoeren(string query)
         {
-            string TextQuery = query;
             Mouse.OverrideCursor = Cursors.Wait;
 
             using (SqlConnection myConnection = new SqlConnection(DAC.MyConnectionString))
             {
-                using (SqlCommand sqlCommand = new SqlCommand(TextQuery, myConnection))
+                using (SqlCommand sqlCommand = new SqlCommand(query, myConnection))
                 {
                     using (SqlDataAdapter SqlDa = new SqlDataAdapter(sqlCommand))
                     {
                         try
                         {
                             sqlCommand.CommandType = CommandType.Text;
-                            sqlCommand.Parameters.AddRange(QueryParameters(TextQuery));
+                            sqlCommand.Parameters.AddRange(QueryParameters(query));
                             DT = new DataTable();
                             SqlDa.Fill(DT);
                         }
@@ -106,7 +105,6 @@ namespace Bank_WPF.ViewModels
                             {
                                 MessageBox.Show(sqlex.Message + "\n\nGeef een correcte Query in!", "Error", MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
                             }
-                            TextQuery = "";
                         }
                         catch (Exception ex)
                         {

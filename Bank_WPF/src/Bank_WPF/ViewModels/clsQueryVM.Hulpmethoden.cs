@@ -28,8 +28,8 @@ namespace Bank_WPF.ViewModels
         /// </summary>
         private void StandaardBeginDate()
         {
-            DateTime MDat = DateTime.Now;
-            DateTime StandaardDatum = new(MDat.Year, MDat.Month, 1);
+            DateTime nu = DateTime.Now;
+            DateTime StandaardDatum = new(nu.Year, nu.Month, 1);
             if (instQ.dtpBegin.DisplayDateStart == null)
             {
                 instQ.dtpBegin.DisplayDateStart = MinDatumBepalen();
@@ -163,7 +163,7 @@ namespace Bank_WPF.ViewModels
                             MessageBox.Show(sqlEx.Message, "error", MessageBoxButton.OK, MessageBoxImage.Error,
                                 MessageBoxResult.OK);
                             // Anders wordt er hoofdletprogramma ingeladen en kan je niet meer in de commandswindow
-                            string doel = sqlEx.Message.ToString();
+                            string doel = sqlEx.Message;
                             // The procedure name is cut from between the first pair of single
                             // quotes in the server message.
                             doel = doel.Substring(doel.IndexOf("'") + 1);
@@ -171,13 +171,12 @@ namespace Bank_WPF.ViewModels
                             Common.strSP = doel; // bv S_LaatstIngegeven
                             // Outside a debugger, the helper is started to create the missing
                             // procedure and the caller gets now, as MinDatumBepalen does.
-                            string fpad = "CreateSP.exe";
                             var proc = new Process
                             {
                                 StartInfo = new ProcessStartInfo
                                 {
                                     UseShellExecute = true,
-                                    FileName = fpad
+                                    FileName = "CreateSP.exe"
                                 }
                             };
                             proc.Start();
@@ -234,17 +233,16 @@ ORDER BY MemoDatum desc", cn);
                         MessageBox.Show(sqlEx.Message, "error", MessageBoxButton.OK, MessageBoxImage.Error,
                             MessageBoxResult.OK);
                         // Anders wordt er hoofdletprogramma ingeladen en kan je niet meer in de commandswindow
-                        string doel = sqlEx.Message.ToString();
+                        string doel = sqlEx.Message;
                         doel = doel.Substring(doel.IndexOf("'") + 1);
                         doel = doel.Substring(0, doel.IndexOf("'"));
                         Common.strSP = doel; // bv S_MinDatum
-                        string fpad = "CreateSP.exe";
                         var proc = new Process
                         {
                             StartInfo = new ProcessStartInfo
                             {
                                 UseShellExecute = true,
-                                FileName = fpad
+                                FileName = "CreateSP.exe"
                             }
                         };
                         proc.Start();
@@ -331,7 +329,6 @@ ORDER BY BeginDatum ASC", cn);
             {
                 instQ.chkBeginMaand.IsChecked = false;
                 instDatum.Close();
-                instDatum = null;
             }
         }
         private void CloseQueriesWin()
@@ -346,7 +343,7 @@ ORDER BY BeginDatum ASC", cn);
                 instKQ.Close();
             }
         }
-        private void SomBepalen2(object obj)
+        private void SomEnGemiddeldeBepalen(object obj)
         {
             DataGrid? dg = obj as DataGrid;
             if (dg != null)
@@ -382,7 +379,7 @@ ORDER BY BeginDatum ASC", cn);
                     }
                     if (dTotaal != 0)
                     {
-                        decimal dMoy = 0;
+                        decimal dGemiddelde = 0;
                         int iAantalMaanden = 0;
                         DateTime dtMinDatum = new DateTime(Common.BeginDatum.Year, Common.BeginDatum.Month, 1);
                         instQ.dtpBegin.SelectedDate = dtMinDatum;
@@ -399,8 +396,8 @@ ORDER BY BeginDatum ASC", cn);
                             iAantalMaanden++;
                         if (iAantalMaanden <= 0)
                             iAantalMaanden = 1;
-                        dMoy = Math.Round(dTotaal / iAantalMaanden, 2);
-                        MessageBox.Show($"Som bedragen = {dTotaal}\n\nGemiddelde = {dTotaal} / {iAantalMaanden} = {dMoy}", "Som");
+                        dGemiddelde = Math.Round(dTotaal / iAantalMaanden, 2);
+                        MessageBox.Show($"Som bedragen = {dTotaal}\n\nGemiddelde = {dTotaal} / {iAantalMaanden} = {dGemiddelde}", "Som");
                     }
                 }
                 else
@@ -418,8 +415,8 @@ ORDER BY BeginDatum ASC", cn);
                 decimal dTotaal = 0;
                 decimal dSpaar = 0;
                 decimal dEffect = 0;
-                decimal dLoon1 = 0;
-                decimal dLoon11 = 0;
+                decimal dEigen = 0;
+                decimal dStortingen = 0;
                 decimal dCash = 0;
                 decimal dGeldopname = 0;
                 string sBedrag = "";
@@ -458,7 +455,7 @@ ORDER BY BeginDatum ASC", cn);
                             {
                                 dEffect += bedrag;
                             }
-                            dLoon1 += bedrag;
+                            dEigen += bedrag;
                             sGegevens = drv["SubCatOmschr"].ToString();
                             if (sGegevens.Contains("Spaarrek -> Zichtrek"))
                             {
@@ -477,7 +474,7 @@ ORDER BY BeginDatum ASC", cn);
                     }
                     if (drv["VERRICHTING"].ToString() == "Storting")
                     {
-                        dLoon11 += bedrag;
+                        dStortingen += bedrag;
                         // Deposits are counted as income, not as spending.
                         bedrag = 0;
                     }
@@ -503,8 +500,8 @@ ORDER BY BeginDatum ASC", cn);
                 sEffect = CommonUIHelpers.VasteLengteString(sEffect, 10);
                 string sGeldopname = CommonUIHelpers.BedragOmvormen(dGeldopname);
                 sGeldopname = CommonUIHelpers.VasteLengteString(sGeldopname, 10);
-                string sLoon11 = CommonUIHelpers.BedragOmvormen(dLoon11);
-                sLoon11 = CommonUIHelpers.VasteLengteString(sLoon11, 10);
+                string sStortingen = CommonUIHelpers.BedragOmvormen(dStortingen);
+                sStortingen = CommonUIHelpers.VasteLengteString(sStortingen, 10);
                 string sCash = CommonUIHelpers.BedragOmvormen(dCash);
                 sCash = CommonUIHelpers.VasteLengteString(sCash, 10);
                 if (blLoon == true || instQ.txtQuery.Text.ToUpper().Contains("SUBCATOMSCHR LIKE 'AANKOOP%'"))
@@ -518,14 +515,14 @@ ORDER BY BeginDatum ASC", cn);
                 sBedrag += "    Gespaard :\t\t" + sSpaar + "\n";
                 sBedrag += "    Effecten :\t\t" + sEffect + "\n";
                 sBedrag += "    Geldopname :\t" + sGeldopname + "\n";
-                sBedrag += "    Stortingen :\t" + sLoon11 + "\n";
+                sBedrag += "    Stortingen :\t" + sStortingen + "\n";
                 sBedrag += "    *Cash Uitgave :\t" + sCash;
                 sBedrag += "\n    ----------------------------\n";
                 // Growth is deposits minus spending.
-                string sAangroei = CommonUIHelpers.BedragOmvormen(dLoon11 - dTotaal);
+                string sAangroei = CommonUIHelpers.BedragOmvormen(dStortingen - dTotaal);
                 sAangroei = CommonUIHelpers.VasteLengteString(sAangroei, 10);
                 sBedrag += "    Aangroei :\t\t" + sAangroei;
-                string sEigen = CommonUIHelpers.BedragOmvormen(dLoon1);
+                string sEigen = CommonUIHelpers.BedragOmvormen(dEigen);
                 sEigen = CommonUIHelpers.VasteLengteString(sEigen, 9);
                 sBedrag += "\n\nOverschr eigen rekeningen : " + sEigen + "\n";
                 winMessage instMessage = new(sBedrag, "Bedragen");
@@ -559,8 +556,7 @@ ORDER BY BeginDatum ASC", cn);
                 string verzamelfolder = OpenFolderPicker();
                 if (verzamelfolder == null)
                     return null;
-                string sDB;
-                sDB = DAC.MyConnectionString;
+                string sDB = DAC.MyConnectionString;
                 // The database name is cut out of the connection string. It must contain
                 // "Catalog=" followed later by ";Data Source=" in that order, or Substring throws.
                 // The first four characters of the name are dropped when building the folder.
@@ -582,8 +578,7 @@ ORDER BY BeginDatum ASC", cn);
                 // month range is used only when no account is selected and the query is
                 // date-based.
                 if (instQ.cboRekeningen.SelectedIndex > -1) {
-                    string sDevRek = instQ.cboRekeningen.Text;
-                    sFolder += sDevRek;
+                    sFolder += instQ.cboRekeningen.Text;
                 }
 
                 else if (sJaar != "")
@@ -596,8 +591,8 @@ ORDER BY BeginDatum ASC", cn);
                     sFolder += "\\";
                 System.IO.Directory.CreateDirectory(sFolder);
 
-                string sAlsOok = sFolder + sFile;
-                if (File.Exists(sAlsOok))
+                string sPad = sFolder + sFile;
+                if (File.Exists(sPad))
                 {
                     MessageBoxResult result =
                         MessageBox.Show("Filenaam bestaat al\n\nWil je de file overschrijven?",
@@ -608,13 +603,13 @@ ORDER BY BeginDatum ASC", cn);
                         // For example, a.xlsx becomes a_X.xlsx, then a_X_X.xlsx.
                         while (true)
                         {
-                            sAlsOok = sAlsOok.Replace(".xlsx", "_X.xlsx");
-                            if (!File.Exists(sAlsOok))
+                            sPad = sPad.Replace(".xlsx", "_X.xlsx");
+                            if (!File.Exists(sPad))
                                 break;
                         }
                     }
                 }
-                return sAlsOok;
+                return sPad;
             }
             return null;
         }
@@ -625,14 +620,13 @@ ORDER BY BeginDatum ASC", cn);
             if (instQ.txtQuery.Text.ToUpper().Contains("MEMODATUM"))
             {
                 DateTime sDat = instQ.dtpBegin.SelectedDate.Value;
-                string sYear = sDat.ToString("yyyy");
                 string sMM = sDat.ToString("MMM").ToUpper();
                 string sDD = sDat.ToString("dd");
                 // The year is the end date's. For example, 05-DEC-2023 to 31-MAR-2024 gives
                 // "Uittreksels_van_05-DEC_tot_31-MAR-2024.xlsx".
                 fileNaam = $"Uittreksels_van_{sDD}-{sMM}_tot_";
                 sDat = instQ.dtpEinde.SelectedDate.Value;
-                sYear = sDat.ToString("yyyy");
+                string sYear = sDat.ToString("yyyy");
                 sMM = sDat.ToString("MMM").ToUpper();
                 sDD = sDat.ToString("dd");
                 fileNaam = $"{fileNaam}{sDD}-{sMM}-{sYear}.xlsx";
@@ -710,8 +704,8 @@ ORDER BY BeginDatum ASC", cn);
                 // clause does not open the query.
                 if (Common.strQuery.ToUpper().IndexOf("V.MEMODATUM >= ") > 0)
                 {
-                    instQ.dtpBegin.SelectedDate = Convert.ToDateTime(Common.BeginDatum);
-                    instQ.dtpEinde.SelectedDate = Convert.ToDateTime(Common.EindDatum);
+                    instQ.dtpBegin.SelectedDate = Common.BeginDatum;
+                    instQ.dtpEinde.SelectedDate = Common.EindDatum;
                 }
                 // Only positive amounts restore the amount filter, so zero counts as not set.
                 if (Common.MinBedrag > 0 || Common.MaxBedrag > 0)

@@ -107,7 +107,6 @@ namespace Bank_WPF.ViewModels
                                     if (item.VerrichtingID == Common.VerrichtingID)
                                     {
                                         MijnSelectedItem = item;
-                                        MijnSelectedItem = item;
                                         break;
                                     }
 

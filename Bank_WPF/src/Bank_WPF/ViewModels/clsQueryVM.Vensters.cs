@@ -97,7 +97,7 @@ namespace Bank_WPF.ViewModels
 
             if (instMW == null)
             {
-                MainWindow instBashboard = new MainWindow();
+                new MainWindow();
                 instMW = System.Windows.Application.Current.Windows.OfType<MainWindow>().SingleOrDefault();
             }
          
@@ -156,7 +156,7 @@ namespace Bank_WPF.ViewModels
             if (instMW == null)
             {
                 Common.VerrichtingID = 0;
-                MainWindow instBashboard = new MainWindow();
+                new MainWindow();
                 instMW = System.Windows.Application.Current.Windows.OfType<MainWindow>().SingleOrDefault();
             }
 
@@ -280,11 +280,11 @@ namespace Bank_WPF.ViewModels
                 if (dg == null)
                 {
                     winDiagram inst = new winDiagram();
-                    winQuery instMW = System.Windows.Application.Current.Windows.OfType<winQuery>().SingleOrDefault();
-                    if (instMW != null)
+                    winQuery instQuery = System.Windows.Application.Current.Windows.OfType<winQuery>().SingleOrDefault();
+                    if (instQuery != null)
                     {
                         // The diagram is made 400 units narrower than the query window.
-                        inst.Width = instMW.Width - 400;
+                        inst.Width = instQuery.Width - 400;
                     }
 
                     inst.Show();
@@ -421,12 +421,11 @@ namespace Bank_WPF.ViewModels
                 if (dtm.rdbBepaaldeMaand.IsChecked == true)
                 {
                     dtm.cboJaren.Items.Clear();
-                    int jr = DateTime.Now.Year;
                     MinDate = MinDatumBepalen();
 
-                    for (int jar = jr; jar >= MinDate.Year; jar--)
+                    for (int jaar = DateTime.Now.Year; jaar >= MinDate.Year; jaar--)
                     {
-                        dtm.cboJaren.Items.Add(jar);
+                        dtm.cboJaren.Items.Add(jaar);
                     }
 
                     dtm.cboJaren.SelectedIndex = 0;
@@ -507,12 +506,10 @@ namespace Bank_WPF.ViewModels
         private void Execute_btnOK_Click(object obj)
         {
            
-            DateTime eindDatum, DatumtoM;  
+            DateTime Datum, MaandBegin;
             winDatums dtm = Application.Current.Windows.OfType<winDatums>().SingleOrDefault();
 
-            DateTime DatumNu;
-
-            DatumNu = DateTime.Now;
+            DateTime DatumNu = DateTime.Now;
             // Datumtm is 31 December of the current year. DatumNu is today without its time part.
             DateTime Datumtm = new DateTime(DatumNu.Year, 12, 31);
             DatumNu = new DateTime(DatumNu.Year, DatumNu.Month, DatumNu.Day);
@@ -620,15 +617,15 @@ namespace Bank_WPF.ViewModels
 
                     // The 1st of this month minus (month - 1) months gives 1 January. For example,
                     // in month 5, going back four months from 1 May gives 1 January.
-                    DatumtoM = DatumNu.AddDays(-DatumNu.Day + 1);
-                    eindDatum = DatumtoM.AddMonths(-DatumNu.Month + 1);
+                    MaandBegin = DatumNu.AddDays(-DatumNu.Day + 1);
+                    Datum = MaandBegin.AddMonths(-DatumNu.Month + 1);
 
-                    if (eindDatum < instQ.dtpBegin.SelectedDate)
+                    if (Datum < instQ.dtpBegin.SelectedDate)
                     {
                         Eenmalig = false;
                     }
 
-                    instQ.dtpBegin.SelectedDate = eindDatum;
+                    instQ.dtpBegin.SelectedDate = Datum;
                     instQ.dtpEinde.SelectedDate = Datumtm;
                     instQ.dtpBegin.ToolTip = "Voor gedefinieerde datum";
                 }
@@ -636,23 +633,23 @@ namespace Bank_WPF.ViewModels
                 {
 
 
-                    DatumtoM = DatumNu.AddDays(-DatumNu.Day + 1);
-                    eindDatum = DatumtoM.AddMonths(-DatumNu.Month + 1);
+                    MaandBegin = DatumNu.AddDays(-DatumNu.Day + 1);
+                    Datum = MaandBegin.AddMonths(-DatumNu.Month + 1);
 
-                    eindDatum = eindDatum.AddYears(-1);
+                    Datum = Datum.AddYears(-1);
                     // The previous year's begin date is clamped to the first stored date, and the
                     // user is warned.
-                    if (eindDatum < MinDate)
+                    if (Datum < MinDate)
                     {
-                        eindDatum = MinDate;
+                        Datum = MinDate;
                         MessageBox.Show("Begindatum wordt gezet op de begindatum van opslag in de database\n\tOpslag is gestart op : 1 Juli 2020", "Begindatum", MessageBoxButton.OK, MessageBoxImage.Warning, MessageBoxResult.OK);
                     }
 
-                    instQ.dtpBegin.SelectedDate = eindDatum;
+                    instQ.dtpBegin.SelectedDate = Datum;
                     instQ.dtpBegin.ToolTip = "Voor gedefinieerde datum";
                     // The end is 31 December of the previous year.
-                    eindDatum = Datumtm.AddYears(-1);
-                    instQ.dtpEinde.SelectedDate = eindDatum;
+                    Datum = Datumtm.AddYears(-1);
+                    instQ.dtpEinde.SelectedDate = Datum;
                 }
                 else if (dtm.rdbVanaf.IsChecked == true)
                 {
@@ -740,16 +737,6 @@ namespace Bank_WPF.ViewModels
                 Query = instQ.txtQuery.Text,
                 IsParam = false
             };
-
-            MijnSelectedQueryItem = new clsQueryM
-
-            {
-                QueryId = 0,
-                Beschrijving = "",
-                Omschrijving = "",
-                Query = instQ.txtQuery.Text,
-                IsParam = false
-            };
             // A query built from the filters keeps its values, as SET lines ahead of it.
             MijnSelectedQueryItem.Query = MetParameterRegels(instQ.txtQuery.Text, QueryParameters(instQ.txtQuery.Text));
 
@@ -757,7 +744,7 @@ namespace Bank_WPF.ViewModels
             MijnSelectedQueryItem.NieuwRecordID = 0;
             MijnSelectedQueryItem.MijnVisibility = Visibility.Hidden;
 
-            WinNewQuery instWeb = new WinNewQuery();
+            WinNewQuery wdwEQ = new WinNewQuery();
 
             NewStatus = true;
             // The window is found through Application.Windows, where it was added when
@@ -767,7 +754,7 @@ namespace Bank_WPF.ViewModels
             instEQ.btnOpslaanQuery.Content = "Nieuwe query";
             instEQ.lblTitel.Content = "Opslaan";
             // ShowDialog blocks until the save dialog closes.
-            bool? result = instWeb.ShowDialog();
+            wdwEQ.ShowDialog();
         }
 
         private bool CanExecute_rdbKeuzeQuery_Click(object obj)

@@ -44,7 +44,6 @@ namespace Bank_WPF.ViewModels
         DateTime MinDate;
         bool blLoon;
         bool Eenmalig;
-        bool StatusBeveiliging;
         bool NewStatus;
         string DBNaam;
         string VerzamelMap;

@@ -221,10 +221,10 @@ namespace Bank_WPF
         private void rdbNieuweVerr_Checked(object sender, RoutedEventArgs e)
         {
             grdUserControls.Children.Clear();
-            foreach (RadioButton rdb in stkVerrichtingen.Children)
+            foreach (RadioButton rdb in stkNieuweVerrichtingen.Children)
                 rdb.IsChecked = false;
             grbNieuweVerrichtingen.Visibility = Visibility.Visible;
-            stkVerrichtingen.Visibility = Visibility.Visible;
+            stkNieuweVerrichtingen.Visibility = Visibility.Visible;
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace Bank_WPF
         {
             if (rdbNieuweVerr.IsChecked == true)
             {
-                foreach (RadioButton rdb in stkVerrichtingen.Children)
+                foreach (RadioButton rdb in stkNieuweVerrichtingen.Children)
                     rdb.IsChecked = false;
                 grdUserControls.Children.Clear();
                 return;
@@ -402,7 +402,7 @@ namespace Bank_WPF
                 return;
             }
 
-            stkVerrichtingen.Visibility = Visibility.Visible;
+            stkNieuweVerrichtingen.Visibility = Visibility.Visible;
             stckVerrichtingen.Visibility = Visibility.Visible;
             tabVenster.Visibility = Visibility.Collapsed;
             rdbNietVerrekend.IsChecked = true;

@@ -188,7 +188,7 @@ namespace Bank_WPF.ViewModels
                                         {
                                             instMW = new MainWindow();
                                             //Panel instellen
-                                            instMW.stkVerrichtingen.Visibility = Visibility.Visible;
+                                            instMW.stkNieuweVerrichtingen.Visibility = Visibility.Visible;
                                             instMW.stckVerrichtingen.Visibility = Visibility.Visible;
                                             instMW.tabVenster.Visibility = Visibility.Collapsed;
                                             MijnSelectedItem.VerrichtingID = Common.VerrichtingID;
@@ -204,7 +204,7 @@ namespace Bank_WPF.ViewModels
                                         else
                                         {
                                             //Panel instellen
-                                            instMW.stkVerrichtingen.Visibility = Visibility.Visible;
+                                            instMW.stkNieuweVerrichtingen.Visibility = Visibility.Visible;
                                             instMW.stckVerrichtingen.Visibility = Visibility.Visible;
                                             instMW.tabVenster.Visibility = Visibility.Collapsed;
                                             MijnSelectedItem.VerrichtingID = Common.VerrichtingID;

@@ -12,14 +12,14 @@ namespace Bank_DAL
         {
             // A fresh collection each time, so GetById and GetFirst see the latest load.
             MijnCollectie = [];
-            using (var Sqldr = DAC.GetData(Resource1.S_Cat))
+            using (var reader = DAC.GetData(Resource1.S_Cat))
             {
-                while (Sqldr.Read())
+                while (reader.Read())
                 {
                     var instance = new clsCatM()
                     {
-                        CatID = (int)Sqldr["CatID"],
-                        CatOmschr = (string)Sqldr["CatOmschr"]
+                        CatID = (int)reader["CatID"],
+                        CatOmschr = (string)reader["CatOmschr"]
                     };
                     MijnCollectie.Add(instance);
                 }
@@ -38,15 +38,14 @@ namespace Bank_DAL
 
         public bool Delete(clsCatM entity)
         {
-            var (dt, err, errorMessage) = DAC.ExecuteDataTable(Resource1.D_Categorie,
+            var (dt, success, errorMessage) = DAC.ExecuteDataTable(Resource1.D_Categorie,
                  DAC.Parameter("CatId", entity.CatID));
-            // err is true on success, so the message is copied to the entity only when the delete
-            // failed.
-            if (err == false)
+            // The message is copied to the entity only when the delete failed.
+            if (success == false)
             {
                 entity.ErrorMessage = errorMessage;
             }
-            return err;
+            return success;
 
         }
 
@@ -72,11 +71,11 @@ namespace Bank_DAL
 
         public bool Insert(clsCatM entity)
         {
-            var (dt, err, errorMessage) = DAC.ExecuteDataTable(Resource1.I_CatNieuw, ref _NR, ref _ID,
+            var (dt, success, errorMessage) = DAC.ExecuteDataTable(Resource1.I_CatNieuw, ref _NR, ref _ID,
             DAC.Parameter("CatOmschr", entity.CatOmschr),
             DAC.Parameter("ReturnValue",0),
             DAC.Parameter("ID", -1));
-            if (err == false)
+            if (success == false)
             {
                 entity.ErrorMessage = errorMessage;
             }
@@ -86,20 +85,20 @@ namespace Bank_DAL
                 entity.NieuwRecordID = _ID;
                 entity.CatID = _ID;
             }
-            return err;
+            return success;
         }
 
         public bool Update(clsCatM entity)
         {
-            var (dt, err, errorMessage) = DAC.ExecuteDataTable(Resource1.U_CatAanpassen,
+            var (dt, success, errorMessage) = DAC.ExecuteDataTable(Resource1.U_CatAanpassen,
             DAC.Parameter("CatId", entity.CatID),
             DAC.Parameter("CatOmschr", entity.CatOmschr),
             DAC.Parameter("ReturnValue",0));
-            if (err == false)
+            if (success == false)
             {
                 entity.ErrorMessage = errorMessage;
             }
-            return err;
+            return success;
         }
 
         public IEnumerable<clsCatM> GetAll()

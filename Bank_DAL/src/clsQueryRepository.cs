@@ -88,8 +88,7 @@ namespace Bank_DAL
             if (MijnCollectie == null)
                 GenerateCollection();         
 
-            var rekRemboursering = MijnCollectie.FirstOrDefault();
-            return rekRemboursering;
+            return MijnCollectie.FirstOrDefault();
         }
 
         /// <summary>

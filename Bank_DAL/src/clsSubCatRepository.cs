@@ -89,8 +89,7 @@ namespace Bank_DAL
         {
             if (MijnCollectie == null) GenerateCollection();
 
-            var SubC = MijnCollectie.FirstOrDefault();
-            return SubC;
+            return MijnCollectie.FirstOrDefault();
         }
 
         public bool Insert(clsSubCatM entity)

@@ -151,15 +151,13 @@ public static class DomCalculatorHelper
         catch
         {
             // Korter dan opgegeven dag (30 feb → 28/29 feb)
-            var extra = new DateTime(jaar, jaarmaand, 1).AddMonths(1).AddDays(-1);
-            execDatum = extra;
+            execDatum = new DateTime(jaar, jaarmaand, 1).AddMonths(1).AddDays(-1);
         }
 
         // 28 = einde maand
         if (dom.DomDagVerrichting == 28)
         {
-            var extra = new DateTime(jaar, jaarmaand, 1).AddMonths(1).AddDays(-1);
-            execDatum = extra;
+            execDatum = new DateTime(jaar, jaarmaand, 1).AddMonths(1).AddDays(-1);
         }
 
         execDatum = PasWeekendAan(execDatum, dom.WeekendVerwerking);

@@ -17,8 +17,8 @@ namespace Bank_DAL
         /// This reads the static field declared below it. Static fields are initialised before any
         /// instance field, so Repo is never null here.
         /// </summary>
-        private IVerrichtingRepository Repo = clsVerrichtingRepository;
-        private static readonly clsVerrichtingRepository clsVerrichtingRepository = new clsVerrichtingRepository();
+        private IVerrichtingRepository Repo = GedeeldeRepo;
+        private static readonly clsVerrichtingRepository GedeeldeRepo = new clsVerrichtingRepository();
         #endregion
 
         #region IDataService functions
@@ -48,11 +48,10 @@ namespace Bank_DAL
         }
         public System.DateTime GetLaatsteEchte()
         {
-            Bank_WPF.ViewModels.clsQueryVM vm;
-            vm = new Bank_WPF.ViewModels.clsQueryVM();
+            var vm = new Bank_WPF.ViewModels.clsQueryVM();
             // This builds a new query view model on each call. SelectLaatstIngegeven always
             // returns a date, never earlier than now.
-            return (DateTime)vm.SelectLaatstIngegeven()!;
+            return (DateTime)vm.SelectLaatstIngegeven();
         }
 
         public bool Insert(clsVerrichtingM entity)
@@ -66,8 +65,7 @@ namespace Bank_DAL
         /// </summary>
         public System.DateTime MinDatumBepalen()
         {
-            Bank_WPF.ViewModels.clsQueryVM vm;
-            vm = new Bank_WPF.ViewModels.clsQueryVM();
+            var vm = new Bank_WPF.ViewModels.clsQueryVM();
             return vm.MinDatumBepalen();
         }
 

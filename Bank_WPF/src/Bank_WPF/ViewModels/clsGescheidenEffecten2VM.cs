@@ -112,17 +112,17 @@ namespace Bank_WPF.ViewModels
             // Moves the time to the end of the chosen day so the stored procedure counts the whole
             // day; the last argument is milliseconds, so this is 23:59:59.099.
             dt = new DateTime(dt.Year, dt.Month, dt.Day, 23, 59, 59, 99);
-            // The comparison uses the picker value, not dt, so 19 January 2022 itself falls into
+            // The comparison uses the picker value, not dt, so BeginEffecten2 itself falls into
             // the zero branch.
-            if (instGE2.dtpSaldoDatum.SelectedDate > new DateTime(2022, 1, 19))
+            if (instGE2.dtpSaldoDatum.SelectedDate > clsSaldoDataService.BeginEffecten2)
             {
                 // Each box is filled first and then parsed back for the total, so the total always
                 // matches what is shown. An account with no row gives "", which counts as 0.
-                instGE2.txbEffecten1.Text = ZoekSaldo(17, dt).ToString();
+                instGE2.txbEffecten1.Text = ZoekSaldo(clsSaldoDataService.Effecten2[0], dt);
                 dec = (instGE2.txbEffecten1.Text == "" ? 0 : Convert.ToDecimal(instGE2.txbEffecten1.Text));
-                instGE2.txbEffecten2.Text = ZoekSaldo(16, dt).ToString();
+                instGE2.txbEffecten2.Text = ZoekSaldo(clsSaldoDataService.Effecten2[1], dt);
                 dec = dec + (instGE2.txbEffecten2.Text == "" ? 0 : Convert.ToDecimal(instGE2.txbEffecten2.Text));
-                instGE2.txbEffecten3.Text = ZoekSaldo(15, dt).ToString();
+                instGE2.txbEffecten3.Text = ZoekSaldo(clsSaldoDataService.Effecten2[2], dt);
                 dec = dec + (instGE2.txbEffecten3.Text == "" ? 0 : Convert.ToDecimal(instGE2.txbEffecten3.Text));
             }
             else
@@ -150,9 +150,8 @@ namespace Bank_WPF.ViewModels
                 cmd.Parameters.AddWithValue("RekeningID", id);
                 cmd.Parameters.AddWithValue("Datum", Datum);
                 objconn.Open();
-                SqlDataReader objdatareader;
                 // CloseConnection makes the connection close when the reader is closed.
-                objdatareader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                SqlDataReader objdatareader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 while (objdatareader.Read())
                 {
                     string mijnSaldo = objdatareader["NieuwSaldo"].ToString();

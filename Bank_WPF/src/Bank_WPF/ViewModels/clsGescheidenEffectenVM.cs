@@ -116,11 +116,11 @@ namespace Bank_WPF.ViewModels
 
             // Each box is filled and then parsed back into the running total. An account with no
             // row gives "", which counts as 0.
-            instGE.txbEffecten1.Text = ZoekSaldo(12, dt).ToString();
+            instGE.txbEffecten1.Text = ZoekSaldo(clsSaldoDataService.Effecten1[0], dt);
             dec = (instGE.txbEffecten1.Text == "" ? 0 : Convert.ToDecimal(instGE.txbEffecten1.Text));
-            instGE.txbEffecten2.Text = ZoekSaldo(13, dt).ToString();
+            instGE.txbEffecten2.Text = ZoekSaldo(clsSaldoDataService.Effecten1[1], dt);
             dec = dec + (instGE.txbEffecten2.Text == "" ? 0 : Convert.ToDecimal(instGE.txbEffecten2.Text));
-            instGE.txbEffecten3.Text = ZoekSaldo(14, dt).ToString();
+            instGE.txbEffecten3.Text = ZoekSaldo(clsSaldoDataService.Effecten1[2], dt);
             dec = dec + (instGE.txbEffecten3.Text == "" ? 0 : Convert.ToDecimal(instGE.txbEffecten3.Text));
 
             instGE.txbTotaal.Text = dec.ToString();
@@ -141,8 +141,7 @@ namespace Bank_WPF.ViewModels
                 cmd.Parameters.AddWithValue("RekeningID", id);
                 cmd.Parameters.AddWithValue("Datum", Datum);
                 objconn.Open();
-                SqlDataReader objdatareader;
-                objdatareader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
+                SqlDataReader objdatareader = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                 while (objdatareader.Read())
                 {
                     string mijnSaldo = objdatareader["NieuwSaldo"].ToString();

@@ -44,10 +44,7 @@ namespace Bank_Models
         {
             get
             {
-                string result = string.Empty;
-
-                result = null;
-                return result;
+                return null;
 
             }
         }

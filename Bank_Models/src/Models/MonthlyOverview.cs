@@ -12,11 +12,10 @@ namespace Bank_Models.Models
         {
             get
             {
-                string[] wordt = Month.Split(' ');
-                string month = wordt[0];
-                int jaar = Convert.ToInt32(wordt[1]);
-                DateTime maNr = new DateTime(jaar, Convert.ToInt32(month), 1);
-                return maNr;
+                string[] delen = Month.Split(' ');
+                string month = delen[0];
+                int jaar = Convert.ToInt32(delen[1]);
+                return new DateTime(jaar, Convert.ToInt32(month), 1);
             }
         }
         public string Month { get; set; }

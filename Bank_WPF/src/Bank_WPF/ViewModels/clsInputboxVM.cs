@@ -14,7 +14,7 @@ namespace Bank_WPF.ViewModels
     /// </summary>
     public class clsInputboxVM : clsCommonModelPropertiesBase
     {
-        #region ComamndDefinition
+        #region CommandDefinitions
         public ICommand cmdLoaded { get; set; }
 
         public ICommand Window_ContentRendered { get; set; }

@@ -320,7 +320,7 @@ namespace Bank_WPF.ViewModels
 
                 // The list shown as linked is a sorted copy made after filtering. Later edits to
                 // MijnGekoppeldeSubCatCollectie do not reach it until LoadKoppeling runs again.
-                MijnGekoppeldeSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(MijnGekoppeldeSubCatCollectie.OrderBy(dt => dt.SubCatOmschr));
+                MijnGekoppeldeSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(MijnGekoppeldeSubCatCollectie.OrderBy(s => s.SubCatOmschr));
 
 
 
@@ -336,10 +336,9 @@ namespace Bank_WPF.ViewModels
             {
                 // A new link object is built for each save, so the previous MijnSelectedItem is
                 // never changed in place.
-                clsLinkCatSubCatM someObject = new clsLinkCatSubCatM { CatID = 0, SubCatID = 0 };
+                clsLinkCatSubCatM nieuweLink = new clsLinkCatSubCatM { CatID = 0, SubCatID = 0 };
 
-                MijnSelectedItem = someObject;
-                MijnSelectedItem = someObject;
+                MijnSelectedItem = nieuweLink;
                 MijnSelectedItem.CatID = CatID;
                 MijnSelectedItem.SubCatID = SubCatID;
 
@@ -504,35 +503,35 @@ namespace Bank_WPF.ViewModels
         /// </summary>
         private void Execute_cmdSelectionChangedInfo(object obj)
         {
-            var cbo = obj as ListBox;
+            var lst = obj as ListBox;
             ObservableCollection<clsSubCatM> tempCollectie = new ObservableCollection<clsSubCatM>();
-            if (cbo != null)
+            if (lst != null)
             {
 
-                if (cbo.Name == "lstGekoppeld")
+                if (lst.Name == "lstGekoppeld")
                 {
                     tempCollectie = MijnGekoppeldeSubCatCollectieSorted;
                 }
-                else if (cbo.Name == "lstNietActief")
+                else if (lst.Name == "lstNietActief")
                 {
                     tempCollectie = MijnNietActieveCollectie;
                 }
 
 
-                if (cbo.SelectedIndex != -1)
+                if (lst.SelectedIndex != -1)
                 {
-                    if (cbo.Name == "lstGekoppeld")
+                    if (lst.Name == "lstGekoppeld")
                     {
                         tempCollectie = MijnGekoppeldeSubCatCollectieSorted;
                     }
-                    else if (cbo.Name == "lstNietActief")
+                    else if (lst.Name == "lstNietActief")
                     {
                         tempCollectie = MijnNietActieveCollectie;
                     }
 
                     // Clearing the selection fires this command again, this time with index -1,
                     // which shows the warning.
-                    cbo.SelectedIndex = -1;
+                    lst.SelectedIndex = -1;
                 }
                 else
                 {
@@ -545,11 +544,11 @@ namespace Bank_WPF.ViewModels
 
                 // The same collection is assigned back, which raises the property change and makes
                 // the bound list refresh.
-                if (cbo.Name == "lstGekoppeld")
+                if (lst.Name == "lstGekoppeld")
                 {
                     MijnGekoppeldeSubCatCollectieSorted = tempCollectie;
                 }
-                else if (cbo.Name == "lstNietActief")
+                else if (lst.Name == "lstNietActief")
                 {
                     MijnNietActieveCollectie = tempCollectie;
                 }
@@ -623,11 +622,11 @@ namespace Bank_WPF.ViewModels
         /// </summary>
         private void Execute_cmdLoaded(object obj)
         {
-            var cbo = obj as LinkCatSubCatV;
+            var view = obj as LinkCatSubCatV;
 
-            if (cbo != null)
+            if (view != null)
             {
-                instLink = cbo;
+                instLink = view;
 
                 LoadCatData();
                 LoadSubCatData();

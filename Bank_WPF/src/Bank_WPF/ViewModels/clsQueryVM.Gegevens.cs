@@ -43,7 +43,7 @@ namespace Bank_WPF.ViewModels
                 }
             }
 
-            MijnFilterdSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(MijnFilterdSubCatCollectie.OrderBy(dt => dt.SubCatOmschr));
+            MijnFilterdSubCatCollectieSorted = new ObservableCollection<clsSubCatM>(MijnFilterdSubCatCollectie.OrderBy(s => s.SubCatOmschr));
         }
 
 

@@ -219,13 +219,12 @@ public partial class clsXXXXVM : clsCommonModelPropertiesBase
             Item = MijnSelectedItem;
             LoadData();
             MijnSelectedItem = Item;
-            MijnSelectedItem = Item;
-            foreach (clsXXXXM clsXXXXM in MijnCollectie)
+            foreach (clsXXXXM item in MijnCollectie)
             {
 
-                if (clsXXXXM.XXXXID == MijnSelectedItem.XXXXID)
+                if (item.XXXXID == MijnSelectedItem.XXXXID)
                 {
-                    Geselecteerd = MijnCollectie.IndexOf(clsXXXXM);
+                    Geselecteerd = MijnCollectie.IndexOf(item);
                     break;
                 }
             }
@@ -234,7 +233,7 @@ public partial class clsXXXXVM : clsCommonModelPropertiesBase
         }
         else
             LoadData();
-        NewStatus = false; ;
+        NewStatus = false;
         StatusReadOnly = true;
     }
     #endregion

@@ -72,8 +72,7 @@ namespace Bank_DAL
 
             var result = DAC.ExecuteDataTable(Resource1.UD_LOGINS, parameters);
 
-            bool isSuccess = result.Success;
-            return isSuccess;
+            return result.Success;
         }
 
         /// <summary>
